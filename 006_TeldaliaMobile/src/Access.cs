@@ -354,6 +354,29 @@ namespace Teldalia.Mobile
 			SR.Close();
 		}
 
+		/// <summary>
+		/// 只載入主鍵欄位為指定值之一的資料, 並將資料表標示為部分載入
+		/// </summary>
+		private void Read(string FileName, string[] StartWith)
+		{
+			string Str = "";
+			DataRow DR;
+			StreamReader SR = new StreamReader(FileName, _Encoding);
+			int Key = _Primate < 0 ? 0 : _Primate;
+
+			while ((Str = SR.ReadLine()) != null)
+			{
+				string[] Fields = Str.Split(_Separator);
+				if (Fields.Length <= Key || Array.IndexOf(StartWith, Fields[Key].Trim()) < 0) continue;
+				DR = this._DT.LoadDataRow(Fields, true);
+				for (int i = 0; i < this._DT.Columns.Count; i ++)
+					if (DR[i].GetType() == typeof(string))
+						DR[i] = DR[i].ToString().Replace("&#0A;","\r").Replace("&#0D;", "\n").Replace("&#09;", "\t").Trim();
+			}
+			SR.Close();
+			_IsLock = true;
+		}
+
 		private void Sub_Save(string FileName, bool OnlyResult)
 		{
 			// Refuses to overwrite the loaded file while the table holds only part of it.

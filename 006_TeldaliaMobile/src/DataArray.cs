@@ -127,7 +127,7 @@ namespace Teldalia.Mobile
 		/// <param name="Two">TWO數值</param>
 		/// <param name="Three">THREE數值</param>
 		/// <param name="ImageIndex">AND圖示編號</param>
-		public void GetValue(int Index, out string One, out string Two, out string Three, out int ImageIndex)
+		public void GetValue(int Index, ref string One, ref string Two, ref string Three, ref int ImageIndex)
 		{
 			// Index is a sorted position, not a raw slot. After Sort, position 0 is the smallest
 			// entry.

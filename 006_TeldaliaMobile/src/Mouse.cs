@@ -93,6 +93,51 @@ namespace Teldalia.Mobile
 		}
 
 		/// <summary>
+		/// 設定滑鼠按下的位置, 並開始追蹤軌跡
+		/// </summary>
+		public void SetMouseDown(int X, int Y)
+		{
+			_MouseDown = new Point(X, Y);
+			_MouseUp = _MouseDown;
+			TraceMouse(X, Y, 0);
+		}
+
+		/// <summary>
+		/// 設定滑鼠放開的位置
+		/// </summary>
+		public void SetMouseUp(int X, int Y)
+		{
+			_MouseUp = new Point(X, Y);
+		}
+
+		/// <summary>
+		/// 追蹤滑鼠軌跡, State 0: 開始, 1: 移動, 2: 檢查是否為"圓形"
+		/// </summary>
+		private bool TraceMouse(int X, int Y, int State)
+		{
+			switch (State)
+			{
+				case 0 :
+					_MouseStart = new Point(X, Y);
+					_MouseCurrent = -1;
+					_Touch = new bool[5];
+					break;
+				case 1 :
+					Sub_TraceMouse(X, Y);
+					break;
+				case 2 :
+					// A circle has passed every stage; the trace is then cleared.
+					if (_Touch[0] && _Touch[1] && _Touch[2] && _Touch[3] && _Touch[4])
+					{
+						_Touch = new bool[5];
+						return true;
+					}
+					break;
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// 檢查滑鼠的滑動情形
 		/// </summary>
 		private void Sub_TraceMouse(int X, int Y)

@@ -56,8 +56,8 @@ namespace Teldalia.Mobile {
         public static extern int RegEnumValue(UIntPtr hKey, int dwIndex, char[] lpValueName,
         ref int lpcbValueName, int lpReserved, ref int lpType, ref Byte[] byData, ref int lpcbData);
 
-        [DllImport("CoreDll.dll")]
-        public static extern int RegEnumKeyEx(UIntPtr hKey, int dwIndex, char[] lpName,
+        [DllImport("CoreDll.dll", CharSet = CharSet.Unicode)]
+        public static extern int RegEnumKeyEx(UIntPtr hKey, int dwIndex, [Out] char[] lpName,
            ref int lpcbName, int lpReserved, char[] lpClass, ref int lpcbClass,
            int lpftLastWriteTime);
 

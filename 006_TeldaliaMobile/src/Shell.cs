@@ -2,11 +2,12 @@ using System;
 using System.Runtime.InteropServices;
 
 namespace Teldalia.Mobile {
+    [StructLayout(LayoutKind.Sequential)]
     public sealed class ShellExecuteInfo {
         /// <summary>
-        /// cbSize 60 matches 15 four-byte fields, so this layout assumes 32-bit pointers.
+        /// cbSize is the size of this sequential layout, whatever the size of a pointer.
         /// </summary>
-        public UInt32 cbSize = 60;
+        public UInt32 cbSize = (UInt32)Marshal.SizeOf(typeof(ShellExecuteInfo));
         /// <summary>
         /// fMask 0x40 is what causes hProcess to be filled in on return, and Execute returns that
         /// value.
@@ -27,6 +28,7 @@ namespace Teldalia.Mobile {
         public IntPtr hProcess = IntPtr.Zero;
     }
     //it really holds PROCESS_INFORMATION structure
+    [StructLayout(LayoutKind.Sequential)]
     public sealed class ProcessInfo {
         public IntPtr hProcess = IntPtr.Zero;
         public IntPtr hThread = IntPtr.Zero;
@@ -50,12 +52,11 @@ namespace Teldalia.Mobile {
                 // The char arrays stay pinned so their addresses remain valid during the native
                 // call. These handles are never freed.
                 GCHandle fileHandle = GCHandle.Alloc((FileName + '\0').ToCharArray(), GCHandleType.Pinned);
-                // Four bytes are added past the pinned array's address so that lpFile points at
-                // the first character.
-                info.lpFile = (IntPtr)((Int32)fileHandle.AddrOfPinnedObject() + 4);
+                // The pinned array's address is that of its first character.
+                info.lpFile = fileHandle.AddrOfPinnedObject();
                 info.nShow = 0;
                 GCHandle verbHandle = GCHandle.Alloc(("Open" + '\0').ToCharArray(), GCHandleType.Pinned);
-                info.lpVerb = (IntPtr)((Int32)verbHandle.AddrOfPinnedObject() + 4);
+                info.lpVerb = verbHandle.AddrOfPinnedObject();
                 // The result of ShellExecuteEx is ignored. On failure, hProcess stays zero.
                 ShellExecuteEx(info);
                 return info.hProcess;
