@@ -208,7 +208,7 @@ namespace Teldalia.Document {
 			get {
                 if (_AppPath == "")
                 {
-                    _AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                    _AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 }
 				return _AppPath;
 			}
@@ -223,13 +223,15 @@ namespace Teldalia.Document {
 		
 		#region "Method"
 		public void Open(string FileName, int Paging) {
+			_History.Clear();
+			IsClosed = false;
 			if (FileName != _FileName) {
 				if (System.IO.File.Exists(FileName)) {
 					_FileName = FileName;
 					_Reader.Open(FileName);
 					if (IsPacketPC) {
-						toolBar.Buttons[0].Visible = false;
-						toolBar.Buttons[1].Visible = (_Reader.PageCount > 1);
+						toolBar.Buttons[0].Visible = (_Reader.PageCount > 1);
+						toolBar.Buttons[1].Visible = false;
 					}
 					this.Text = caption = _Caption + " : " + Path.GetFileNameWithoutExtension(FileName);
 				} else {
@@ -250,8 +252,8 @@ namespace Teldalia.Document {
 		#region Reader Event
 
 		private void Reader_Alert(AlertType type) {
-			if (_BOF == null) _BOF = new Bitmap(Path.Combine(AppPath, "down.bmp"));
-			if (_EOF == null) _EOF = new Bitmap(Path.Combine(AppPath, "up.bmp"));
+			if (_BOF == null) _BOF = new Bitmap(new MemoryStream(File.ReadAllBytes(Path.Combine(AppPath, "down.bmp"))));
+			if (_EOF == null) _EOF = new Bitmap(new MemoryStream(File.ReadAllBytes(Path.Combine(AppPath, "up.bmp"))));
 			if (_Wave == "") _Wave = Path.Combine(AppPath, "Alarm.wav");
 			_ImgAttr.SetColorKey(Color.White, Color.White);	
 			switch (type) {
@@ -407,8 +409,8 @@ namespace Teldalia.Document {
 
 		private void menuItemTools_Popup(object sender, System.EventArgs e) {
 			bool en = _Reader.PageCount > 0  ? true : false;
-			for (int i = 0; i < menuItemToolsEng.MenuItems.Count; i++) {
-				menuItemToolsEng.MenuItems[i].Enabled = en;
+			for (int i = 0; i < ((MenuItem)sender).MenuItems.Count; i++) {
+				((MenuItem)sender).MenuItems[i].Enabled = en;
 			}
 		}
 		
@@ -456,7 +458,22 @@ namespace Teldalia.Document {
 
 		#region "Sub"
 
+		/// <summary>
+		/// The Tools sub-item (0 phone, 1 web site, 2 mail) of the menu of the chosen language.
+		/// </summary>
+		private MenuItem Sub_ToolsItem(int Index) {
+			switch (strLanCurrent) {
+				case "zh-TW":
+					return menuItemToolsCht.MenuItems[Index];
+				case "zh-CN":
+					return menuItemToolsChs.MenuItems[Index];
+				default:
+					return menuItemToolsEng.MenuItems[Index];
+			}
+		}
+
 		private void Sub_RefreshPhone(string[] Phone) {
+			MenuItem menuItemPhoneCallEng = Sub_ToolsItem(0);
 			menuItemPhoneCallEng.MenuItems.Clear();
 			menuItemPhoneCallEng.Enabled = (Phone.Length > 0);
 			MenuItem mi;
@@ -469,6 +486,7 @@ namespace Teldalia.Document {
 		}
 
 		private void Sub_RefreshURL(string[] URL) {
+			MenuItem menuItemBrowseWebSiteEng = Sub_ToolsItem(1);
 			menuItemBrowseWebSiteEng.MenuItems.Clear();
 			menuItemBrowseWebSiteEng.Enabled = (URL.Length > 0);
 			MenuItem mi;
@@ -481,6 +499,7 @@ namespace Teldalia.Document {
 		}
 
 		private void Sub_RefreshMail(string[] Mail) {
+			MenuItem menuItemSendEMailEng = Sub_ToolsItem(2);
 			menuItemSendEMailEng.MenuItems.Clear();
 			menuItemSendEMailEng.Enabled = (Mail.Length > 0);
 			MenuItem mi;
@@ -622,6 +641,7 @@ namespace Teldalia.Document {
             // menuItemExitChs
             // 
             resources.ApplyResources(this.menuItemExitChs, "menuItemExitChs");
+            this.menuItemExitChs.Click += new System.EventHandler(this.menuItemExit_Click);
             // 
             // menuItemToolsChs
             // 
@@ -629,6 +649,7 @@ namespace Teldalia.Document {
             this.menuItemToolsChs.MenuItems.Add(this.menuItemBrowseWebSiteChs);
             this.menuItemToolsChs.MenuItems.Add(this.menuItemSendEMailChs);
             resources.ApplyResources(this.menuItemToolsChs, "menuItemToolsChs");
+            this.menuItemToolsChs.Popup += new System.EventHandler(this.menuItemTools_Popup);
             // 
             // menuItemPhoneCallChs
             // 

@@ -757,7 +757,7 @@ namespace Teldalia.Document
                                     // otherwise it is used as a chart key.
                                     if (System.IO.File.Exists(Elements[i].Text))
                                     {
-                                        _drawing = new Bitmap(Elements[i].Text);
+                                        _drawing = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Elements[i].Text)));
                                     }
                                     else
                                     {

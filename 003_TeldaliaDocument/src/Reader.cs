@@ -47,7 +47,7 @@ namespace Teldalia.Document
 			{ 
 				if(_AppPath == "") 
 				{
-					_AppPath = Path.GetDirectoryName( Assembly.GetExecutingAssembly().GetName().CodeBase );
+					_AppPath = Path.GetDirectoryName( Assembly.GetExecutingAssembly().Location );
 				}
 				return _AppPath; 
 			}

@@ -41,3 +41,78 @@ namespace Teldalia.Tests
         }
     }
 }
+
+namespace Teldalia.Tests
+{
+    public class FormBrowserTests
+    {
+        public FormBrowserTests() { Device.Init(); }
+
+        static void Invoke(object form, string name, object arg)
+        {
+            form.GetType().GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new Type[] { arg.GetType() }, null).Invoke(form, new object[] { arg });
+        }
+
+        static void Tap(FormBrowser form, int x, int y, int dy = 0)
+        {
+            Invoke(form, "OnMouseDown", new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, x, y, 0));
+            Invoke(form, "OnMouseUp", new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, x, y + dy, 0));
+        }
+
+        [Fact]
+        public void ViewerPagesActsOnElementsAndGoesBackBeforeClosing()
+        {
+            string folder = Device.NewFolder("browser");
+            string file = new Documents()
+                .Page("one", Documents.Element("0223456789", 5, 10, 10, 100, 20), Documents.Element("three", 8, 10, 40, 100, 20),
+                      Documents.Element("#wav:ding.wav", 11, 10, 70, 100, 20), Documents.Element("info@example.com", 4, 10, 100, 150, 20))
+                .Page("two", Documents.Element("Second", 1, 10, 10, 100, 20))
+                .Page("three", Documents.Element("Third", 1, 10, 10, 100, 20))
+                .Save(Path.Combine(folder, "Guide.mff"));
+
+            FormBrowser.strLanCurrent = "zh-TW";
+            FormBrowser form = new FormBrowser("Guide", "");
+            form.Caption = "Guide";
+            form.Open(file, 0);
+            Reader reader = FormsTests.Field<Reader>(form, "_Reader");
+            var toolBar = FormsTests.Field<System.Windows.Forms.ToolBar>(form, "toolBar");
+            Assert.True(toolBar.Buttons[0].Visible);
+            Assert.False(toolBar.Buttons[1].Visible);
+            var phones = FormsTests.Field<System.Windows.Forms.MenuItem>(form, "menuItemPhoneCallCht");
+            Assert.Equal("0223456789", phones.MenuItems[0].Text);
+
+            Device.ClearLog();
+            Invoke(form, "OnKeyUp", new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Down));
+            Assert.Equal(1, reader.CurrentPageIndex);
+            Tap(form, 100, 50, 60);
+            Assert.Equal(2, reader.CurrentPageIndex);
+            Assert.False(toolBar.Buttons[0].Visible);
+            Tap(form, 100, 50, 60);
+            Assert.Equal(2, reader.CurrentPageIndex);
+            Assert.Equal("PlaySound " + Path.Combine(Device.ProgramFolder, "Alarm.wav"), Device.Lines()[0]);
+            Tap(form, 100, 150, -60);
+            Invoke(form, "OnKeyUp", new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Up));
+            Assert.Equal(0, reader.CurrentPageIndex);
+
+            Device.ClearLog();
+            Tap(form, 20, 15);
+            Tap(form, 20, 75);
+            Assert.Equal(new string[] { "PhoneMakeCall 0223456789 (prompt before calling)", "PlaySound " + Path.Combine(folder, "ding.wav") }, Device.Lines());
+
+            Tap(form, 20, 45);
+            Assert.Equal(2, reader.CurrentPageIndex);
+            var closing = new System.ComponentModel.CancelEventArgs();
+            Invoke(form, "OnClosing", closing);
+            Assert.True(closing.Cancel);
+            Assert.Equal(0, reader.CurrentPageIndex);
+
+            // The viewer is reused for the next document: no history of the old one is left.
+            Tap(form, 20, 45);
+            form.Open(new Documents().Page("only", Documents.Element("x", 1, 0, 0, 10, 10)).Save(Path.Combine(folder, "Other.mff")), 0);
+            closing = new System.ComponentModel.CancelEventArgs();
+            Invoke(form, "OnClosing", closing);
+            Assert.False(closing.Cancel);
+            form.Dispose();
+        }
+    }
+}
