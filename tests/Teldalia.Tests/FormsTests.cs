@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Teldalia.Forms;
@@ -59,6 +60,47 @@ namespace Teldalia.Tests
             Assert.Equal(DialogResult.Yes, form.DialogResult);
             Assert.Equal("3", form.SelectedKey);
             Assert.Equal("Tea", form.SelectedText);
+        }
+    }
+}
+
+namespace Teldalia.Tests
+{
+    public class FormMemoTests
+    {
+        public FormMemoTests() { Device.Init(); }
+
+        [Fact]
+        public void NoteIsWrittenReadBackByTheListAndDeleted()
+        {
+            string store = Path.Combine(Device.NewFolder("memo"), "Guide.RCD");
+            // As FormDetail.Sub_Note does for a site without a note.
+            FormMemo memo = new FormMemo("Guide", "Old Town");
+            memo.Open(store);
+            memo.SetCategory(new string[] { "Old Town" });
+            memo.SetEnable(true, false, true, true);
+            Assert.False(memo.Read("T_1.7"));
+            memo.Subject = "Tower";
+            memo.ImageIndex = 3;
+            FormsTests.Field<TextBox>(memo, "textBoxNote").Text = "Open at 9\r\nclosed\tMondays";
+            FormsTests.Call(memo, "menuItemSave_Click", memo, EventArgs.Empty);
+            Assert.True(memo.IsSaved);
+
+            // As the note list (FormGuideMenu.Sub_Memo) reads it, from a new form.
+            FormMemo list = new FormMemo("Guide", "Memo");
+            list.Open(store);
+            DataArray values = new DataArray();
+            values.SetValue(list.Catalog, 6, 4, 3, 2);
+            string subject = "", category = "", key = ""; int icon = 0;
+            values.GetValue(0, ref subject, ref category, ref key, ref icon);
+            Assert.Equal(new object[] { "Tower", "Old Town", "T_1.7", 3 }, new object[] { subject, category, key, icon });
+            Assert.True(list.Read(key));
+            Assert.Equal("Open at 9\r\nclosed\tMondays", FormsTests.Field<TextBox>(list, "textBoxNote").Text);
+
+            list.Delete(key);
+            FormMemo again = new FormMemo("Guide", "Memo");
+            again.Open(store);
+            Assert.Empty(again.Catalog);
         }
     }
 }
