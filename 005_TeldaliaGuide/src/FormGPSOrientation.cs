@@ -5,6 +5,7 @@ namespace Teldalia.Guide
     using System.Drawing;
     using System.Windows.Forms;
     using GpsToolsNET;
+    using License = GpsToolsNET.License;
     using Microsoft.WindowsCE.Forms;
 
 
