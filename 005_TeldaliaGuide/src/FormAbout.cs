@@ -85,7 +85,7 @@ namespace Teldalia.Guide
         {
             // Replaces the resource image with About.img from the executable's folder. The Bitmap
             // constructor throws if that file is absent.
-            pictureBox.Image = new Bitmap(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\About.img");
+            pictureBox.Image = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\About.img")));
         }
     }
 }

@@ -356,7 +356,7 @@ namespace Teldalia.Guide
 				// Every read also resets _MffPath to the MFF subfolder of this path.
 				if( _MapPath == "" )
 					_MapPath = System.IO.Path.GetDirectoryName(
-						Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\";
+						Assembly.GetExecutingAssembly().Location) + "\\";
 				_MffPath = System.IO.Path.Combine(_MapPath,"MFF");
 				return _MapPath;
 			}
@@ -596,6 +596,7 @@ namespace Teldalia.Guide
 			if(Data == null ) return;
 			this.IsFavorite = IsFavorite;
 			this.IsStart = IsStart;
+			this.IsRemove = false;
 			this._IsMMF = false;
 			if( _Image != null )
 				_Image.Dispose();
@@ -787,6 +788,7 @@ namespace Teldalia.Guide
 			if( Data == null ) return;
 			this.IsFavorite = IsFavorite;
 			this.IsStart = IsStart;
+			this.IsRemove = false;
 			this._IsMMF = false;
 			if( _Image != null ) _Image.Dispose();
 			_Image = new Bitmap(this.Width,this.Height);

@@ -264,10 +264,6 @@ namespace Teldalia.Guide
                     }
                     sr.Close();
                 }
-                else
-                {
-                    return;
-                }
             }
 
 
@@ -456,9 +452,13 @@ namespace Teldalia.Guide
         protected override void OnMouseMove(MouseEventArgs e)
         {
             // Dragging pans by the pointer's movement since the last event, in the opposite
-            // direction, so the map follows the finger.
-            GuideMap.Move(mouseMove.X - e.X, mouseMove.Y - e.Y);
-            GuideMap.Paint(G);
+            // direction, so the map follows the finger; a pointer moving with no button down
+            // does not pan.
+            if (e.Button != MouseButtons.None)
+            {
+                GuideMap.Move(mouseMove.X - e.X, mouseMove.Y - e.Y);
+                GuideMap.Paint(G);
+            }
             mouseMove = new Point(e.X, e.Y);
             base.OnMouseMove(e);
         }
@@ -674,7 +674,7 @@ namespace Teldalia.Guide
                 // The application folder is worked out once from the assembly's location and kept
                 // with a trailing backslash.
                 if (_AppPath == "") _AppPath =
-                    Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\";
+                    Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\";
                 return _AppPath;
             }
         }
@@ -1362,8 +1362,8 @@ namespace Teldalia.Guide
         //-----------------------------------------------------------------
         private void contextMenu_Popup(object sender, EventArgs e)
         {
-            // This marks the next paint so it records the popup point.
-            _IsPopup = true;
+            // New Site uses the point that was pressed to open the menu.
+            _ClickPoint = mouseDown;
         }
 
         private void menuItemGPSTrackingEng_Click(object sender, EventArgs e)
@@ -1556,7 +1556,7 @@ namespace Teldalia.Guide
         //GPS Tracking Human Icon
         private void ReadHuman(string FileName)
         {
-            Image image = new Bitmap(FileName);
+            Image image = new Bitmap(new MemoryStream(File.ReadAllBytes(FileName)));
             Image bmp;
 
             int x = 0; //过程值
@@ -2083,10 +2083,13 @@ namespace Teldalia.Guide
             // contextMenu
             // 
             this.contextMenu.MenuItems.Add(this.menuItemNewSite);
+            this.contextMenu.Popup += new System.EventHandler(this.contextMenu_Popup);
+            this.ContextMenu = this.contextMenu;
             // 
             // menuItemNewSite
             // 
             this.menuItemNewSite.Text = "New Site";
+            this.menuItemNewSite.Click += new System.EventHandler(this.menuItemNewSite_Click);
             // 
             // imageListMapIcon
             // 

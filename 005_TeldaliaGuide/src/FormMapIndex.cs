@@ -135,7 +135,7 @@ namespace Teldalia.Guide
             if (_Map != null) _Map.Dispose();
             try
             {
-                _Map = new Bitmap(_mapFile);
+                _Map = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(_mapFile)));
                 _MapSize = _Map.Size;
             }
             catch

@@ -364,7 +364,7 @@ namespace Teldalia.Guide
 				// An empty path falls back to the executable's directory with a trailing
 				// backslash; the MFF path is rebuilt from it on every read.
 				if (_MapPath == "")
-					_MapPath = Path.GetDirectoryName( Assembly.GetExecutingAssembly().GetName().CodeBase ) + "\\";
+					_MapPath = Path.GetDirectoryName( Assembly.GetExecutingAssembly().Location ) + "\\";
 				_MffPath = Path.Combine(_MapPath , "MFF");
 				return _MapPath ;
 			}

@@ -83,7 +83,7 @@ namespace Teldalia.Guide
 		public void Read(string FileName,Size Size)
 		{
 			ArrayList al = new ArrayList();
-			Image LargeImg = new Bitmap(FileName);
+			Image LargeImg = new Bitmap(new MemoryStream(File.ReadAllBytes(FileName)));
 			int LargeX = LargeImg.Width;  
 			int LargeY = LargeImg.Height;
 			int x=0;

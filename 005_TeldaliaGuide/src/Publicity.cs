@@ -116,7 +116,7 @@ namespace Teldalia.Guide
    get 
    {
     if (_AppPath == "")
-     _AppPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\";
+     _AppPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\";
     return _AppPath;	
    }
    set
