@@ -229,7 +229,7 @@ namespace Teldalia.Guide
             // 
             // label4
             // 
-            this.label4.Location = new System.Drawing.Point(4, 102);
+            this.label4.Location = new System.Drawing.Point(4, 78);
             this.label4.Size = new System.Drawing.Size(44, 20);
             this.label4.Text = "http:\\\\";
             // 
@@ -270,7 +270,7 @@ namespace Teldalia.Guide
             // 
             // label7
             // 
-            this.label7.Location = new System.Drawing.Point(0, 78);
+            this.label7.Location = new System.Drawing.Point(0, 102);
             this.label7.Size = new System.Drawing.Size(48, 20);
             this.label7.Text = "Address:";
             // 

@@ -166,7 +166,7 @@ namespace Teldalia.Guide
    for (i=0; i<ImageFiles.Length; i++)
    {
     //Write script
-    bw.Write(Encoding.Default.GetBytes("TXT"));
+    bw.Write(Encoding.Default.GetBytes("PAG"));
     // The page name is two-digit zero padded, e.g. page 3 gives "PG03".
     Tag = string.Format("PG{0:00}", i);
     Type = Encoding.Default.GetBytes(Tag);
