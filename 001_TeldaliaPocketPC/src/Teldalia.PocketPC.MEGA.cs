@@ -12,9 +12,9 @@ namespace Teldalia.PocketPC
 	{
 		static public void Main()
 		{
-			// CodeBase gives the assembly's full path, so both the settings value name and stored
+			// Location gives the assembly's full path, so both the settings value name and stored
 			// folder come from it.
-			String exe = Assembly.GetExecutingAssembly().GetName().CodeBase;
+			String exe = Assembly.GetExecutingAssembly().Location;
 			String name = Path.GetFileNameWithoutExtension(exe);
 
 			// Remember path

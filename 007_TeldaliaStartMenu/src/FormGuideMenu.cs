@@ -249,7 +249,7 @@ namespace Teldalia.StartMenu
 					s = AppPath + "Start.img";
 				}
 				//載入啟動圖像
-				_StartLogo =new Bitmap(s);
+				_StartLogo =new Bitmap(new MemoryStream(File.ReadAllBytes(s)));
 
 				//啟動時撥放音效
 				_StartWave = AppPath + Caption + ".wav";
@@ -462,6 +462,8 @@ namespace Teldalia.StartMenu
 
 					if(FormMap.frmGPSOrientation != null) FormMap.frmGPSOrientation.Dispose();
 
+					// Exit closes this form again, and that close must not ask a second time.
+					_Close = true;
 					System.Windows.Forms.Application.Exit();
 
 				}
@@ -506,7 +508,7 @@ namespace Teldalia.StartMenu
 			get
 			{
 				//取得目錄路徑
-				if(_AppPath == "") _AppPath =  @Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\";
+				if(_AppPath == "") _AppPath =  @Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\";
 				//回應目錄路徑
 				return _AppPath;
 			}
@@ -565,7 +567,8 @@ namespace Teldalia.StartMenu
 			//檔案陣列個數
 			dirinfoCityArrayLength = cityPageArrayList.Count;
 
-			//主儲存體檔案數加 cityPageArrayList
+			//主儲存體檔案數加 cityPageArrayList (只有在有儲存卡時)
+			if (GetStorageCard() != "")
 			try
 			{
 				// This path is the storage card prefix joined to AppPath. If the folder is absent,
@@ -605,7 +608,8 @@ namespace Teldalia.StartMenu
 			}
 			//記憶體不足警語文字變數宣告
 			string shareFolders;
-			//在主程式目錄尋找 一般目錄
+			//在主程式目錄尋找 一般目錄 (只有在有儲存卡時)
+			if (GetStorageCard() != "")
 			try
 			{
 				//指向程式路徑、程式名稱
@@ -1147,7 +1151,7 @@ namespace Teldalia.StartMenu
 		private void Execute(string Caption, string FileName, int Command, int ImageIndex)
 		{
 			string[] FileNames;
-			FormWebBrowser FrmWebBrowser;
+			FormMapWebBroeser FrmWebBrowser;
 			switch (Command)
 			{
 				#region 換城市外
@@ -1227,9 +1231,9 @@ namespace Teldalia.StartMenu
 								{
 									try
 									{
-										FormWebBrowser.strUrlTemp		= @DirPath;
-										FormWebBrowser.strCaptionTemp	= @"Map4Fun : " + this.listView1.Items[this.listView1.SelectedIndices[0]].Text;
-										FrmWebBrowser = new FormWebBrowser();
+										FormMapWebBroeser.strUrlTemp		= @DirPath;
+										FormMapWebBroeser.strCaptionTemp	= @"Map4Fun : " + this.listView1.Items[this.listView1.SelectedIndices[0]].Text;
+										FrmWebBrowser = new FormMapWebBroeser();
 										FrmWebBrowser.ShowDialog();
 									}
 									catch
@@ -2739,7 +2743,7 @@ namespace Teldalia.StartMenu
 		private void menuItemHelp_Click(object sender, System.EventArgs e)
 		{
 			string FileName = "";
-			FormWebBrowser Form;
+			FormMapWebBroeser Form;
 			MessageBox.Show("EN : " + this.menuItemENGEng.Checked.ToString() + "\nTW : " + this.menuItemCHTCht.Checked.ToString() + "\nCN : " + this.menuItemCHSChs.Checked.ToString());
 
 			if(this.menuItemENGEng.Checked)
@@ -2758,9 +2762,9 @@ namespace Teldalia.StartMenu
 			{
 				try
 				{
-					FormWebBrowser.strUrlTemp		= FileName;
-					FormWebBrowser.strCaptionTemp	= @"Map4Fun : Help Document";
-					Form = new FormWebBrowser();
+					FormMapWebBroeser.strUrlTemp		= FileName;
+					FormMapWebBroeser.strCaptionTemp	= @"Map4Fun : Help Document";
+					Form = new FormMapWebBroeser();
 					Form.ShowDialog();
 				}
 				catch

@@ -165,9 +165,9 @@ namespace Top100
                         {
                             // The page and caption go through static fields, so they must be set
                             // before the form is created.
-                            FormWebBrowser.strUrlTemp = item.SubItems[3].Text;
-                            FormWebBrowser.strCaptionTemp = "ZalroLin : " + item.Text;
-                            FormWebBrowser frmWeb = new FormWebBrowser();
+                            FormMapWebBroeser.strUrlTemp = item.SubItems[3].Text;
+                            FormMapWebBroeser.strCaptionTemp = "ZalroLin : " + item.Text;
+                            FormMapWebBroeser frmWeb = new FormMapWebBroeser();
                             frmWeb.ShowDialog();
                         }
                         catch
