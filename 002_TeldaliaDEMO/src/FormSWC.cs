@@ -58,7 +58,7 @@ namespace Teldalia.DEMO
             get
             {
                 if (_AppPath=="") 
-                _AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase)+"\\";
+                _AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)+"\\";
                 return _AppPath;
             }
         }
@@ -731,6 +731,7 @@ namespace Teldalia.DEMO
             // 
             // FormSWC
             // 
+            this.ClientSize = new System.Drawing.Size(240, 268);
             this.Controls.Add(this.listView);
             this.Controls.Add(this.toolBar);
             this.Menu = this.mainMenuList;
@@ -921,7 +922,7 @@ namespace Teldalia.DEMO
         {
             if (!IsUpDown)
             {
-                Sub_Dir(AppPath,true);
+                Sub_Dir(this._Dir,true);
             }
             listView.Visible=true;
             listView.Focus();

@@ -38,6 +38,7 @@ namespace Teldalia.Forms
         private bool[] _Checked = new bool[0];
         private int _MaxKey = -1;
         private Mobile.DataArray DA = new Teldalia.Mobile.DataArray();
+        private TreeNode _SelectNote;
         public ArrayList _DeleteItems;
         public ArrayList _DeleteValues;
         public bool _delete;
@@ -146,9 +147,13 @@ namespace Teldalia.Forms
             get { return _SelectedImageIndex; }
         }
 
+        /// <summary>
+        /// The selected node; once the dialog has closed (Mono then clears the tree's selection),
+        /// the node that was picked.
+        /// </summary>
         public System.Windows.Forms.TreeNode SelectNote
         {
-            get { return treeView.SelectedNode; }
+            get { return treeView.SelectedNode ?? _SelectNote; }
         }
 
         public void AddMenuItemDelete()
@@ -305,6 +310,7 @@ namespace Teldalia.Forms
             _SelectedPath = treeView.SelectedNode.FullPath;
             _SelectedKey = treeView.SelectedNode.Tag.ToString();
             _SelectedImageIndex = treeView.SelectedNode.ImageIndex;
+            _SelectNote = treeView.SelectedNode;
             this.DialogResult = DialogResult.Yes;
         }
 
@@ -530,8 +536,7 @@ namespace Teldalia.Forms
 
         /// <summary>
         /// Removes a non-root node after a confirmation. For each parent Tag it records the removed
-        /// child keys: the first key is stored bare, and each later key is appended followed by a
-        /// tab.
+        /// child keys, each followed by a tab.
         /// </summary>
         private void mItem_Click(object sender, EventArgs e)
         {
@@ -553,7 +558,7 @@ namespace Teldalia.Forms
                 if (index < 0)
                 {
                     _DeleteItems.Add(parentNode.Tag);
-                    _DeleteValues.Add(tvNode2Delete.Tag.ToString());
+                    _DeleteValues.Add(tvNode2Delete.Tag.ToString() + "\t");
                 }
                 else
                 {

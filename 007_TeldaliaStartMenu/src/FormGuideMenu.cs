@@ -995,6 +995,9 @@ namespace Teldalia.StartMenu
 					//****檔案****
 					FormBrowser.currentCityPath = this.currentCityFileNameAppPath;
 
+					//載入城市圖示
+					Sub_LoadIcon();
+
 					Catalog = new DataArray();
 					Catalog.SetValue(cityFileNameAppPath,',',System.Text.Encoding.Default);
 					for (int j = 0; j < Catalog.Count; j++)
@@ -1646,7 +1649,7 @@ namespace Teldalia.StartMenu
 			ArrayList idxArray = new ArrayList();
 			//宣告物件
 			Teldalia.Guide.Legend Legend = new Teldalia.Guide.Legend();
-			string EDC = "";
+			string EDC = currentCityName;
 			string CTG = "";
 			int Index = 0;
 			_Category = new ArrayList();
@@ -1799,7 +1802,7 @@ namespace Teldalia.StartMenu
 				FavName = System.IO.Path.Combine(currentCityFileNameAppPath, FavName + @".FAV");
 				Index = new Index(FavName);
 
-				Values = Items[i].ToString().Trim().Split('t');
+				Values = Items[i].ToString().Trim().Split('\t');
 				for(int j = 0; j < Values.Length; j++)
 				{
 					Index.Delete(System.Convert.ToInt32(Values[j]));
@@ -1964,8 +1967,7 @@ namespace Teldalia.StartMenu
 			frmMemo.Open(System.IO.Path.Combine(currentCityFileNameAppPath, _Caption + ".RCD"));
 
 			DataArray Values = new DataArray();
-			// Memo entries are rebuilt after a save or delete, but the list shown keeps its
-			// earlier values.
+			// Memo entries are rebuilt after a save or delete, and the list shows them.
 			Values.SetValue(frmMemo.Catalog, 6, 4, 3, 2);
 			if(frmCatalog == null)
 			{
@@ -1991,6 +1993,8 @@ namespace Teldalia.StartMenu
 				{
 					Values = new DataArray();
 					Values.SetValue(frmMemo.Catalog, 6, 4, 3, 2);
+					frmCatalog.SetValue(Values);
+					frmCatalog.Build();
 				}
 			}
 		}

@@ -15,11 +15,22 @@ namespace Teldalia.Tests
 
         internal static void CopySample()
         {
-            if (Directory.Exists(City)) Directory.Delete(City, true);
-            string sample = Path.Combine(Device.ProgramFolder, "sample", "City-Demo");
-            Directory.CreateDirectory(City);
-            foreach (string file in Directory.GetFiles(sample)) File.Copy(file, Path.Combine(City, Path.GetFileName(file)));
+            foreach (string folder in new[] { "City-Demo", "SWC" })
+            {
+                string target = Path.Combine(Device.ProgramFolder, folder);
+                if (Directory.Exists(target)) Directory.Delete(target, true);
+                Directory.CreateDirectory(target);
+                foreach (string file in Directory.GetFiles(Path.Combine(Device.ProgramFolder, "sample", folder)))
+                    File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
+            }
             File.Delete(Path.Combine(Device.ProgramFolder, "IniCityName.ini"));
+        }
+
+        /// <summary>A tap on a catalog item (listView1_ItemActivate runs FormGuideMenu.Execute).</summary>
+        internal void Tap(string caption, params Action<Form>[] answers)
+        {
+            foreach (ListViewItem item in List.Items) item.Selected = item.Text == caption;
+            Modal.Run(() => FormsTests.Call(menu, "listView1_ItemActivate", List, EventArgs.Empty), answers);
         }
 
         public StartMenuTests()
