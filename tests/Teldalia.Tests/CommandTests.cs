@@ -161,5 +161,17 @@ namespace Teldalia.Tests
                 Modal.On<FormMapIndex>(index => index.DialogResult = DialogResult.OK));
             Assert.Equal("T_1", site);
         }
+
+        [Fact]
+        public void SubListOpensAndBackReturns()
+        {
+            Tap("More");
+            Assert.Equal(new[] { "Back", "Museum Guide" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
+            int page = -1;
+            Tap("Museum Guide", Modal.On<FormBrowser>(browser => { page = FormsTests.Field<Reader>(browser, "_Reader").CurrentPageIndex; browser.DialogResult = DialogResult.OK; }));
+            Assert.Equal(1, page);
+            Tap("Back");
+            Assert.Equal("Old Town Map", List.Items[0].Text);
+        }
     }
 }
