@@ -7,6 +7,7 @@ using System.Diagnostics;
 using Teldalia.Document;
 using Teldalia.Mobile;
 using Teldalia.StartMenu;
+using Teldalia.Guide;
 
 namespace Top100
 {
@@ -29,7 +30,7 @@ namespace Top100
             get  
             {
                 if (_AppPath == "")
-                    _AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\";
+                    _AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\";
                 return _AppPath;
             }
         }
