@@ -119,7 +119,7 @@ static char *full_path(uintptr_t h, const char *sub)
     if (!root) return NULL;
     size_t len = strlen(root) + (sub ? strlen(sub) : 0) + 2;
     char *out = malloc(len), *o = out;
-    o += sprintf(o, "%s", root);
+    o += sprintf(o, "%s\\", root);
     for (const char *s = sub ? sub : ""; *s; s++) {
         if (*s == '\\') { if (o[-1] != '\\') *o++ = '\\'; }
         else *o++ = *s;
@@ -377,9 +377,15 @@ typedef struct {
     void *hIcon, *hProcess;
 } ShellExecuteInfo;
 
+/* Opening a .cab package is the device's installer: it is named, not installed. */
 int ShellExecuteEx(ShellExecuteInfo *info)
 {
-    say("ShellExecuteEx %s %s %s", utf8(info->lpVerb, 0), utf8(info->lpFile, 1), utf8(info->lpParameters, 2));
+    const char *file = utf8(info->lpFile, 1);
+    size_t n = strlen(file);
+    if (n > 4 && strcasecmp(file + n - 4, ".cab") == 0)
+        say("Installer %s (the package is not installed: the device's installer is not rebuilt)", file);
+    else
+        say("ShellExecuteEx %s %s %s", utf8(info->lpVerb, 0), file, utf8(info->lpParameters, 2));
     return 1;
 }
 

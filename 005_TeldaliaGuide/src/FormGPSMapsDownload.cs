@@ -47,7 +47,7 @@ namespace Teldalia.Guide
 			get
 			{
 				if( _AppPath == "" )
-					_AppPath = Path.GetDirectoryName( Assembly.GetExecutingAssembly().GetName().CodeBase ) + "\\";
+					_AppPath = Path.GetDirectoryName( Assembly.GetExecutingAssembly().Location ) + "\\";
 				return _AppPath;
 			}
 		}
@@ -276,8 +276,8 @@ namespace Teldalia.Guide
 				System.Diagnostics.Process downloadcab = new System.Diagnostics.Process();
 				downloadcab.StartInfo.FileName = AppPath + strVarLanguage.Split(new Char[] {'/'})[4];
 				downloadcab.StartInfo.UseShellExecute = true;
-				downloadcab.Start();
-				downloadcab.WaitForExit();
+				// The package is opened by the device's shell, which installs it (Mono cannot shell-open a document).
+				Teldalia.Mobile.Shell.Execute(downloadcab.StartInfo.FileName);
 				MessageBox.Show("安裝完畢");
 			}
 			

@@ -44,8 +44,7 @@ namespace Teldalia.Mobile
 		/// </summary>
 		public static string Path()
 		{
-			// Still keeps the CodeBase form that GetName returns.
-			return System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+			return System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 		}
 
 		public IO()

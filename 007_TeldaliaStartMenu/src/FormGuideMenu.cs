@@ -273,6 +273,11 @@ namespace Teldalia.StartMenu
 				//清單大小與視窗相同
 				listView1.Size = this.ClientSize;
 
+				//匯入已安裝的地圖套件
+				string MapItems;
+				FormMapImport frmMapImport = new FormMapImport();
+				if (frmMapImport.Scan()) frmMapImport.Import(out MapItems);
+
 				//判定GUIDE檔是否存在，並搜尋其中的MNU檔
 				SearchCityName();
 

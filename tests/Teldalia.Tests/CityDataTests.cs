@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Teldalia.Guide;
+using Teldalia.Mobile;
+using Teldalia.StartMenu;
+using Xunit;
+
+namespace Teldalia.Tests
+{
+    public class CityDataTests
+    {
+        public CityDataTests() { Device.Init(); }
+
+        [Fact]
+        public void SetupCityListsTheServersCitiesAndDownloadsAPackage()
+        {
+            string repo = Path.GetFullPath(Path.Combine(Device.ProgramFolder, "..", ".."));
+            var server = new MapServer.Server(Path.Combine(repo, "stubs", "MapServer", "data"), 0);
+            server.Start();
+            // The program's fixed URL reaches the stand-in through the proxy setting.
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+            string package = Path.Combine(Device.ProgramFolder, "DemoCity_en.cab");
+            string zones = Path.Combine(Device.ProgramFolder, "IniCityMapsGPS.ini");
+            File.Delete(package);
+            try
+            {
+                FormGPSMapsDownload.strLanCurrent = "en-US";
+                var form = new FormGPSMapsDownload();
+                form.Show();
+                FormsTests.Call(form, "button_CheckUpDate_Click", form, EventArgs.Empty);
+                var cities = FormsTests.Field<ListBox>(form, "listBox_CityName");
+                Assert.Equal(new[] { "Demo City", "Harbour Town" }, cities.Items.Cast<string>());
+                Assert.Equal(new[] { "T_1Old Town", "121.40", "25.10", "121.60", "24.90", "H_1North Pier" }, File.ReadAllLines(zones).Take(6));
+
+                cities.SelectedIndex = 1;
+                Assert.Equal(new[] { "North Pier", "South Pier" }, FormsTests.Field<ListBox>(form, "listBox_ZoneName").Items.Cast<string>());
+                cities.SelectedIndex = 0;
+                Assert.Equal(new[] { "en : English", "tw : 繁體中文" }, FormsTests.Field<ListBox>(form, "listBox_Language").Items.Cast<string>());
+                FormsTests.Field<ListBox>(form, "listBox_Language").SelectedIndex = 0;
+                Assert.True(FormsTests.Field<Button>(form, "button_Download").Enabled);
+
+                Device.ClearLog();
+                Modal.Run(() => FormsTests.Call(form, "button_Download_Click", form, EventArgs.Empty),
+                    Modal.Close(DialogResult.Yes), Modal.Close(DialogResult.OK));
+                Assert.Equal("MSCF stand-in package of Demo City (English)\n", File.ReadAllText(package));
+                Assert.StartsWith("Installer " + package, Device.Lines().Single().Replace('\\', '/'));
+                form.Dispose();
+            }
+            finally
+            {
+                server.Stop();
+                File.Delete(package);
+                File.Delete(zones);
+            }
+        }
+
+        [Fact]
+        public void AnInstalledMapPackageIsMovedIntoTheProgramFolderAtStart()
+        {
+            StartMenuTests.CopySample();
+            string installed = Device.NewFolder("installed-" + Guid.NewGuid().ToString("N"));
+            string city = Path.Combine(installed, "City-Harbour");
+            Directory.CreateDirectory(city);
+            foreach (string file in Directory.GetFiles(StartMenuTests.City))
+                File.Copy(file, Path.Combine(city, Path.GetFileName(file).Replace("Demo", "Harbour")));
+            File.WriteAllText(Path.Combine(city, "HarbourName"), "Harbour Town;港城;港城");
+            Registry.SetValue(Registry.HKLM, "SOFTWARE\\Apps\\Teldalia Mobile Map Harbour", "InstallDir", installed);
+            string target = Path.Combine(Device.ProgramFolder, "City-Harbour");
+            if (Directory.Exists(target)) Directory.Delete(target, true);
+            try
+            {
+                var menu = new FormGuideMenu("Teldalia", "Teldalia", new string[] { }, false);
+                var cities = FormsTests.Field<MenuItem>(menu, "menuItemSelCityEng").MenuItems.Cast<MenuItem>().Select(m => m.Text);
+                Assert.Contains("Harbour Town", cities);
+                Assert.True(File.Exists(Path.Combine(target, "Harbour.mnu")));
+                Assert.False(Directory.Exists(installed));
+                Assert.DoesNotContain("Teldalia Mobile Map Harbour", Registry.GetSubKeys(Registry.HKLM, "SOFTWARE\\Apps"));
+                menu.GetType().GetField("_Close", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(menu, true);
+                menu.Dispose();
+            }
+            finally
+            {
+                if (Directory.Exists(target)) Directory.Delete(target, true);
+            }
+        }
+    }
+}
