@@ -306,7 +306,7 @@ namespace Teldalia.Document {
                         string sVideo = element.Text;
                         if (string.Equals(Path.GetExtension(sVideo), ".wmv", StringComparison.OrdinalIgnoreCase))
                         {
-                            System.Diagnostics.Process.Start(currentCityPath + element.Text, null);
+                            Shell.Execute(currentCityPath + element.Text);
                             break;
                         }
                     }

@@ -833,7 +833,7 @@ namespace Teldalia.Guide
                     {
                         try
                         {
-                            System.Diagnostics.Process.Start(currentCityPath + @"DataHTM\" + PAT3, null);
+                            Shell.Execute(currentCityPath + @"DataHTM\" + PAT3);
                         }
                         catch
                         {
@@ -887,7 +887,7 @@ namespace Teldalia.Guide
                 // Category 13 launches a local file; category 14 streams video in the media
                 // player.
                 case 13:
-                    System.Diagnostics.Process.Start(currentCityPath + PAT3, null);
+                    Shell.Execute(currentCityPath + PAT3);
                     break;
                 case 14:
                     Shell.CreateProcess("wmplayer.exe", "mms://media.zalrolin.example/wap/" + PAT3 + "_m.wmv", null);

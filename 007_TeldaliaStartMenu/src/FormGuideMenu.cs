@@ -1223,7 +1223,7 @@ namespace Teldalia.StartMenu
 							{
 								try
 								{
-									System.Diagnostics.Process.Start(currentCityFileNameAppPath +FileName,null);
+									Shell.Execute(currentCityFileNameAppPath +FileName);
 								}
 								catch
 								{

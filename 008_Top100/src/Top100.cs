@@ -152,7 +152,7 @@ namespace Top100
                     {
                         try
                         {
-                            System.Diagnostics.Process.Start(item.SubItems[3].Text, null);
+                            Shell.Execute(item.SubItems[3].Text);
                         }
                         catch
                         {
