@@ -20,7 +20,6 @@ namespace Teldalia.Forms
 		private static readonly string[] _Types = "int,str,int,str,str,str,str,str".Split(',');
 		private Access _Access;
 		private string _FileName = "";
-		private string _Caption = "Teldalia";
 		private string _SubCaption = "";
 		private string _Key = "";
 		private DataRow _Row = null;
@@ -48,7 +47,6 @@ namespace Teldalia.Forms
 
 		public FormMemo(string Caption, string SubCaption)
 		{
-			_Caption = Caption;
 			_SubCaption = SubCaption;
 			InitializeComponent();
 			this.Text = Caption + ": " + SubCaption;

@@ -273,11 +273,8 @@ namespace Teldalia.Guide
 				Cursor.Current = Cursors.Default;
 				Cursor.Hide();
 				
-				System.Diagnostics.Process downloadcab = new System.Diagnostics.Process();
-				downloadcab.StartInfo.FileName = AppPath + strVarLanguage.Split(new Char[] {'/'})[4];
-				downloadcab.StartInfo.UseShellExecute = true;
 				// The package is opened by the device's shell, which installs it (Mono cannot shell-open a document).
-				Teldalia.Mobile.Shell.Execute(downloadcab.StartInfo.FileName);
+				Teldalia.Mobile.Shell.Execute(AppPath + strVarLanguage.Split(new Char[] {'/'})[4]);
 				MessageBox.Show("安裝完畢");
 			}
 			

@@ -41,7 +41,6 @@ namespace Teldalia.Guide
         private string _FindWhat = "";
 
         private bool _IsFilter = false;
-        private bool _IsPopup = false;
 
         private int _MoveStep = 5;
         private float _Zoom = 1.0f;
@@ -204,17 +203,6 @@ namespace Teldalia.Guide
                 if (IsSeek || IsLocate) GuideMap.Extract(G, _Zoom, _ShowAddress);
                 IsLocate = false;
             }
-
-            if (_IsPopup)
-            {
-                // The centre of the invalidated area stands in for the point where the context
-                // menu was opened; New Site uses it.
-                _ClickPoint = new Point(e.ClipRectangle.X + (e.ClipRectangle.Width / 2),
-                                        e.ClipRectangle.Y + (e.ClipRectangle.Height / 2));
-
-                _IsPopup = false;
-            }
-
 
             //GPS Tracking, FormMap is Open
             if (FormGPSOrientation.intGPSTrackEnable == 2 && boolEnableCheckGPSInMap)

@@ -25,8 +25,6 @@ namespace GpsToolsNET
 
     public class NmeaSentence
     {
-        internal readonly string[] Fields;
-        internal NmeaSentence(string[] fields) { Fields = fields; }
     }
 
     public class ComStatus
@@ -161,7 +159,7 @@ namespace GpsToolsNET
         {
             string[] f = Check(line);
             if (f == null) return;
-            NmeaSentence sentence = new NmeaSentence(f);
+            NmeaSentence sentence = new NmeaSentence();
             if (!_Valid)
             {
                 _Valid = true;

@@ -77,8 +77,7 @@ namespace Teldalia.Tests
                 Assert.True(File.Exists(Path.Combine(target, "Harbour.mnu")));
                 Assert.False(Directory.Exists(installed));
                 Assert.DoesNotContain("Teldalia Mobile Map Harbour", Registry.GetSubKeys(Registry.HKLM, "SOFTWARE\\Apps"));
-                menu.GetType().GetField("_Close", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(menu, true);
-                menu.Dispose();
+                StartMenuTests.Quit(menu);
             }
             finally
             {

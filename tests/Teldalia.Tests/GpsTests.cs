@@ -100,8 +100,7 @@ namespace Teldalia.Tests
             finally
             {
                 FormGPSOrientation.intGPSTrackEnable = 0;
-                menu.GetType().GetField("_Close", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(menu, true);
-                menu.Dispose();
+                StartMenuTests.Quit(menu);
             }
         }
     }

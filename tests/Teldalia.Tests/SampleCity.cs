@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
 
@@ -14,11 +13,7 @@ namespace Teldalia.Tests
 
         public static void Picture(string path, int w, int h, Color color)
         {
-            using (var bmp = new Bitmap(w, h))
-            {
-                using (var g = Graphics.FromImage(bmp)) g.Clear(color);
-                bmp.Save(path, ImageFormat.Png);
-            }
+            File.WriteAllBytes(path, Documents.Picture(w, h, color));
         }
 
         /// <summary>Writes T_1.Map, T_1.M4F, Category.CTG, Category.img and BG.png into the folder; returns the map file.</summary>

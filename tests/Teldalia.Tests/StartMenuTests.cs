@@ -45,6 +45,12 @@ namespace Teldalia.Tests
 
         public void Dispose()
         {
+            Quit(menu);
+        }
+
+        /// <summary>Ends the start menu without its exit question.</summary>
+        internal static void Quit(FormGuideMenu menu)
+        {
             menu.GetType().GetField("_Close", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(menu, true);
             menu.Close();
             menu.Dispose();
