@@ -722,6 +722,7 @@ namespace Teldalia.DEMO
             // menuItemExit
             // 
             this.menuItemExit.Text = "Exit";
+            this.menuItemExit.Click += new System.EventHandler(this.menuItemExit_Click);
             // 
             // timer1
             // 
@@ -928,6 +929,11 @@ namespace Teldalia.DEMO
             listView.Focus();
             this.Controls.Remove (toolBar);
             this.Menu = mainMenuList ;
+        }
+
+        private void menuItemExit_Click(object sender, System.EventArgs e)
+        {
+            this.Close();
         }
 
         private void menuItem1_Click(object sender, System.EventArgs e)

@@ -24,6 +24,7 @@ namespace Teldalia.Document {
 		private string _Wave = "";
 		private bool OnWorking = false;
 		private bool IsClosed = false;
+		private bool _IsMouseDown = false;
 
 		private System.Drawing.Image _EOF = null;
 		private System.Drawing.Image _BOF = null;
@@ -150,12 +151,22 @@ namespace Teldalia.Document {
 			base.OnPaint (e);
 		}
 		
+		protected override void OnHandleCreated(EventArgs e) {
+			// The window is made again each time the viewer is shown: draw into the new one.
+			_Graphics = this.CreateGraphics();
+			base.OnHandleCreated (e);
+		}
+
 		protected override void OnMouseDown(MouseEventArgs e) {
+			_IsMouseDown = true;
 			_Mouse.SetMouseDown(e.X, e.Y);
 			base.OnMouseDown (e);
 		}
 		
 		protected override void OnMouseUp(MouseEventArgs e) {
+			// A release whose press was not on this form (the tap that opened it) turns no page.
+			if (!_IsMouseDown) return;
+			_IsMouseDown = false;
 			_Mouse.SetMouseUp(e.X, e.Y);
 			if (_Mouse.IsDown) {
 				Sub_PageDown();
@@ -229,10 +240,6 @@ namespace Teldalia.Document {
 				if (System.IO.File.Exists(FileName)) {
 					_FileName = FileName;
 					_Reader.Open(FileName);
-					if (IsPacketPC) {
-						toolBar.Buttons[0].Visible = (_Reader.PageCount > 1);
-						toolBar.Buttons[1].Visible = false;
-					}
 					this.Text = caption = _Caption + " : " + Path.GetFileNameWithoutExtension(FileName);
 				} else {
 					_FileName = "";
@@ -241,6 +248,10 @@ namespace Teldalia.Document {
 			}
 			_StartPage = Paging;
 			_Reader.Page(Paging);
+			if (IsPacketPC) {
+				toolBar.Buttons[0].Visible = (Paging < _Reader.PageCount - 1);
+				toolBar.Buttons[1].Visible = (Paging > 0);
+			}
 		}
 
 		public void Open(string FileName) {
@@ -275,7 +286,8 @@ namespace Teldalia.Document {
 
 		private void Reader_Draw(Page page) {
 			_Drawing = page.Drawing;
-			_Graphics.DrawImage(page.Drawing, this.ClientRectangle, 0, 0, page.Width, page.Height, GraphicsUnit.Pixel,_ImgAttr);
+			// A hidden viewer's window may be gone: OnPaint draws the page when it is shown.
+			if (this.Visible) _Graphics.DrawImage(page.Drawing, this.ClientRectangle, 0, 0, page.Width, page.Height, GraphicsUnit.Pixel,_ImgAttr);
 			Sub_RefreshMail(page.EMail);
 			Sub_RefreshURL(page.URL);
 			Sub_RefreshPhone(page.PhoneNumber);

@@ -96,9 +96,12 @@ namespace Teldalia.Tests
                     FormsTests.Call(swc, "Form1_MouseDown", swc, e);
                     FormsTests.Call(swc, "Form1_MouseUp", swc, e);
                 }
-                // The first lift after opening a card is ignored; closing a card goes back to the list, closing again ends the screen.
+                // The first lift after opening a card is ignored; closing a card goes back to the list, whose Exit ends the screen.
                 swc.DialogResult = DialogResult.OK;
-            }), Modal.Close(DialogResult.OK));
+            }), Modal.On<FormSWC>(swc =>
+            {
+                FormsTests.Field<MenuItem>(swc, "menuItemExit").PerformClick();
+            }));
             Assert.Equal(new[] { "Alex", "Betty" }, cards);
             Assert.Equal(new[] { "PhoneMakeCall 0223456789 (prompt before calling)", "CreateProcess tmail.exe -to \"alex@demo.example\"" }, Device.Lines());
         }

@@ -59,6 +59,51 @@ namespace Teldalia.Tests
             Invoke(form, "OnMouseUp", new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, x, y + dy, 0));
         }
 
+        /// <summary>The colour on screen at a point of the form's client area.</summary>
+        static Color Screen(System.Windows.Forms.Form form, int x, int y)
+        {
+            System.Windows.Forms.Application.DoEvents();
+            using (var shot = new Bitmap(1, 1))
+            {
+                using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(form.PointToScreen(new Point(x, y)), Point.Empty, new Size(1, 1));
+                return shot.GetPixel(0, 0);
+            }
+        }
+
+        [Fact]
+        public void ViewerShownAgainDrawsItsPage()
+        {
+            string file = new Documents().Page("one", Documents.Element("pic", 2, 0, 0, 200, 200))
+                .Image("pic", Documents.Picture(200, 200, Color.Red)).Save(Path.Combine(Device.NewFolder("shown"), "Red.mff"));
+            FormBrowser form = new FormBrowser("Guide", "");
+            var seen = new System.Collections.Generic.List<int>();
+            for (int i = 0; i < 2; i++)
+            {
+                form.Open(file, 0);
+                Modal.Run(() => form.ShowDialog(), shown => { seen.Add(Screen(shown, 50, 80).ToArgb()); shown.DialogResult = System.Windows.Forms.DialogResult.OK; });
+            }
+            Assert.Equal(new[] { Color.Red.ToArgb(), Color.Red.ToArgb() }, seen);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void ViewerOpenedAtALaterPageSetsItsButtonsAndALoneReleaseTurnsNoPage()
+        {
+            string file = new Documents().Page("one", Documents.Element("1", 1, 0, 0, 10, 10)).Page("two", Documents.Element("2", 1, 0, 0, 10, 10))
+                .Page("three", Documents.Element("3", 1, 0, 0, 10, 10)).Save(Path.Combine(Device.NewFolder("later"), "Three.mff"));
+            FormBrowser form = new FormBrowser("Guide", "");
+            var toolBar = FormsTests.Field<System.Windows.Forms.ToolBar>(form, "toolBar");
+            form.Open(file, 2);
+            Assert.False(toolBar.Buttons[0].Visible);
+            Assert.True(toolBar.Buttons[1].Visible);
+
+            // The release of the tap that opened the viewer (a map callout's document button).
+            form.Open(file, 0);
+            Invoke(form, "OnMouseUp", new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 100, 120, 0));
+            Assert.Equal(0, FormsTests.Field<Reader>(form, "_Reader").CurrentPageIndex);
+            form.Dispose();
+        }
+
         [Fact]
         public void ViewerPagesActsOnElementsAndGoesBackBeforeClosing()
         {

@@ -15,7 +15,7 @@ namespace Teldalia.Tests
         {
             var queue = new Queue<Action<Form>>(answers);
             var timer = new Timer { Interval = 30 };
-            int wait = 0;
+            int wait = 0, idle = 0;
             Exception failure = null;
             timer.Tick += delegate
             {
@@ -24,6 +24,8 @@ namespace Teldalia.Tests
                 Form top = null;
                 foreach (Form form in Application.OpenForms)
                     if (form.Visible && form.Modal) top = form;
+                // A dialog left open with no answer for it would hold the test for good: it fails instead.
+                if (top != null && queue.Count == 0 && ++idle == 100) { failure = new Exception(top.GetType().Name + " stayed open"); top.DialogResult = DialogResult.Cancel; }
                 if (top == null || queue.Count == 0) return;
                 wait = 3;
                 try { queue.Dequeue()(top); }
