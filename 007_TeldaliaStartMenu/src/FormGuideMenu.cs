@@ -1335,6 +1335,8 @@ namespace Teldalia.StartMenu
 			{
 				frmMapIDX = new Teldalia.Guide.FormMapIndex();
 			}
+			// Shown on activation; Mono raises no Activated here, so the title is set as well.
+			frmMapIDX.Text = frmMapIDX.caption = Caption;
 
 			//宣告字串
 			string strValue = "";
@@ -1367,6 +1369,8 @@ namespace Teldalia.StartMenu
 		/// </summary>
 		private void Sub_StartUp()
 		{
+			// Only the first tap on the start picture starts up; on Mono later releases can reach the form.
+			if (listView1.Visible) return;
 			string strCityName;
 			//啟始畫面釋放
 			_StartLogo.Dispose();	
@@ -1669,7 +1673,9 @@ namespace Teldalia.StartMenu
 					_Category.Add(EDC);
 					idxArray.Add(Index);
 				
-					Legend.Read(System.IO.Path.Combine(currentCityFileNameAppPath, System.IO.Path.ChangeExtension(currentCityName, ".img")), new System.Drawing.Size(16, 16));
+					string LegendFile = System.IO.Path.Combine(currentCityFileNameAppPath, System.IO.Path.ChangeExtension(currentCityName, ".img"));
+					// A city with no map has no legend strip: its legend stays empty.
+					if (File.Exists(LegendFile)) Legend.Read(LegendFile, new System.Drawing.Size(16, 16));
 					for(int k = 0; k < Legend.ImagesW.Length; k++)
 					{
 						imgArray.Add(Legend.ImagesW[k]);
@@ -2877,6 +2883,8 @@ namespace Teldalia.StartMenu
 			}
 			OnWorking = false;
 			FormMap.frmGPSOrientation.ShowDialog();
+			// On Mono the list does not get the focus back: mark the zone as its focus would.
+			listView1_GotFocus(listView1, EventArgs.Empty);
 		}
 
 		private void menuItemSetupCityEng_Click(object sender, System.EventArgs e)

@@ -58,12 +58,14 @@ namespace Teldalia.Tests
             FormsTests.Call(menu, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
             try
             {
-                // Tools > GPS Orientation reads the city's zones.
-                Modal.Run(() => FormsTests.Call(menu, "menuItemGPSOrientationEng_Click", menu, EventArgs.Empty), Modal.Close(DialogResult.OK));
-                FormGPSOrientation.intGPSTrackEnable = 2;
-                FormGPSOrientation.floatLatitudeValue = 25.033;
-                FormGPSOrientation.floatLongitudeValue = 121.5654;
-                FormsTests.Call(menu, "Sub_GetCurrentGPSCityZone");
+                // Tools > GPS Orientation reads the city's zones; the receiver, started there, is inside zone T.
+                Modal.Run(() => FormsTests.Call(menu, "menuItemGPSOrientationEng_Click", menu, EventArgs.Empty), form =>
+                {
+                    FormGPSOrientation.intGPSTrackEnable = 2;
+                    FormGPSOrientation.floatLatitudeValue = 25.033;
+                    FormGPSOrientation.floatLongitudeValue = 121.5654;
+                    form.DialogResult = DialogResult.OK;
+                });
                 var list = FormsTests.Field<ListView>(menu, "listView1");
                 Assert.Equal(Color.Red, list.Items[0].ForeColor);
 

@@ -66,5 +66,22 @@ namespace Teldalia.Tests
                 "Notes", "Article", "Page", "Guide Book", "Map Index", "More" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
             Assert.Equal("Demo City", FormsTests.Field<MenuItem>(menu, "menuItemSelCityEng").MenuItems[0].Text);
         }
+
+        [Fact]
+        public void AKeyReleasedLaterKeepsTheChosenLanguage()
+        {
+            FormsTests.Call(menu, "menuItemCHTT_Click", menu, EventArgs.Empty);
+            FormsTests.Call(menu, "OnKeyUp", new KeyEventArgs(Keys.Return));
+            Assert.Same(FormsTests.Field<MainMenu>(menu, "mainMenuCht"), menu.Menu);
+        }
+
+        [Fact]
+        public void CityWithoutALegendStripListsItsCatalog()
+        {
+            File.Delete(Path.Combine(City, "Demo.img"));
+            List.Items.Clear();
+            FormsTests.Call(menu, "SearchCityMnu");
+            Assert.Equal(12, List.Items.Count);
+        }
     }
 }
