@@ -350,6 +350,8 @@ namespace Teldalia.Guide
 						for (int k=0;k<5;k++)
 						{
 							strVarDataTmep = NetCityDataArray[i*3+2].ToString().Split(new Char[] {';'})[j].Split(new Char[] {','})[k];
+							// A zone ("H_1North Pier") is kept under its map's key ("H"), the name a map seeks.
+							if (k == 0) strVarDataTmep = strVarDataTmep.Split('_')[0];
 							sw.WriteLine(strVarDataTmep);
 						}
 					}

@@ -1324,9 +1324,9 @@ namespace Teldalia.Guide
             DataRow DR = GuideMap.NewRow();
 
             // The new site is placed at the point where the context menu opened, converted to map
-            // coordinates through the scroll position.
-            DR[1] = _ClickPoint.X + GuideMap.Position.X;
-            DR[2] = _ClickPoint.Y + GuideMap.Position.Y;
+            // coordinates through the scroll position and the zoom, as a tap is in OnMouseUp.
+            DR[1] = Convert.ToInt32((_ClickPoint.X + GuideMap.Position.X) / _Zoom);
+            DR[2] = Convert.ToInt32((_ClickPoint.Y + GuideMap.Position.Y) / _Zoom);
             DR[5] = 0;
             DR[8] = Category.ImageIndex[0];
             DR[6] = "我的地點";
@@ -2394,6 +2394,7 @@ namespace Teldalia.Guide
             // imageList1
             // 
             this.imageList1.ImageSize = new System.Drawing.Size(25, 25);
+            this.imageList1.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
             // 
             // notification_FormMap
             // 

@@ -120,9 +120,8 @@ namespace Teldalia.StartMenu
                 _MapDataPath[i] = string.Format(@"{0}\{1}", _subkey, _MapDatas[i]);
                 _Path = (string)Registry.GetValue(Registry.HKLM, _MapDataPath[i], "InstallDir", "");
 
-                if (_Path == "") continue;
-
-                if (Directory.Exists(_Path)==false) continue;
+                // A package without its folder is skipped: its slot is emptied, so no folder of it is deleted.
+                if (_Path == "" || Directory.Exists(_Path)==false) { _MapDatas[i] = null; continue; }
 
                 string[] _MenuFiles = Directory.GetFiles(_Path, @"*.mnu");
 
@@ -147,7 +146,7 @@ namespace Teldalia.StartMenu
 
                 // Directory.Delete is non-recursive here; it relies on Sub_CopyFiles having
                 // emptied the folder.
-                Directory.Delete(_MapDatas[i]);
+                if (_MapDatas[i] != null) Directory.Delete(_MapDatas[i]);
             }
 
             this.Close();

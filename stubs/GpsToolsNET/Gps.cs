@@ -130,7 +130,7 @@ namespace GpsToolsNET
             {
                 StreamReader reader = new StreamReader(stream);
                 string line;
-                while (_Port == stream && (line = reader.ReadLine()) != null)
+                while ((line = reader.ReadLine()) != null && _Port == stream)
                     Parse(line.Trim(), port);
             }
             catch (Exception) { }
@@ -138,9 +138,11 @@ namespace GpsToolsNET
 
         private void Raise(Action action)
         {
+            // Once the port is closed (Stop) nothing is reported, also what was queued before.
+            Action raise = () => { if (_Port != null) action(); };
             Control parent = Parent;
-            if (parent != null && parent.IsHandleCreated) parent.BeginInvoke(action);
-            else action();
+            if (parent != null && parent.IsHandleCreated) parent.BeginInvoke(raise);
+            else raise();
         }
 
         /// <summary>A sentence "$...*hh" whose checksum fits; null otherwise.</summary>

@@ -32,7 +32,8 @@ namespace Teldalia.Tests
                 FormsTests.Call(form, "button_CheckUpDate_Click", form, EventArgs.Empty);
                 var cities = FormsTests.Field<ListBox>(form, "listBox_CityName");
                 Assert.Equal(new[] { "Demo City", "Harbour Town" }, cities.Items.Cast<string>());
-                Assert.Equal(new[] { "T_1Old Town", "121.40", "25.10", "121.60", "24.90", "H_1North Pier" }, File.ReadAllLines(zones).Take(6));
+                // Each zone is written under its map's key ("T" for T_1.Map), the name a map seeks.
+                Assert.Equal(new[] { "T", "121.40", "25.10", "121.60", "24.90", "N" }, File.ReadAllLines(zones).Take(6));
 
                 cities.SelectedIndex = 1;
                 Assert.Equal(new[] { "North Pier", "South Pier" }, FormsTests.Field<ListBox>(form, "listBox_ZoneName").Items.Cast<string>());
@@ -57,7 +58,7 @@ namespace Teldalia.Tests
         }
 
         [Fact]
-        public void AnInstalledMapPackageIsMovedIntoTheProgramFolderAtStart()
+        public void AnInstalledMapPackageIsMovedIntoTheProgramFolderAtStartAndOneWithoutItsFolderIsSkipped()
         {
             StartMenuTests.CopySample();
             string installed = Device.NewFolder("installed-" + Guid.NewGuid().ToString("N"));
@@ -67,6 +68,8 @@ namespace Teldalia.Tests
                 File.Copy(file, Path.Combine(city, Path.GetFileName(file).Replace("Demo", "Harbour")));
             File.WriteAllText(Path.Combine(city, "HarbourName"), "Harbour Town;港城;港城");
             Registry.SetValue(Registry.HKLM, "SOFTWARE\\Apps\\Teldalia Mobile Map Harbour", "InstallDir", installed);
+            // A package registered earlier whose folder is gone is skipped.
+            Registry.SetValue(Registry.HKLM, "SOFTWARE\\Apps\\Teldalia Mobile Map Gone", "InstallDir", Path.Combine(installed, "gone"));
             string target = Path.Combine(Device.ProgramFolder, "City-Harbour");
             if (Directory.Exists(target)) Directory.Delete(target, true);
             try

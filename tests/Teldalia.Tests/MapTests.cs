@@ -124,8 +124,9 @@ namespace Teldalia.Tests
         }
 
         [Fact]
-        public void PressAndHoldAddsANewSiteAtThePressedPoint()
+        public void PressAndHoldAddsANewSiteAtThePressedPointAtAnyZoom()
         {
+            FormsTests.Call(form, "menuItemZoom_Click", form, EventArgs.Empty);
             Point at = map.Position;
             Mouse(form, "OnMouseDown", 50, 60, MouseButtons.Right);
             FormsTests.Call(form, "contextMenu_Popup", form, EventArgs.Empty);
@@ -136,7 +137,8 @@ namespace Teldalia.Tests
                     site.DialogResult = DialogResult.OK;
                 }));
             string[] added = File.ReadAllLines(Path.Combine(folder, "T_1.M4F")).Last().Split('\t');
-            Assert.Equal(new string[] { "4", (50 + at.X).ToString(), (60 + at.Y).ToString(), "16", "16" }, added.Take(5));
+            // At zoom 0.75 the pressed screen point is map point (screen + scroll) / 0.75.
+            Assert.Equal(new string[] { "4", Convert.ToInt32((50 + at.X) / 0.75f).ToString(), Convert.ToInt32((60 + at.Y) / 0.75f).ToString(), "16", "16" }, added.Take(5));
             Assert.Equal("Bakery", added[6]);
         }
     }
