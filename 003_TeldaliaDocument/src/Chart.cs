@@ -67,19 +67,18 @@ namespace Teldalia.Document
 				switch(Type)
 				{
 					case ChartType.Binary:
-						using(MemoryStream MS = new MemoryStream( (byte[])Data))
+						// The bitmap reads its stream for as long as it lives, so the stream stays
+						// open with it.
+						MemoryStream MS = new MemoryStream( (byte[])Data);
+						try
 						{
-							try
-							{
-								img = new Bitmap(MS);
-								MS.Close();
-							}
-							catch 
-							{
-								// Bytes that cannot be decoded give a blank 240x268 bitmap instead
-								// of throwing.
-								img = new Bitmap(240, 268);
-							}
+							img = new Bitmap(MS);
+						}
+						catch 
+						{
+							// Bytes that cannot be decoded give a blank 240x268 bitmap instead
+							// of throwing.
+							img = new Bitmap(240, 268);
 						}
 						break;
 

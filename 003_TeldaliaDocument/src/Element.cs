@@ -152,7 +152,7 @@ namespace Teldalia.Document
 				if(Value[iFont] != "")
 				{
 					string[] vv = Value[iFont].Split(',');
-					Font = new Font(vv[0], Convert.ToInt32(vv[1]), (FontStyle)Convert.ToInt32(vv[2]));
+					Font = new Font(vv[0], Convert.ToSingle(vv[1]), (FontStyle)Convert.ToInt32(vv[2]));
 				}
 				else	Font				= new Font("", 9, FontStyle.Regular); 
 
@@ -198,12 +198,11 @@ namespace Teldalia.Document
 		#endregion
 
 		/// <summary>
-		/// Borrows the unique part of a temp file name as a key. Each call creates an empty temp
-		/// file on disk.
+		/// Borrows a random file name as a key; no file is created.
 		/// </summary>
 		public string NewKey()
 		{
-			return Path.GetFileNameWithoutExtension( Path.GetTempFileName() ).Replace("tmp", "");
+			return Path.GetFileNameWithoutExtension( Path.GetRandomFileName() ).Replace("tmp", "");
 		}//public string ElementKey()
 
 		/// <summary>
@@ -512,19 +511,16 @@ namespace Teldalia.Document
 			{
 				Index[i] = List.Add(Values[i]);
 			}
-			OnUpdate( Index );
-
 			_Ignore = false;
+			OnUpdate( Index );
 		}//public void AddRange(Element[] Values)
 
 		public void AddRange(string Values)
 		{
 			_Ignore = true;
 
-			// The array is sized by character count rather than line count, so it is always at
-			// least as long as the lines; unused slots stay 0.
-			int[] Index = new int[Values.Length];
 			string[] arr =  Values.Split('\n');
+			int[] Index = new int[arr.Length];
 			for(int i = 0; i < arr.Length; i++)
 			{
 				// TrimEnd with an empty array removes trailing whitespace, which drops the '\r'
@@ -532,8 +528,8 @@ namespace Teldalia.Document
 				Index[i] = Add( arr[i].TrimEnd(new char[] {}).Split('\t') ); 
 			}
 
-			OnUpdate( Index );
 			_Ignore = false;
+			OnUpdate( Index );
 		}//public void AddRange(Element[] Values)
 
 		public void Insert(int index, Element element)

@@ -91,8 +91,8 @@ namespace Teldalia.Document {
 			_SubCaption = SubCaption;
 			this.Text = caption = Caption + ": " + SubCaption;
 			if (System.IO.File.Exists(SubCaption)) {
-				_FileName = SubCaption;
 				Open(SubCaption);
+				_FileName = SubCaption;
 			} 
 		}
 
@@ -174,8 +174,10 @@ namespace Teldalia.Document {
 				Sub_PageUp();
 			} else if (_Reader.PageCount > 0) {
 				_Reader.OnClick(e.X , e.Y);
+				if (IsPacketPC) {
                 toolBar.Buttons[0].Visible = true;
                 toolBar.Buttons[1].Visible = true;
+				}
 			} 
 			base.OnMouseUp (e);
 		}
@@ -408,6 +410,7 @@ namespace Teldalia.Document {
 			progressBar.Visible = false;
 			if (MessageBox.Show("Had received [" + FileName + "], open it now ? ", Sender, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes) {
 				this.Text = caption = _Caption + " : " + Path.GetFileNameWithoutExtension(FileName);
+				Open(FileName);
 			}
 		}
 		

@@ -93,8 +93,9 @@ namespace Teldalia.Document
                 set
                 {
                     _Invalidate = value;
-                    // After this setter, Elements.Ignore is always the opposite of Invalidate.
-                    Elements.Ignore = !value;
+                    // While Invalidate is set, element updates are held back; once it is cleared
+                    // they redraw the page again.
+                    Elements.Ignore = value;
                 }
             }
             
@@ -627,7 +628,8 @@ namespace Teldalia.Document
             /// </summary>
             public int Click(int X, int Y)
             {
-                for (int i = 0; (i < _ClickRectangles.Length); i++)
+                // Front to back, so the topmost (last drawn) element under the point wins.
+                for (int i = (_ClickRectangles.Length - 1); (i > -1); i--)
                 {
                     if (_ClickRectangles[i].Contains(X, Y))
                     {
@@ -789,6 +791,8 @@ namespace Teldalia.Document
                                             _Graphics.DrawImage(_drawing, TempRectangle, 0, 0, TempRectangle.Width, TempRectangle.Height, System.Drawing.GraphicsUnit.Pixel, _ImgAttr);
                                             break;
                                     }
+                                    // A picture read from its file belongs to this draw alone.
+                                    if (System.IO.File.Exists(Elements[i].Text)) _drawing.Dispose();
                                     break;
                                 default:
                                     // Text is drawn only where the click rectangle is non-empty,

@@ -66,7 +66,8 @@ namespace Teldalia.Document
 			_FileName = FileName;
 			_Pages.Clear();
 
-			FileStream FS = new FileStream(FileName, FileMode.Open, FileAccess.Read);
+			// The file is read whole, so no handle stays open when a malformed record throws.
+			MemoryStream FS = new MemoryStream(File.ReadAllBytes(FileName));
 			BinaryReader BR = new BinaryReader(FS);
 
 			Page	page = new Page("");
@@ -172,12 +173,10 @@ namespace Teldalia.Document
 			get { return _CurrentPageIndex; }
 			set 
 			{ 
-				// The field is set before the check, so a rejected index is still stored when the
-				// exception is thrown.
-				_CurrentPageIndex = value;
-
-				if(_CurrentPageIndex > -1 && _CurrentPageIndex < _Pages.Count)
+				// A rejected index is not stored: the current page stays as it was.
+				if(value > -1 && value < _Pages.Count)
 				{
+					_CurrentPageIndex = value;
 					OnDraw(_Pages[_CurrentPageIndex]);
 				}
 				else

@@ -18,8 +18,8 @@ namespace Teldalia.Document
             
             IsVertical = 8,
             
-            IsSelected = 22,
+            IsSelected = 16,
             
-            IsLocked = 50,
+            IsLocked = 32,
         }
     }

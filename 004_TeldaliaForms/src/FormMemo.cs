@@ -123,6 +123,7 @@ namespace Teldalia.Forms
 		{
 			_FileName = FileName;
 			_Access = new Access(_Fields, _Types);
+			_Access.AutoSave = true;
 			_Access.Open(FileName);
 			// Rows keep their text escaped, as the file holds it, so that every save writes one
 			// line per note.

@@ -153,6 +153,7 @@ namespace Teldalia.Guide
 			_Title = Path.GetFileNameWithoutExtension(MapFile.Replace('\\', '/'));
 			_MapPath = MapFile.Substring(0, MapFile.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 			_Sites = new Access(Fields.Split(','), Types.Split(','), Path.ChangeExtension(MapFile, ".M4F"));
+			_Sites.AutoSave = true;
 			_Favorites = new Index(Path.ChangeExtension(MapFile, ".FAV"));
 
 			_MapImage = Sub_ReadImage(MapFile);

@@ -91,9 +91,9 @@ namespace Teldalia.Mobile
 
 		~Access()
 		{
-			// The finalizer can run after the table or file is gone, so an exception thrown here
-			// would surface on the finalizer thread.
-			if (AutoSave) Save();
+			// The finalizer can run after the table or file is gone; an exception thrown here would
+			// end the process from the finalizer thread, so a failed save is dropped.
+			try { if (AutoSave) Save(); } catch { }
 		}
 
 		/// <summary>
@@ -280,10 +280,8 @@ namespace Teldalia.Mobile
 			for (int i= 0;i< FileNames.Length; i++)
 			{
 				if (!File.Exists(FileNames[i])) continue;
-				// File names are appended with a tab after each one and are never reset here.
-				// After this call _FileName is no longer one path, and a plain Save would write to
-				// that joined string.
-				_FileName += FileNames[i]+"\t";
+				// _FileName is the last file loaded.
+				_FileName = FileNames[i];
 				Read(FileNames[i]);				
 			}
 			_OpenWay = 2;
@@ -390,14 +388,14 @@ namespace Teldalia.Mobile
 			// Builds one placeholder per column, joined by the separator, with CRLF after the
 			// last. For example, three columns with a tab give "{0}\t{1}\t{2}\r\n".
 			Format = Format+"{" + (this._DT.Columns.Count - 1).ToString() + "}" + "\r\n";
-			// Cells are written with plain formatting and are not escaped, so a separator or line
-			// break inside a value splits the record when it is read back.
+			// String cells are escaped as Read unescapes them, so a tab or line break inside a value
+			// stays in its record.
 			if (OnlyResult)
 				for (int i = 0;i< this._Result.Length;i++) 
-					Str += string.Format(Format,_Result[i].ItemArray);
+					Str += string.Format(Format,Escape(_Result[i].ItemArray));
 			else
 				for (int i = 0;i< this._DT.Rows.Count;i++) 
-					Str+= string.Format(Format, _DT.Rows[i].ItemArray);
+					Str+= string.Format(Format, Escape(_DT.Rows[i].ItemArray));
 			
 			// The false argument truncates the file, so the text built above fully replaces it.
 			StreamWriter SW = new StreamWriter(FileName, false, _Encoding);
@@ -405,6 +403,14 @@ namespace Teldalia.Mobile
 			SW.Close();
 		}
 
+
+		private static object[] Escape(object[] Items)
+		{
+			for (int i = 0; i < Items.Length; i++)
+				if (Items[i] is string)
+					Items[i] = ((string)Items[i]).Replace("\t", "&#09;").Replace("\r", "&#0A;").Replace("\n", "&#0D;");
+			return Items;
+		}
 
 		/// <summary>
 		/// 將全部資料儲存為指定檔名
@@ -506,8 +512,7 @@ namespace Teldalia.Mobile
 			// NewID advances only after Rows.Add succeeds, so a rejected duplicate key leaves the
 			// counter unchanged.
 			Increase();
-			// Every Add writes the whole file, whatever AutoSave is set to.
-			Save();
+			if (AutoSave) Save();
 		}
 
 		/// <summary>
@@ -525,7 +530,7 @@ namespace Teldalia.Mobile
 			Data.AcceptChanges();
 			
 			Increase();
-			Save();
+			if (AutoSave) Save();
 		}
 
 
@@ -534,9 +539,9 @@ namespace Teldalia.Mobile
 		/// </summary>
 		public void Remove(DataRow Row)
 		{
-			// Remove and RemoveAt also rewrite the whole file on every call.
+			// Remove and RemoveAt also rewrite the whole file when AutoSave is set.
 			_DT.Rows.Remove(Row);
-			Save();
+			if (AutoSave) Save();
 		}
 
 		/// <summary>
@@ -546,7 +551,7 @@ namespace Teldalia.Mobile
 		public void RemoveAt(int Index)
 		{
 			_DT.Rows.RemoveAt(Index);
-			Save();
+			if (AutoSave) Save();
 		}
 
 		/// <summary>

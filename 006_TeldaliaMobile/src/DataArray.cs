@@ -40,17 +40,10 @@ namespace Teldalia.Mobile
 			InitializeArray(0);
 		}
 		
-		/// <summary>
-		/// This overload never calls InitializeArray, so _Index and _Sort stay null. Count,
-		/// GetValue and Sort then throw until a SetValue overload that reinitializes is called.
-		/// </summary>
 		public DataArray(string[] One, string[] Two, string[] Three, int[] Images)
 		{
 			if (Dir.Alishan(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase))  throw new Exception();
-			_ONE = One;
-			_TWO = Two;
-			_THREE = Three;
-			_ImageIndexs = Images;
+			SetValue(One, Two, Three, Images);
 		}
 
 		#region 屬性
@@ -113,7 +106,6 @@ namespace Teldalia.Mobile
 		/// </summary>
 		public int Count
 		{
-			// Count follows _Index, so after the array-based SetValue it reports the older length.
 			get{return _Index.Length;}
 		}
 		#endregion 屬性
@@ -170,8 +162,8 @@ namespace Teldalia.Mobile
 
 			for (int i = 0; i < Array.Length; i ++)
 			{
-				// A null entry, left by a skipped field or line, throws here.
-				if (Array[i].ToLower().StartsWith(SearchKey))
+				// A null entry, left by a skipped field or line, matches nothing.
+				if (Array[i] != null && Array[i].ToLower().StartsWith(SearchKey))
 				{
 					Result = i;
 					break;
@@ -213,7 +205,7 @@ namespace Teldalia.Mobile
 			// nothing.
 			for (int i = 0; i < Array.Length; i ++)
 			{
-				if (Array[i].ToLower() == SearchKey)
+				if (Array[i] != null && Array[i].ToLower() == SearchKey)
 				{
 					Result = i;
 					break;
@@ -282,12 +274,16 @@ namespace Teldalia.Mobile
 		/// <param name="Images">顯示的陣列</param>
 		public void SetValue(string[] One, string[] Two, string[] Three, int[] Images)
 		{
-			// Stores the caller's arrays by reference, without resizing _Index or _Sort. Count and
-			// Sort then keep the old length until a reinitializing overload runs.
+			// Stores the caller's arrays by reference; _Index and _Sort take their length, in the
+			// natural order.
 			_ONE = One;
 			_TWO = Two;
 			_THREE = Three;
 			_ImageIndexs = Images;
+			_Sort = new string[One.Length];
+			_Index = new int[One.Length];
+			for(int i = 0; i < One.Length; i ++)
+				_Index[i] = i;
 		}
 
 
@@ -398,8 +394,8 @@ namespace Teldalia.Mobile
 			// Trims first, so a trailing newline does not add an empty last line. Carriage returns
 			// are removed so that CRLF and LF files split the same way.
 			string[] Array = SR.ReadToEnd().Trim().Replace("\r","").Split('\n');
-			SetValue(Array , Separator, IndexOne, IndexTwo, IndexThree, IndexImage);
 			SR.Close();
+			SetValue(Array , Separator, IndexOne, IndexTwo, IndexThree, IndexImage);
 		}
 		/// <summary>
 		/// 設定檔案之完整陣列值
@@ -415,8 +411,8 @@ namespace Teldalia.Mobile
 				// Unlike the overload above, this does not trim, so a trailing newline produces
 				// one blank entry that is skipped but still counted.
 				string[] Array = SR.ReadToEnd().Replace("\r","").Split('\n');
-				SetValue(Array , Separator);
 				SR.Close();
+				SetValue(Array , Separator);
 			}
 			else
 				InitializeArray(0);

@@ -34,8 +34,9 @@ namespace Teldalia.Mobile
 
 		~Index()
 		{
-			// A failure during the write happens on the finalizer thread.
-			if (AutoSave) Save(_FileName, Keys);
+			// A failure during the write happens on the finalizer thread, where it would end the
+			// process, so it is dropped.
+			try { if (AutoSave) Save(_FileName, Keys); } catch { }
 		}
 
 		/// <summary>
@@ -76,6 +77,7 @@ namespace Teldalia.Mobile
 				Keys.CopyTo(NewArray, 0);
 				NewArray[Keys.Length] = Key;
 				Keys = NewArray;
+				if (AutoSave) Save();
 				return true;
 			}
 		}
@@ -97,6 +99,7 @@ namespace Teldalia.Mobile
 			Keys = new int[AList.Count];
 			for (int i = 0; i < AList.Count; i++)
 				Keys[i] = (int)AList[i];
+			if (AutoSave) Save();
 		}
 
 		/// <summary>

@@ -43,9 +43,9 @@ namespace Teldalia.Mobile
 		/// 撥打指定的電話號碼
 		/// </summary>
 		/// <param name="PhoneNumber">電話號碼</param>
-		public static void Call(string PhoneNumber)
+		public static bool Call(string PhoneNumber)
 		{
-			Call(PhoneNumber, false);
+			return Call(PhoneNumber, false);
 		}
 
 		/// <summary>
@@ -53,7 +53,8 @@ namespace Teldalia.Mobile
 		/// </summary>
 		/// <param name="PhoneNumber">電話號碼</param>
 		/// <param name="PromptBeforeCall">是否提示撥出</param>
-		public unsafe static void Call(string PhoneNumber, bool PromptBeforeCall)
+		/// <returns>撥號是否成功 (the native call returned 0)</returns>
+		public unsafe static bool Call(string PhoneNumber, bool PromptBeforeCall)
 		{
 			try
 			{
@@ -73,13 +74,13 @@ namespace Teldalia.Mobile
                         phoneinfo.dwFlags = (IntPtr)PHONE_PROMPTBEFORECALLING;
                     else
                         phoneinfo.dwFlags = (IntPtr)PHONE_DEFAULT;
-                    // The return code is not checked, and any exception is swallowed, so a failed
-                    // call is silent.
                     pointer = PhoneMakeCall(ref phoneinfo);
                 }
+                return pointer == IntPtr.Zero;
             }
 			catch
 			{
+				return false;
 			}
 		}
 	}

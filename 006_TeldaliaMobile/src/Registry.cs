@@ -251,7 +251,7 @@ namespace Teldalia.Mobile {
                 s += new String(name, 0, nameLen) + "\t";
                 nameLen = 64;
                 name = new char[nameLen];
-                classLen = 0;
+                classLen = 1;
                 myClass = new char[classLen];
                 i++;
             }
@@ -273,11 +273,12 @@ namespace Teldalia.Mobile {
             // give the same result.
             if (!Extension.StartsWith("."))
                 Extension = "." + Extension;
-            SetValue(HKCR, Extension, "Default", FileTypeName);
-            SetValue(HKCR, String.Format(@"\{0}\DefaultIcon", FileTypeName), "Default", ExecuteName);
+            // The empty value name is the key's default value.
+            SetValue(HKCR, Extension, "", FileTypeName);
+            SetValue(HKCR, String.Format(@"\{0}\DefaultIcon", FileTypeName), "", ExecuteName);
             // The command line quotes both the executable and %1, so paths with spaces are passed
             // as one argument each.
-            SetValue(HKCR, String.Format(@"\{0}\Shell\Open\Command", FileTypeName), "Default", String.Format("\"{0}\" \"%1\"", ExecuteName));
+            SetValue(HKCR, String.Format(@"\{0}\Shell\Open\Command", FileTypeName), "", String.Format("\"{0}\" \"%1\"", ExecuteName));
 
         }
     }

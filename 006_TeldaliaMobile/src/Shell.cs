@@ -66,10 +66,10 @@ namespace Teldalia.Mobile {
         }
         public static bool CreateProcess(string AppName, string AppParameter, ProcessInfo pi) {
             try {
-                // This call always passes a fresh ProcessInfo, so on this path the caller's pi is
-                // never filled in.
+                // The caller's pi receives the process and thread; without one a fresh ProcessInfo
+                // is passed.
                 return CreateProcess(AppName, AppParameter, IntPtr.Zero, IntPtr.Zero,
-                    0, 0, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, new ProcessInfo());
+                    0, 0, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, pi ?? new ProcessInfo());
             } catch {
                 try {
                     if (pi == null)

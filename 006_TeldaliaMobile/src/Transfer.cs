@@ -15,8 +15,9 @@ namespace Teldalia.Mobile
             if (NameSizeStyle == "")
                 return new Font("", 9, FontStyle.Regular);
             String[] tmp = NameSizeStyle.Split(',');
+            // The size may be fractional, as ToString(Font) writes it (e.g. "Tahoma,8.25,0").
             return new Font(tmp[0],
-                Convert.ToInt32(tmp[1]),
+                Convert.ToSingle(tmp[1]),
                 (FontStyle)Convert.ToInt32(tmp[2]));
         }
         public static Rectangle ToRectangle(string XYWH){
@@ -45,7 +46,8 @@ namespace Teldalia.Mobile
 
 
         public static Size GetTextSize(string Text, Font font) {
-            using (Graphics g = Graphics.FromImage(new Bitmap(1,1))) {
+            using (Bitmap b = new Bitmap(1,1))
+            using (Graphics g = Graphics.FromImage(b)) {
                 Size tmp = g.MeasureString(Text, font).ToSize();
                 // One pixel is added to each dimension because ToSize truncates, so the measured
                 // text is not clipped.
@@ -61,7 +63,8 @@ namespace Teldalia.Mobile
             Size[] sizes = new Size[txts.Length];
             int h = 0;//业的高度，这个高度会微微比单个字符的高度偏多
             int w = 0;//最宽的行，本来自带带AutoGrow的，但这里指定了最宽，如此总宽就固定了
-            using (Graphics g = Graphics.FromImage(new Bitmap(1, 1))) {
+            using (Bitmap b = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(b)) {
                 for (int i = 0; i < txts.Length; i++) {
                     sizes[i] = g.MeasureString(txts[i], font).ToSize();
                     w = Math.Max(sizes[i].Width, w);

@@ -38,6 +38,44 @@ namespace Teldalia.Tests
             reader.Alert += type => alert = type;
             reader.PageDown();
             Assert.Equal(AlertType.EOF, alert);
+            Assert.Throws<IndexOutOfRangeException>(() => reader.Page(5));
+            Assert.Equal("second", reader.CurrentPage.Key);
+        }
+
+        [Fact]
+        public void ElementsReportARangeOnceAndEachStatusFlagIsItsOwnBit()
+        {
+            int temps = Directory.GetFiles(Path.GetTempPath()).Length;
+            var elements = new ElementCollection();
+            int[] updated = null;
+            elements.Update += index => updated = index;
+            elements.AddRange(Documents.Element("a", 1, 0, 0, 10, 10) + "\n" + Documents.Element("b", 1, 0, 20, 10, 10));
+            Assert.Equal(new[] { 0, 1 }, updated);
+            elements.AddRange("");
+            elements.AddRange(new Element[] { new Element("c"), new Element("d") });
+            Assert.Equal(new[] { 3, 4 }, updated);
+            Assert.True(Directory.GetFiles(Path.GetTempPath()).Length < temps + 3);
+
+            Element element = new Element("e");
+            element.SetStatus(StatusFlag.IsSelected);
+            Assert.Equal(new[] { true, false, false, false }, new[] { element.IsSelected, element.IsVisible, element.IsReadOnly, element.IsLocked });
+            element.SetStatus(StatusFlag.IsLocked);
+            Assert.Equal(new[] { false, false, true }, new[] { element.IsSelected, element.IsReadOnly, element.IsLocked });
+        }
+
+        [Fact]
+        public void LoadedPageRedrawsOnChangesAndATapHitsTheTopElement()
+        {
+            Page page = new Page("p");
+            page.Invalidate = true;
+            page.Elements.AddRange(Documents.Element("back", 1, 0, 0, 100, 40) + "\n" + Documents.Element("front", 1, 10, 10, 50, 20));
+            page.Invalidate = false;
+            page.Draw();
+            Assert.Equal(1, page.Click(20, 15));
+            int updates = 0;
+            page.Update += index => updates++;
+            page.Elements.Add(new Element("more"));
+            Assert.Equal(1, updates);
         }
     }
 }
@@ -67,6 +105,32 @@ namespace Teldalia.Tests
             {
                 using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(form.PointToScreen(new Point(x, y)), Point.Empty, new Size(1, 1));
                 return shot.GetPixel(0, 0);
+            }
+        }
+
+        [Fact]
+        public void ViewerOpensTheDocumentItIsGivenOrReceivesAndTakesTapsOnASmartPhone()
+        {
+            string folder = Device.NewFolder("given");
+            string file = new Documents().Page("one", Documents.Element("0223456789", 5, 10, 10, 100, 20)).Save(Path.Combine(folder, "Given.mff"));
+            string received = new Documents().Page("a", Documents.Element("1", 1, 0, 0, 10, 10)).Page("b", Documents.Element("2", 1, 0, 0, 10, 10)).Save(Path.Combine(folder, "Received.mff"));
+            Teldalia.Mobile.Registry.SetValue("Platform", "", "SmartPhone");
+            try
+            {
+                FormBrowser form = new FormBrowser("Guide", file);
+                Reader reader = FormsTests.Field<Reader>(form, "_Reader");
+                Assert.Equal(1, reader.PageCount);
+                Device.ClearLog();
+                Tap(form, 20, 15);
+                Assert.Equal(new[] { "PhoneMakeCall 0223456789 (prompt before calling)" }, Device.Lines());
+
+                Modal.Run(() => FormsTests.Call(form, "IrDA_ReceiveFileComplete", "Phone", received), Modal.Close(System.Windows.Forms.DialogResult.Yes));
+                Assert.Equal(2, reader.PageCount);
+                form.Dispose();
+            }
+            finally
+            {
+                Teldalia.Mobile.Registry.DelKey(Teldalia.Mobile.Registry.HKLM, "Software\\Teldalia\\Platform");
             }
         }
 

@@ -77,6 +77,32 @@ namespace Teldalia.Tests
             Assert.Empty(none.Select("", ""));
         }
 
+        [Fact]
+        public void TableSavesOnlyWithAutoSaveAndKeepsTabsAndLineBreaksOfItsText()
+        {
+            Access scratch = SiteTable();
+            scratch.Add(new object[] { 0, "Tower", "1" });
+            Assert.Single(scratch.Select("", ""));
+
+            string folder = Device.NewFolder("autosave");
+            string file = Path.Combine(folder, "T.M4F"), other = Path.Combine(folder, "U.M4F");
+            File.WriteAllText(file, "1\tOne\t111\r\n");
+            File.WriteAllText(other, "5\tFive\t555\r\n");
+            Access access = SiteTable();
+            access.Open(new string[] { other, file }, "Both");
+            Assert.Equal(file, access.FileName);
+            access.AutoSave = true;
+            access.Add(new object[] { 0, "Two\tlines\r\nhere", "222" });
+            Access back = SiteTable();
+            back.Open(file);
+            DataRowNames(back, "One", "Five", "Two\tlines\r\nhere");
+
+            Index index = new Index(Path.Combine(folder, "T.FAV"));
+            index.AutoSave = true;
+            index.Add(7);
+            Assert.Equal(new int[] { 7 }, new Index(index.FileName).Keys);
+        }
+
         static void DataRowNames(Access access, params string[] names)
         {
             var rows = access.Select("", "No");
@@ -94,6 +120,28 @@ namespace Teldalia.Tests
             string one = "", two = "", three = ""; int image = 0;
             catalog.GetValue(1, ref one, ref two, ref three, ref image);
             Assert.Equal(new object[] { "Notes", "", "7", 5 }, new object[] { one, two, three, image });
+        }
+
+        [Fact]
+        public void DataArrayGivenItsArraysCountsSortsAndSkipsBlankEntriesInSearches()
+        {
+            DataArray data = new DataArray(new string[] { "b", "a" }, new string[] { "2", "1" }, new string[] { "", "" }, new int[] { 0, 1 });
+            data.Sort(0);
+            string one = "", two = "", three = ""; int image = 0;
+            data.GetValue(0, ref one, ref two, ref three, ref image);
+            Assert.Equal("a", one);
+            data.SetValue(new string[] { null, "c", "d" }, new string[3], new string[3], new int[3]);
+            Assert.Equal(3, data.Count);
+            Assert.Equal(2, data.Search(1, "D"));
+            Assert.Equal(1, data.SearchLike(1, "c"));
+        }
+
+        [Fact]
+        public void FileAssociationIsTheKeysDefaultValueAndFontsWithFractionalSizesReadBack()
+        {
+            Registry.Register("Viewer.exe", "mff", "MffFile");
+            Assert.Equal("MffFile", Registry.GetValue(Registry.HKCR, ".mff", "", null));
+            Assert.Equal(8.25f, Transfer.ToFont(Transfer.ToString(new System.Drawing.Font("Tahoma", 8.25f))).Size);
         }
 
         [Fact]
