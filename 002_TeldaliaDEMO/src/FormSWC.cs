@@ -204,7 +204,16 @@ namespace Teldalia.DEMO
                         Sub_AddMenuItem("Browse",field);
                         break;
                 }
+                // Every field but a picture is written in its box, in the font (columns 10 to 12)
+                // and colour (column 13) of its format row.
+                if (field != "")
+                {
+                    using (Font font = new Font(fmtStyle[i,10], Convert.ToSingle(fmtStyle[i,11]), (FontStyle)Convert.ToInt32(fmtStyle[i,12])))
+                    using (SolidBrush brush = new SolidBrush(Color.FromArgb(255, Color.FromArgb(Convert.ToInt32(fmtStyle[i,13])))))
+                        MyDC.DrawString(field, font, brush, Rect[i]);
+                }
             }            
+            MyDC.Dispose();
         }
         string[] _File;
         string[] _Data;
@@ -893,6 +902,8 @@ namespace Teldalia.DEMO
                     Name.CopyTo(Sort,0) ;
                     break;
             }
+            // The keys are in file order, so the index starts from file order too.
+            for (int i = 0; i < Index.Length; i++) Index[i] = i;
             Array.Sort(Sort,Index,0,Sort.Length) ;
             if (SortIndex == e.Column) 
             {

@@ -83,13 +83,24 @@ namespace Teldalia.Tests
         public void BusinessCardsListOpenAndCall()
         {
             string[] cards = null;
+            File.Copy(Path.Combine(Device.ProgramFolder, "SWC", "Betty_Noodles.swc"), Path.Combine(Device.ProgramFolder, "SWC", "Carl_Acme.swc"));
             Device.ClearLog();
             Tap("Business Cards", Modal.On<FormSWC>(swc =>
             {
                 var list = FormsTests.Field<ListView>(swc, "listView");
+                // Sorted by company, then by name again.
+                FormsTests.Call(swc, "listView_ColumnClick", list, new ColumnClickEventArgs(1));
+                FormsTests.Call(swc, "listView_ColumnClick", list, new ColumnClickEventArgs(0));
                 cards = list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
                 list.Items[0].Selected = true;
                 FormsTests.Call(swc, "listView_ItemActivate", list, EventArgs.Empty);
+                // The card's phone line is written on it.
+                using (var shot = new System.Drawing.Bitmap(110, 20))
+                {
+                    for (int k = 0; k < 10; k++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                    using (var g = System.Drawing.Graphics.FromImage(shot)) g.CopyFromScreen(swc.PointToScreen(new System.Drawing.Point(5, 130)), System.Drawing.Point.Empty, shot.Size);
+                    Assert.Contains(Enumerable.Range(0, 110 * 20).Select(p => shot.GetPixel(p % 110, p / 110)), c => c.GetBrightness() < 0.3);
+                }
                 foreach (int y in new[] { 140, 140, 215 })
                 {
                     var e = new MouseEventArgs(MouseButtons.Left, 1, 50, y, 0);
@@ -102,7 +113,7 @@ namespace Teldalia.Tests
             {
                 FormsTests.Field<MenuItem>(swc, "menuItemExit").PerformClick();
             }));
-            Assert.Equal(new[] { "Alex", "Betty" }, cards);
+            Assert.Equal(new[] { "Alex", "Betty", "Carl" }, cards);
             Assert.Equal(new[] { "PhoneMakeCall 0223456789 (prompt before calling)", "CreateProcess tmail.exe -to \"alex@demo.example\"" }, Device.Lines());
         }
 
