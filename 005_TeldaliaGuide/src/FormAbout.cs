@@ -28,21 +28,22 @@ namespace Teldalia.Guide
         {
             // Stretches the 240×320 top-left region of the image over the client area. The picture
             // box is hidden and only holds the image.
-            CreateGraphics().DrawImage(pictureBox.Image, ClientRectangle, new Rectangle(0, 0, 240, 320), GraphicsUnit.Pixel);
+            e.Graphics.DrawImage(pictureBox.Image, ClientRectangle, new Rectangle(0, 0, 240, 320), GraphicsUnit.Pixel);
             Font _font = new Font("Tahoma", 10, FontStyle.Regular);
             SolidBrush brush = new SolidBrush(Color.YellowGreen);
             e.Graphics.DrawString("Ver.", _font, brush, 90, 250);
+            _font.Dispose();
             _font = new Font("Tahoma", 10, FontStyle.Bold);
             e.Graphics.DrawString("1.3.59", _font, brush, 115, 250);
             brush.Dispose();
-            brush.Dispose();
+            _font.Dispose();
             base.OnPaint(e);
         }
 
         protected override void OnKeyUp(KeyEventArgs e)
         {
             DialogResult = DialogResult.OK;
-            base.OnKeyDown(e);
+            base.OnKeyUp(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)

@@ -453,7 +453,7 @@ namespace Teldalia.Guide
 		public string URL
 		{
 			get{ return this._URL; }
-			set{ this._URL = "http://" + value.ToLower().Replace(@"http:\\","").Replace(@"http://","").Replace(@"http:",""); }
+			set{ this._URL = value == "" ? "" : "http://" + value.ToLower().Replace(@"http:\\","").Replace(@"http://","").Replace(@"http:",""); }
 		}
 		/// <summary>
 		/// Get Or Set Phone Rectangle
@@ -658,14 +658,14 @@ namespace Teldalia.Guide
 					this.Phone = strText;
 					PhoneRectangle = Sub_DrawString(G, 15, Y, this.Phone, 
 						new Font("Tahoma",9,FontStyle.Underline),Color.Purple);
-					this.menuItemPhoneEng.Enabled = true;
+					this.menuItemPhoneEng.Enabled = this.menuItemPhoneCht.Enabled = this.menuItemPhoneChs.Enabled = true;
 					Y += PhoneRectangle.Height;
 				}
 				else
 				{
 					this.Phone = "";
 					this.PhoneRectangle = Rectangle.Empty;
-					this.menuItemPhoneEng.Enabled = false;
+					this.menuItemPhoneEng.Enabled = this.menuItemPhoneCht.Enabled = this.menuItemPhoneChs.Enabled = false;
 				}
 				// 傳真
 				strText = Data[16].ToString();
@@ -683,14 +683,14 @@ namespace Teldalia.Guide
 					this.URL = strText;
 					this.URLRectangle = Sub_DrawString(G, 15, Y, strText, 
 						new Font("Tahoma",9,FontStyle.Underline),Color.Purple);
-					this.menuItemURLEng.Enabled = true;
+					this.menuItemURLEng.Enabled = this.menuItemURLCht.Enabled = this.menuItemURLChs.Enabled = true;
 					Y += URLRectangle.Height;
 				}
 				else
 				{
 					this.URL = "";
 					this.URLRectangle = Rectangle.Empty;
-					this.menuItemURLEng.Enabled = false; 
+					this.menuItemURLEng.Enabled = this.menuItemURLCht.Enabled = this.menuItemURLChs.Enabled = false; 
 				}
 				// E-Mail
 				strText = Data[20].ToString();
@@ -701,13 +701,13 @@ namespace Teldalia.Guide
 					this.EmailRectangle = Sub_DrawString(G, 15, Y, this.Email, 
 						new Font("Tahoma",9,FontStyle.Underline),Color.Purple);
 					Y += EmailRectangle.Height;
-					this.menuItemEmailEng.Enabled = true;
+					this.menuItemEmailEng.Enabled = this.menuItemEmailCht.Enabled = this.menuItemEmailChs.Enabled = true;
 				}
 				else
 				{
 					this.Email = "";
 					this.EmailRectangle = Rectangle.Empty;
-					this.menuItemEmailEng.Enabled = false;
+					this.menuItemEmailEng.Enabled = this.menuItemEmailCht.Enabled = this.menuItemEmailChs.Enabled = false;
 				}
 				try
 				{
@@ -843,14 +843,14 @@ namespace Teldalia.Guide
 					this.Phone = strText;
 					PhoneRectangle = Sub_DrawString(G, 15, Y, this.Phone, 
 						new Font("Tahoma",9,FontStyle.Underline),Color.Purple);
-					this.menuItemPhoneEng.Enabled = true;
+					this.menuItemPhoneEng.Enabled = this.menuItemPhoneCht.Enabled = this.menuItemPhoneChs.Enabled = true;
 					Y += PhoneRectangle.Height;
 				}
 				else
 				{
 					this.Phone = "";
 					this.PhoneRectangle = Rectangle.Empty;
-					this.menuItemPhoneEng.Enabled = false; 
+					this.menuItemPhoneEng.Enabled = this.menuItemPhoneCht.Enabled = this.menuItemPhoneChs.Enabled = false; 
 				}
 				// 傳真
 				strText = Data[16].ToString();
@@ -868,14 +868,14 @@ namespace Teldalia.Guide
 					this.URL = strText;
 					this.URLRectangle = Sub_DrawString(G, 15, Y, strText, 
 						new Font("Tahoma",9,FontStyle.Underline),Color.Purple);
-					this.menuItemURLEng.Enabled = true;
+					this.menuItemURLEng.Enabled = this.menuItemURLCht.Enabled = this.menuItemURLChs.Enabled = true;
 					Y += URLRectangle.Height;
 				}
 				else
 				{
 					this.URL = "";
 					this.URLRectangle = Rectangle.Empty;
-					this.menuItemURLEng.Enabled = false; 
+					this.menuItemURLEng.Enabled = this.menuItemURLCht.Enabled = this.menuItemURLChs.Enabled = false; 
 				}
 				// E-Mail
 				strText = Data[20].ToString();
@@ -886,13 +886,13 @@ namespace Teldalia.Guide
 					this.EmailRectangle = Sub_DrawString(G, 15, Y, this.Email, 
 						new Font("Tahoma",9,FontStyle.Underline),Color.Purple);
 					Y += EmailRectangle.Height;
-					this.menuItemEmailEng.Enabled = true;
+					this.menuItemEmailEng.Enabled = this.menuItemEmailCht.Enabled = this.menuItemEmailChs.Enabled = true;
 				}
 				else
 				{
 					this.Email = "";
 					this.EmailRectangle = Rectangle.Empty;
-					this.menuItemEmailEng.Enabled = false; 
+					this.menuItemEmailEng.Enabled = this.menuItemEmailCht.Enabled = this.menuItemEmailChs.Enabled = false; 
 				}
 				#region 音效檔處理
 				_Wave = Data[21].ToString();
@@ -992,7 +992,9 @@ namespace Teldalia.Guide
 					((SZ.Width/W + 1)*(SZ.Height+2))+1);
 			}
 			Rectangle RC = new Rectangle(X,Y,W,SZ.Height+4);
-			G.DrawString(text, font, new SolidBrush(FontColor), RC);
+			// The callers hand each line a font of its own, released with the brush once drawn.
+			using (SolidBrush Brush = new SolidBrush(FontColor)) G.DrawString(text, font, Brush, RC);
+			font.Dispose();
 			return RC;
 		}
 		private void Sub_Note()
@@ -1024,9 +1026,9 @@ namespace Teldalia.Guide
 		{
 			// _Publicity must be set here. Each item is enabled by this form's own value or, if
 			// that is empty, by the document's.
-			menuItemPhoneEng.Enabled = _Phone == "" ? (_Publicity.PhoneNumber.Length != 0) : true;
-			menuItemEmailEng.Enabled = _Email == "" ? (_Publicity.EMail.Length != 0) : true;
-			menuItemURLEng.Enabled = _URL == "" ? (_Publicity.URL.Length != 0) : true;
+			menuItemPhoneEng.Enabled = menuItemPhoneCht.Enabled = menuItemPhoneChs.Enabled = _Phone == "" ? (_Publicity.PhoneNumber.Length != 0) : true;
+			menuItemEmailEng.Enabled = menuItemEmailCht.Enabled = menuItemEmailChs.Enabled = _Email == "" ? (_Publicity.EMail.Length != 0) : true;
+			menuItemURLEng.Enabled = menuItemURLCht.Enabled = menuItemURLChs.Enabled = _URL == "" ? (_Publicity.URL.Length != 0) : true;
 		}
 		/// <summary>
 		/// Keep a value from breaking out of its quoted process argument

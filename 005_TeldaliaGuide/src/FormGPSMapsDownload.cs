@@ -269,13 +269,27 @@ namespace Teldalia.Guide
 				this.Refresh();
 				Cursor.Show();
 				Cursor.Current = Cursors.WaitCursor;
-				Sub_Download(uri1,AppPath);	
+				Exception Failure = null;
+				try
+				{
+					Sub_Download(uri1,AppPath);	
+				}
+				catch (Exception ex)
+				{
+					Failure = ex;
+				}
 				Cursor.Current = Cursors.Default;
 				Cursor.Hide();
 				
-				// The package is opened by the device's shell, which installs it (Mono cannot shell-open a document).
-				Teldalia.Mobile.Shell.Execute(AppPath + strVarLanguage.Split(new Char[] {'/'})[4]);
-				MessageBox.Show("安裝完畢");
+				// A failed download is reported and nothing is installed.
+				if (Failure != null)
+					MessageBox.Show(Failure.Message, strVarTitle);
+				else
+				{
+					// The package is opened by the device's shell, which installs it (Mono cannot shell-open a document).
+					Teldalia.Mobile.Shell.Execute(AppPath + strVarLanguage.Split(new Char[] {'/'})[4]);
+					MessageBox.Show("安裝完畢");
+				}
 			}
 			
 			button_Download.Enabled = true;
@@ -284,20 +298,20 @@ namespace Teldalia.Guide
 		{
 			string fileName = address.Segments[address.Segments.Length-1];
 			WebRequest request = WebRequest.Create(address);
-			WebResponse response = request.GetResponse();
-			Stream stream = response.GetResponseStream();
-			FileStream outputStream = new FileStream(System.IO.Path.Combine(localPath, fileName), System.IO.FileMode.Create, System.IO.FileAccess.Write);
-			byte[] buffer = new byte[1024];
-			int byteRead = stream.Read(buffer, 0, buffer.Length);
-				
-			while(byteRead > 0) 
+			// The response, its stream and the file are closed also when a read fails.
+			using (WebResponse response = request.GetResponse())
+			using (Stream stream = response.GetResponseStream())
+			using (FileStream outputStream = new FileStream(System.IO.Path.Combine(localPath, fileName), System.IO.FileMode.Create, System.IO.FileAccess.Write))
 			{
-				outputStream.Write(buffer, 0, byteRead);
-				byteRead = stream.Read(buffer, 0, buffer.Length);
+				byte[] buffer = new byte[1024];
+				int byteRead = stream.Read(buffer, 0, buffer.Length);
+				
+				while(byteRead > 0) 
+				{
+					outputStream.Write(buffer, 0, byteRead);
+					byteRead = stream.Read(buffer, 0, buffer.Length);
+				}
 			}
-			outputStream.Close();
-			stream.Close();
-			response.Close();
 		}
 
 		private void listBox_Language_SelectedValueChanged(object sender, System.EventArgs e)

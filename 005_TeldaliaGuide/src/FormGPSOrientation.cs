@@ -99,6 +99,16 @@ namespace Teldalia.Guide
             {
                 components.Dispose();
             }
+            // The port and the parser's handlers belong to this form: they end with it.
+            if (disposing && objParser != null && objParser.Parent == this)
+            {
+                objParser.PortEnabled = false;
+                intGPSTrackEnable = 0;
+                objParser.Generic -= new Generic(objParser_Generic);
+                objParser.OnComStatus -= new OnComStatus(objParser_OnComStatus);
+                objParser.OnGpsFix -= new OnGpsFix(objParser_OnGpsFix);
+                objParser.OnSatellites -= new OnSatellites(objParser_OnSatellites);
+            }
             base.Dispose(disposing);
         }
 

@@ -267,7 +267,7 @@ namespace Teldalia.Guide
             OnWorking = true;
             Text = caption;
 
-            base.OnGotFocus(e);
+            base.OnActivated(e);
         }
         //-----------------------------------------------------------------
         protected override void OnDeactivate(EventArgs e)
@@ -275,7 +275,7 @@ namespace Teldalia.Guide
             // Dialogs set OnWorking to false before opening, so the caption is blanked while
             // another window is in front.
             if (!OnWorking) Text = "";
-            base.OnLostFocus(e);
+            base.OnDeactivate(e);
         }
         //-----------------------------------------------------------------
         protected override void OnResize(EventArgs e)
@@ -756,7 +756,7 @@ namespace Teldalia.Guide
                 menuItemOnScreenEng.Checked = false;
                 menuItemALLEng.Checked = false;
 
-                DA.SetValue(GuideMap.Search(frmQuery.Filter, _LookAt, _IsFilter), 6, 23, 0, 8);
+                DA.SetValue(GuideMap.Search(frmQuery.Filter, frmQuery.Lookat, _IsFilter), 6, 23, 0, 8);
                 Sub_List(DA);
             }
 

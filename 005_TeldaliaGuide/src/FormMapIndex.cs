@@ -50,13 +50,13 @@ namespace Teldalia.Guide
             // back to false in between.
             OnWorking = true;
             this.Text = caption;
-            base.OnGotFocus(e);
+            base.OnActivated(e);
         }
 
         protected override void OnDeactivate(EventArgs e)
         {
             if (!OnWorking) this.Text = "";
-            base.OnLostFocus(e);
+            base.OnDeactivate(e);
         }
 
         protected override void OnLoad(EventArgs e)
@@ -131,15 +131,17 @@ namespace Teldalia.Guide
             // Reopening the same map file returns early, so the site table is not reloaded even if
             // dbfFile differs.
             if (_mapFile == MapFile) return;
-            _mapFile = MapFile;
             if (_Map != null) _Map.Dispose();
             try
             {
-                _Map = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(_mapFile)));
+                _Map = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(MapFile)));
                 _MapSize = _Map.Size;
+                // The map counts as open only once its picture loaded.
+                _mapFile = MapFile;
             }
             catch
             {
+                _Map = null;
                 throw new Exception("Load map image error!");
             }
 

@@ -24,6 +24,8 @@ namespace Teldalia.Guide
 			{
 				if( components != null )
 					components.Dispose();
+				if( frmMemo != null )
+					frmMemo.Dispose();
 			}
 			base.Dispose( disposing );
 		}

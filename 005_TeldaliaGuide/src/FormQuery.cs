@@ -188,8 +188,8 @@ namespace Teldalia.Guide
 			if(Item=="Booth Number")Item="Code";
 			// Builds a substring match for a DataView-style row filter, e.g. field Code and text
 			// 12'A give "Code LIKE '%12''A%'". Doubling each quote keeps the typed text inside the
-			// literal.
-			this._Filter=string.Format("{0} LIKE '%{1}%'",Item,this.txtFindWhat.Text.Replace("'","''"));
+			// literal, and a bracketed * % [ ] stands for itself.
+			this._Filter=string.Format("{0} LIKE '%{1}%'",Item,System.Text.RegularExpressions.Regex.Replace(this.txtFindWhat.Text.Replace("'","''"), @"[\[\]*%]", "[$0]"));
 			this.DialogResult=DialogResult.Yes;
 		}
 		#endregion
@@ -308,6 +308,8 @@ namespace Teldalia.Guide
 			this.Controls.Add( this.cboLookat );
 			this.Controls.Add( this.txtFindWhat );
 			this.Controls.Add( this.label1 );
+			// Enter in the text box reaches OnKeyDown, which runs the search.
+			this.KeyPreview = true;
 			this.MaximizeBox = false;
 			this.Menu = this.mainMenuEng;
 			this.MinimizeBox = false;

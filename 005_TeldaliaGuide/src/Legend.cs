@@ -45,7 +45,7 @@ namespace Teldalia.Guide
 				return new Image[0];
 			}
 			ArrayList al = new ArrayList();
-			Image LargeImg = new Bitmap(FileName);
+			Image LargeImg = new Bitmap(new MemoryStream(File.ReadAllBytes(FileName)));
 			int LargeX = LargeImg.Width;  
 			int LargeY = LargeImg.Height;
 			int x=0;
@@ -70,6 +70,7 @@ namespace Teldalia.Guide
 				// Each row starts again from x 0 across the full width.
 				LargeX = LargeImg.Width;  
 			}
+			LargeImg.Dispose();
 			Image[] imgs=new Image[al.Count];
 			al.CopyTo(imgs,0);
 			al.Clear();
@@ -119,6 +120,7 @@ namespace Teldalia.Guide
 			_ImagesW=new Image[al.Count];
 			al.CopyTo(_ImagesW,0);
 			al.Clear();
+			LargeImg.Dispose();
 		}
 		/// <summary>
 		/// 以指定的尺寸回傳一個空白的image
@@ -131,13 +133,14 @@ namespace Teldalia.Guide
 			int y=size.Height-4;
 			Image img = new Bitmap(size.Width,size.Height);
             using (Graphics g = Graphics.FromImage(img))
+            using (Pen pen = new Pen(Color.Red))
             {
                 g.Clear(Color.White);
-                g.DrawRectangle(new Pen(Color.Red), 2, 2, x, y);
+                g.DrawRectangle(pen, 2, 2, x, y);
                 x += 2;
                 y += 2;
-                g.DrawLine(new Pen(Color.Red), 2, 2, x, y);
-                g.DrawLine(new Pen(Color.Red), x, 2, 2, y);
+                g.DrawLine(pen, 2, 2, x, y);
+                g.DrawLine(pen, x, 2, 2, y);
             }
 			return img;
 		}

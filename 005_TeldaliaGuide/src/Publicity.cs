@@ -215,6 +215,7 @@ namespace Teldalia.Guide
 
    _Charts = new ArrayList();
    _Pages = new ArrayList();
+   _PageKeys = new ArrayList();
   
    //Read header  
    Type = new byte[10];
@@ -250,9 +251,9 @@ namespace Teldalia.Guide
       l_Value = RecordLength(l_Value, br.BaseStream);
       Type = new byte[l_Value];
       i = br.Read(Type,0,l_Value);	
+      // The bitmap keeps reading its stream, so the stream stays open with it.
       ms = new MemoryStream(Type,true);	
       _Charts.Add(new Bitmap(ms));
-      ms.Close();
       break;
      case "PAG":
       l_Type = RecordLength(l_Type, br.BaseStream);
@@ -265,6 +266,9 @@ namespace Teldalia.Guide
       SetDataToPages(Page, Encoding.Default.GetString(Type,0,i)); 
       break;
      default:
+      // The name and body of a record of another kind are skipped.
+      br.ReadBytes(RecordLength(l_Type, br.BaseStream));
+      br.ReadBytes(RecordLength(l_Value, br.BaseStream));
       continue;
     }//end switch
     // Type was reused as a payload buffer, so it is restored to 3 bytes before the next tag is
@@ -306,7 +310,8 @@ namespace Teldalia.Guide
    else
     CurrentPage = _LockPage;
 
-   _Elements = (ArrayList) _Pages[CurrentPage];
+   // A document without pages shows an empty page.
+   _Elements = CurrentPage < 0 ? new ArrayList() : (ArrayList) _Pages[CurrentPage];
    // This array runs parallel to _Elements, and Click uses the same index to find the tapped
    // element. Elements that cannot be tapped get Rectangle.Empty.
    _ClickRectangles = new Rectangle[_Elements.Count];

@@ -21,7 +21,7 @@ namespace Teldalia.Guide
 		public Image GetImage(string Name)
 		{
 			Name = Name.ToUpper();
-			for (int i = 0; i < this.Icons.Length; i++)
+			for (int i = 0; this.Icons != null && i < this.Icons.Length; i++)
 			{
 				if (this.Names[i] == Name)
 				{
@@ -42,7 +42,8 @@ namespace Teldalia.Guide
 		public static Symbol Open(string FileName)
 		{
 			string text = "";
-			FileStream fileStream = new FileStream(FileName, FileMode.Open, FileAccess.Read);
+			// Read whole, so a truncated or corrupt file leaves no handle open.
+			MemoryStream fileStream = new MemoryStream(File.ReadAllBytes(FileName));
 			BinaryReader binaryReader = new BinaryReader(fileStream);
 			// Skips a fixed 38-byte header made of three 10-byte blocks and two Int32 values.
 			byte[] bytes = new byte[10];
@@ -58,7 +59,7 @@ namespace Teldalia.Guide
 			ArrayList arrayList = new ArrayList();
 			bytes = new byte[3];
 			// Each record is a 3-byte tag, then a name length and a data length. Only IMG records
-			// are read.
+			// are read; the name and data of any other record are skipped.
 			while (binaryReader.Read(bytes, 0, 3) > 0)
 			{
 				s = Encoding.Default.GetString(bytes, 0, 3);
@@ -71,9 +72,14 @@ namespace Teldalia.Guide
 					text = text + Encoding.Default.GetString(bytes, 0, num).ToUpper() + "\t";
 					bytes = new byte[num3];
 					num = binaryReader.Read(bytes, 0, num3);
+					// The bitmap keeps reading its stream, so the stream stays open with it.
 					MemoryStream memoryStream = new MemoryStream(bytes, true);
 					arrayList.Add(new Bitmap(memoryStream));
-					memoryStream.Close();
+				}
+				else
+				{
+					binaryReader.ReadBytes(num2);
+					binaryReader.ReadBytes(num3);
 				}
 			}
 			binaryReader.Close();

@@ -47,6 +47,15 @@ namespace Teldalia.Tests
                     Modal.Close(DialogResult.Yes), Modal.Close(DialogResult.OK));
                 Assert.Equal("MSCF stand-in package of Demo City (English)\n", File.ReadAllText(package));
                 Assert.StartsWith("Installer " + package, Device.Lines().Single().Replace('\\', '/'));
+
+                // Without a connection the download is reported and nothing is installed.
+                server.Stop();
+                Device.ClearLog();
+                FormsTests.Field<ListBox>(form, "listBox_Language").SelectedIndex = 1;
+                Modal.Run(() => FormsTests.Call(form, "button_Download_Click", form, EventArgs.Empty),
+                    Modal.Close(DialogResult.Yes), Modal.Close(DialogResult.OK));
+                Assert.Empty(Device.Lines());
+                Assert.True(FormsTests.Field<Button>(form, "button_Download").Enabled);
                 form.Dispose();
             }
             finally

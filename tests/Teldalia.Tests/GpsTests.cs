@@ -41,7 +41,13 @@ namespace Teldalia.Tests
                 Assert.Equal(2, FormGPSOrientation.intGPSTrackEnable);
                 FormsTests.Call(form, "bStop_Click", form, EventArgs.Empty);
                 Assert.Equal(0, FormGPSOrientation.intGPSTrackEnable);
+
+                // Closed for good while the port is open: the port closes with it.
+                FormsTests.Call(form, "bStart_Click", form, EventArgs.Empty);
+                Assert.Equal(1, FormGPSOrientation.intGPSTrackEnable);
                 form.Dispose();
+                Assert.False(FormGPSOrientation.objParser.PortEnabled);
+                Assert.Equal(0, FormGPSOrientation.intGPSTrackEnable);
             }
             finally
             {

@@ -64,9 +64,24 @@ namespace Teldalia.Tests
             string file = Path.Combine(folder, "Card.mff");
             new Publicity().Write(file, pictures);
 
+            // Opened after a document without pages and one whose page is keyed PG01.
             Publicity publicity = new Publicity();
+            publicity.Open(new Documents().Save(Path.Combine(folder, "Empty.mff")));
+            string single = Path.Combine(folder, "Single.mff");
+            new Publicity().Write(single, new[] { pictures[0] });
+            File.WriteAllText(single, File.ReadAllText(single, System.Text.Encoding.GetEncoding(28591)).Replace("PG00", "PG01"), System.Text.Encoding.GetEncoding(28591));
+            publicity.Open(single);
             publicity.Open(file);
             Assert.Equal(Color.Red.ToArgb(), ((Bitmap)publicity.Read(0)).GetPixel(10, 10).ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)publicity.Read("PG01")).GetPixel(10, 10).ToArgb());
+
+            // A record of another kind is passed over.
+            byte[] written = File.ReadAllBytes(file);
+            byte[] other = System.Text.Encoding.Default.GetBytes("XXX").Concat(BitConverter.GetBytes(4)).Concat(BitConverter.GetBytes(6))
+                .Concat(System.Text.Encoding.Default.GetBytes("notetwo   ")).ToArray();
+            string mixed = Path.Combine(folder, "Mixed.mff");
+            File.WriteAllBytes(mixed, written.Take(38).Concat(other).Concat(written.Skip(38)).ToArray());
+            publicity.Open(mixed);
             Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)publicity.Read(1)).GetPixel(10, 10).ToArgb());
         }
 
@@ -84,6 +99,15 @@ namespace Teldalia.Tests
             Press(index, new Rectangle(40, 120, 1, 1));
             Assert.Equal(DialogResult.Yes, index.DialogResult);
             Assert.Equal("T_2.Map;Category.CTG;BG.png;6", index.Result[0][22]);
+
+            // A map picture that cannot be loaded leaves no picture, and loads once it is there.
+            string other = Path.Combine(folder, "Other.png");
+            Assert.ThrowsAny<Exception>(() => index.Open(other, Path.Combine(folder, "Index.M4F")));
+            index.Refresh();
+            Application.DoEvents();
+            SampleMap.Picture(other, 100, 80, Color.Blue);
+            index.Open(other, Path.Combine(folder, "Index.M4F"));
+            Assert.Equal(new Size(100, 80), FormsTests.Field<Image>(index, "_Map").Size);
             index.Dispose();
         }
     }

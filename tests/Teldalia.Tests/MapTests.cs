@@ -100,7 +100,10 @@ namespace Teldalia.Tests
                 {
                     query.Lookat = "Address";
                     query.FintWhat = "Side";
-                    FormsTests.Call(query, "Sub_Filter");
+                    // Enter in the text box runs the search.
+                    var box = FormsTests.Field<TextBox>(query, "txtFindWhat");
+                    var enter = Message.Create(box.Handle, 0x100, (IntPtr)Keys.Return, IntPtr.Zero);
+                    typeof(Control).GetMethod("ProcessKeyMessage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { enter });
                 }),
                 Modal.On<FormListView>(list => { shown = Rows(list); list.DialogResult = DialogResult.No; }));
             Assert.Equal(new string[] { "Noodle Shop" }, shown);
@@ -133,6 +136,8 @@ namespace Teldalia.Tests
             Modal.Run(() => FormsTests.Call(form, "menuItemNewSite_Click", form, EventArgs.Empty),
                 Modal.On<FormNewSite>(site =>
                 {
+                    // The "Address:" label stands on the address box's row.
+                    Assert.Equal(FormsTests.Field<TextBox>(site, "textBoxAddress").Top + 2, FormsTests.Field<Label>(site, "label7").Top);
                     FormsTests.Field<TextBox>(site, "textBoxName").Text = "Bakery";
                     site.DialogResult = DialogResult.OK;
                 }));
