@@ -752,6 +752,8 @@ namespace Teldalia.StartMenu
 				menuItemCityRemoveCht[i] = new MenuItem();
 				menuItemCityRemoveChs[i] = new MenuItem(); 
 				
+				// A city whose Name file cannot be read is named after its folder in every language.
+				CityName = cityPageArrayList[i] + ";" + cityPageArrayList[i] + ";" + cityPageArrayList[i];
 				//讀取 Catalog 檔之內容
 				if (i < dirinfoCityArrayLength)
 				{
@@ -964,6 +966,8 @@ namespace Teldalia.StartMenu
 			listView1.Items.Clear();
 			//將二次選單歸零
 			intSecondMnuNum = 0;
+			// The second image lists are the shown city's own: they are built again for it.
+			imageSecondList = null;
 			//依選擇選單數量
 			for (int i = 0; i < cityPageArrayList.Count; i++)
 			{
@@ -1942,6 +1946,8 @@ namespace Teldalia.StartMenu
 			DialogResult result = DialogResult.None;
 			while(frmSDM.ShowDialog() == DialogResult.Yes)
 			{
+				// What the reader answered is for the leaf it was opened from alone.
+				result = DialogResult.None;
 				// Only a leaf under a parent opens the article. Its Tag splits into the map file
 				// and the group number used for the Retry jump.
 				if(frmSDM.SelectNote.Nodes.Count == 0 && frmSDM.SelectNote.Parent != null)
@@ -2207,7 +2213,7 @@ namespace Teldalia.StartMenu
 			string Caption, objImageName, strImageListNum;
 			//圖示索引
 			int ImageIndex = -1;
-			// The second image lists are built only once per run. When the array is still null,
+			// The second image lists are built once for the shown city. When the array is still null,
 			// Length throws, and the catch lets the build go ahead.
 			try
 			{

@@ -67,6 +67,38 @@ namespace Teldalia.Tests
         }
 
         [Fact]
+        public void ACityWithoutItsNameFileIsNamedAfterItsFolderAndEachCityGetsItsOwnSubListIcons()
+        {
+            StartMenuTests.CopySample();
+            string two = Path.Combine(Device.ProgramFolder, "City-Two");
+            Directory.CreateDirectory(two);
+            try
+            {
+                File.WriteAllText(Path.Combine(two, "Two.mnu"), "Sub,Sub.mnu;0,12,0");
+                File.WriteAllText(Path.Combine(two, "Sub.mnu"), "Back,Back,13,0");
+                foreach (string icon in new[] { "Back.smi", "Sub.smi" })
+                    File.Copy(Path.Combine(StartMenuTests.City, "Back.smi"), Path.Combine(two, icon));
+                FormGuideMenu menu = null;
+                // The missing name file is reported.
+                Modal.Run(() => menu = new FormGuideMenu("Teldalia", "Teldalia", new string[] { }, false), Modal.Close(DialogResult.OK));
+                menu.Show();
+                FormsTests.Call(menu, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+                var cities = FormsTests.Field<MenuItem>(menu, "menuItemSelCityEng").MenuItems.Cast<MenuItem>().ToArray();
+                Assert.Equal(new[] { "Demo City", "Two" }, cities.Select(c => c.Text).OrderBy(t => t));
+                foreach (string city in new[] { "Two", "Demo City", "Two" })
+                {
+                    FormsTests.Call(menu, "MenuItemCitySelClick", cities.Single(c => c.Text == city), EventArgs.Empty);
+                    Assert.Equal(city == "Two" ? 1 : 2, FormsTests.Field<ImageList[]>(menu, "imageSecondList")[0].Images.Count);
+                }
+                StartMenuTests.Quit(menu);
+            }
+            finally
+            {
+                Directory.Delete(two, true);
+            }
+        }
+
+        [Fact]
         public void AnInstalledMapPackageIsMovedIntoTheProgramFolderAtStartAndOneWithoutItsFolderIsSkipped()
         {
             StartMenuTests.CopySample();

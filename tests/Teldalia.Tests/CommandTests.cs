@@ -46,10 +46,13 @@ namespace Teldalia.Tests
         public void FavouritePickOpensTheMapAtTheSiteAndDeleteRemovesIt()
         {
             string site = null;
+            new Index(Path.Combine(City, "T_1.FAV")) { Keys = new[] { 1, 2 } }.Save();
             Tap("Favorites",
                 Pick<FormTreeView>(tree => Select(tree, "Old Town Map", "塔")),
                 Modal.On<FormMap>(map => { site = SiteOf(map); map.DialogResult = DialogResult.OK; }),
                 Modal.On<FormTreeView>(tree => { Select(tree, "Old Town Map", "塔"); Modal.Tap("mItem_Click")(tree); }),
+                Modal.Close(DialogResult.Yes),
+                Modal.On<FormTreeView>(tree => { Select(tree, "Old Town Map", "麵店"); Modal.Tap("mItem_Click")(tree); }),
                 Modal.Close(DialogResult.Yes),
                 Modal.Close(DialogResult.No));
             Assert.Equal("Tower", site);
@@ -71,10 +74,15 @@ namespace Teldalia.Tests
         public void GroupLeafOpensItsArticleAndGotoOpensTheMapAtTheSite()
         {
             string site = null;
+            // A second site related to the Tower makes it a group with leaves.
+            File.AppendAllText(Path.Combine(City, "T_1.M4F"), "4\t120\t120\t16\t16\t1\tAnnex\tA04\t0\t0\t9\t-16777216\t0\tTower\t塔樓\tAnnex\t\t\t\t\t\t\t\t\r\n");
+            new Index(Path.Combine(City, "T_1.SDM")) { Keys = new[] { 1, 4 } }.Save();
             Tap("Groups",
-                Pick<FormTreeView>(tree => Select(tree, "Old Town Map", "Tower")),
+                Pick<FormTreeView>(tree => Select(tree, "Old Town Map", "Tower", "塔")),
                 Modal.On<FormDetail>(detail => detail.DialogResult = DialogResult.Retry),
                 Modal.On<FormMap>(map => { site = SiteOf(map); map.DialogResult = DialogResult.OK; }),
+                // Picking the group itself opens nothing.
+                Pick<FormTreeView>(tree => Select(tree, "Old Town Map", "Tower")),
                 Modal.Close(DialogResult.No));
             Assert.Equal("Tower", site);
         }

@@ -64,7 +64,7 @@ namespace Teldalia.Tests
             Assert.True(List.Visible);
             Assert.Equal(new string[] { "Old Town Map", "Old Town at the Tower", "Favorites", "Directory", "Groups", "Business Cards",
                 "Notes", "Article", "Page", "Guide Book", "Map Index", "More" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
-            Assert.Equal("Demo City", FormsTests.Field<MenuItem>(menu, "menuItemSelCityEng").MenuItems[0].Text);
+            Assert.Equal(new[] { "Demo City" }, FormsTests.Field<MenuItem>(menu, "menuItemSelCityEng").MenuItems.Cast<MenuItem>().Select(i => i.Text));
         }
 
         [Fact]
