@@ -113,8 +113,10 @@ namespace Top100
                             item.SubItems.Add(CLSArrayList[j].ToString().Split('\t')[2]);
                         }
                     }
-                    // An unknown type adds no path subitem, so the type lands at index 3 instead
-                    // of 4. Known types need at least fourteen tab fields.
+                    // A row whose category is not in the file keeps an empty category.
+                    if (item.SubItems.Count == 2) item.SubItems.Add("");
+                    // An unknown type gets an empty path, so the type stays at index 4. Known types
+                    // need at least fourteen tab fields.
                     switch (M4FArrayList[i].ToString().Split('\t')[9])
                     {
                         case "11":
@@ -129,9 +131,12 @@ namespace Top100
                         case "14":
                             item.SubItems.Add(M4FArrayList[i].ToString().Split('\t')[13]);
                             break;
+                        default:
+                            item.SubItems.Add("");
+                            break;
                     }
                     // Stored last so ItemActivate finds it at subitem 4, with the path at 3, once
-                    // exactly one category matched.
+                    // at most one category matched.
                     item.SubItems.Add(M4FArrayList[i].ToString().Split('\t')[9]);
                     listView1.Items.Add(item);
                 }
@@ -192,8 +197,14 @@ namespace Top100
                     }
                     break;
                 case "13":
-                    // Unlike types 11 and 12, a failed start here is not caught.
-                    System.Diagnostics.Process.Start(item.SubItems[3].Text, null);
+                    try
+                    {
+                        System.Diagnostics.Process.Start(item.SubItems[3].Text, null);
+                    }
+                    catch
+                    {
+                        MessageBox.Show("Can not Open " + item.SubItems[3].Text + " !");
+                    }
                     break;
                 case "14":
                     // Type 14 holds a bare name that becomes "<name>_m.wmv" on the stream server.

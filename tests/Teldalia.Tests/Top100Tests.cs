@@ -47,6 +47,16 @@ namespace Teldalia.Tests
             Device.ClearLog();
             activate("City Film", new Action<Form>[0]);
             Assert.Equal(new[] { "CreateProcess wmplayer.exe mms://media.zalrolin.example/wap/cityfilm_m.wmv" }, Device.Lines());
+            // A program that is not there is reported.
+            activate("Hello", new[] { Modal.Close(DialogResult.OK) });
+            form.Dispose();
+
+            // A site whose category is not in the category file still opens.
+            File.WriteAllText(Path.Combine(Device.ProgramFolder, "Top100-Demo", "top.cls"), "1\t1\tSights");
+            form = new Top100.Top100("Top100-Demo");
+            form.Show();
+            list = FormsTests.Field<ListView>(form, "listView1");
+            activate("Tea House", new[] { Modal.On<FormBrowser>(browser => browser.DialogResult = DialogResult.OK) });
             form.Dispose();
         }
     }
