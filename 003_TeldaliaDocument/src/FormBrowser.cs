@@ -175,8 +175,8 @@ namespace Teldalia.Document {
 			} else if (_Reader.PageCount > 0) {
 				_Reader.OnClick(e.X , e.Y);
 				if (IsPacketPC) {
-                toolBar.Buttons[0].Visible = true;
-                toolBar.Buttons[1].Visible = true;
+					toolBar.Buttons[0].Visible = true;
+					toolBar.Buttons[1].Visible = true;
 				}
 			} 
 			base.OnMouseUp (e);
