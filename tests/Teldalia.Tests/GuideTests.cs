@@ -74,6 +74,9 @@ namespace Teldalia.Tests
             publicity.Open(file);
             Assert.Equal(Color.Red.ToArgb(), ((Bitmap)publicity.Read(0)).GetPixel(10, 10).ToArgb());
             Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)publicity.Read("PG01")).GetPixel(10, 10).ToArgb());
+            // Read as symbols, the page records are passed over; no symbols give blank pictures.
+            Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)Symbol.Open(file).GetImage("bpng")).GetPixel(10, 10).ToArgb());
+            Assert.Equal(new Size(1, 1), Symbol.Empty.GetImage("up").Size);
 
             // A record of another kind is passed over.
             byte[] written = File.ReadAllBytes(file);
