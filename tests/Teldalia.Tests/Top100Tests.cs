@@ -48,6 +48,7 @@ namespace Teldalia.Tests
             activate("City Film", new Action<Form>[0]);
             Assert.Equal(new[] { "CreateProcess wmplayer.exe mms://media.zalrolin.example/wap/cityfilm_m.wmv" }, Device.Lines());
             // A program that is not there is reported.
+            File.Delete(Path.Combine(Device.ProgramFolder, "hello.sh"));
             activate("Hello", new[] { Modal.Close(DialogResult.OK) });
             form.Dispose();
 
