@@ -125,13 +125,6 @@ namespace Teldalia.Forms
 			_Access = new Access(_Fields, _Types);
 			_Access.AutoSave = true;
 			_Access.Open(FileName);
-			// Rows keep their text escaped, as the file holds it, so that every save writes one
-			// line per note.
-			foreach (DataRow Row in _Access.Select("", ""))
-			{
-				Row["Subject"] = Sub_Escape(Row["Subject"].ToString());
-				Row["Note"] = Sub_Escape(Row["Note"].ToString());
-			}
 		}
 
 		public void SetCategory(string[] Categories)
@@ -166,8 +159,8 @@ namespace Teldalia.Forms
 				if (comboBoxCategory.Items.Count > 0) comboBoxCategory.SelectedIndex = 0;
 				return false;
 			}
-			textBoxSubject.Text = Sub_Unescape(_Row["Subject"].ToString());
-			textBoxNote.Text = Sub_Unescape(_Row["Note"].ToString());
+			textBoxSubject.Text = _Row["Subject"].ToString();
+			textBoxNote.Text = _Row["Note"].ToString();
 			comboBoxCategory.Text = _Row["Category"].ToString();
 			_ImageIndex = (int)_Row["Image"];
 			return true;
@@ -187,7 +180,7 @@ namespace Teldalia.Forms
 			}
 			if (_Row == null)
 			{
-				_Access.Add(new object[] { 0, Date, _ImageIndex, _Key, Category, _SubCaption, Sub_Escape(Subject), Sub_Escape(textBoxNote.Text) });
+				_Access.Add(new object[] { 0, Date, _ImageIndex, _Key, Category, _SubCaption, Subject, textBoxNote.Text });
 				_Row = Sub_Find(_Key);
 			}
 			else
@@ -195,8 +188,8 @@ namespace Teldalia.Forms
 				_Row["Date"] = Date;
 				_Row["Image"] = _ImageIndex;
 				_Row["Category"] = Category;
-				_Row["Subject"] = Sub_Escape(Subject);
-				_Row["Note"] = Sub_Escape(textBoxNote.Text);
+				_Row["Subject"] = Subject;
+				_Row["Note"] = textBoxNote.Text;
 				_Access.Save();
 			}
 			_IsSaved = true;
@@ -220,17 +213,6 @@ namespace Teldalia.Forms
 			foreach (DataRow Row in _Access.Select("", ""))
 				if ((string)Row["Key"] == Key) return Row;
 			return null;
-		}
-
-		// The entities are the ones Access reads back (&#0A; as \r, &#0D; as \n).
-		private static string Sub_Escape(string Text)
-		{
-			return Text.Replace("\r", "&#0A;").Replace("\n", "&#0D;").Replace("\t", "&#09;");
-		}
-
-		private static string Sub_Unescape(string Text)
-		{
-			return Text.Replace("&#0A;", "\r").Replace("&#0D;", "\n").Replace("&#09;", "\t");
 		}
 
 		private void menuItemSave_Click(object sender, EventArgs e)
