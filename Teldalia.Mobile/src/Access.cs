@@ -10,7 +10,7 @@ namespace Teldalia.Mobile
 	/// <summary>
 	/// 可動態設定欄位的資料庫,並可使用SQL語法查詢
 	/// </summary>
-	public partial class Access : IDisposable
+	public class Access : IDisposable
 	{
 		private DataRow[] _Result = null;
 		private DataTable _DT;
@@ -21,7 +21,7 @@ namespace Teldalia.Mobile
 		private Sort _NewType = Sort.Ascend;
 		private Encoding _Encoding = Encoding.Default;
 		private char _Separator = '\t';
-		private int _Primate = 0;
+		private int _PrimaryKey = 0;
 		private string[] _Files = new string[0];
 		private string[] _StartWith = new string[0];
 
@@ -64,22 +64,22 @@ namespace Teldalia.Mobile
 		/// <param name="FieldName">欄位名稱</param>
 		/// <param name="FieldType">欄位型態</param>
 		/// <param name="FileName">啟始檔名</param>
-		/// <param name="Primate">主鍵欄位</param>
+		/// <param name="PrimaryKey">主鍵欄位</param>
 		/// <remarks>
 		/// 欄位型態中: STRING可簡寫為str或x, DATETIME: date或d,int: 9
 		/// </remarks>
-		public Access(string[] FieldName, string[] FieldType, string FileName, int Primate)
+		public Access(string[] FieldName, string[] FieldType, string FileName, int PrimaryKey)
 		{
-			Sub_Access(FieldName, FieldType, FileName, Primate);
+			Sub_Access(FieldName, FieldType, FileName, PrimaryKey);
 		}
 
-		private void Sub_Access(string[] FieldName, string[] FieldType, string FileName, int Primate)
+		private void Sub_Access(string[] FieldName, string[] FieldType, string FileName, int PrimaryKey)
 		{
 			// Every public type runs this check first, so a true result aborts construction before
 			// any field is set.
 			if (Dir.Alishan(Assembly.GetExecutingAssembly().GetName().CodeBase))  throw new Exception();
 			_FileName = FileName;
-			_Primate = Primate;
+			_PrimaryKey = PrimaryKey;
 
 			_DT = new DataTable();
 			// Columns must exist before Open, because Read loads rows by column position.
@@ -99,10 +99,10 @@ namespace Teldalia.Mobile
 		/// <summary>
 		/// 取得或設定主鍵欄位
 		/// </summary>
-		public int Primate
+		public int PrimaryKey
 		{
-			get{return _Primate;}
-			set{_Primate = value;}
+			get{return _PrimaryKey;}
+			set{_PrimaryKey = value;}
 		}
 
 		/// <summary>
@@ -224,14 +224,14 @@ namespace Teldalia.Mobile
 		{
 			for(int i=0;i<FieldName.Length;i++) _DT.Columns.Add(FieldName[i],FieldType[i]);	
 
-			// A negative Primate leaves every column writable and non-unique. GetNewID then clamps
+			// A negative PrimaryKey leaves every column writable and non-unique. GetNewID then clamps
 			// the index to column 0 through GetMaxValue and GetMinValue.
-			if(_Primate >= 0)
+			if(_PrimaryKey >= 0)
 			{
 				// The key column is read-only, so the key can only be set while a row is being
 				// added, as Add does.
-				_DT.Columns[_Primate].ReadOnly = true;
-				_DT.Columns[_Primate].Unique = true;
+				_DT.Columns[_PrimaryKey].ReadOnly = true;
+				_DT.Columns[_PrimaryKey].Unique = true;
 			}		
 		}
 
@@ -360,7 +360,7 @@ namespace Teldalia.Mobile
 			string Str = "";
 			DataRow DR;
 			StreamReader SR = new StreamReader(FileName, _Encoding);
-			int Key = _Primate < 0 ? 0 : _Primate;
+			int Key = _PrimaryKey < 0 ? 0 : _PrimaryKey;
 
 			while ((Str = SR.ReadLine()) != null)
 			{
@@ -471,11 +471,11 @@ namespace Teldalia.Mobile
 				case Sort.Ascend :
 					// The cast needs the key column to hold int. With an empty table this gives 1
 					// for Ascend.
-					intData = (int)GetMaxValue(_Primate, 0) + 1;
+					intData = (int)GetMaxValue(_PrimaryKey, 0) + 1;
 					break;
 				case Sort.Descend :
 					// With an empty table this gives -1 for Descend.
-					intData = (int)GetMinValue(_Primate, 0) - 1;
+					intData = (int)GetMinValue(_PrimaryKey, 0) - 1;
 					break;
 			}
 			// With Sort.none the result is 0, and Increase leaves it unchanged.
@@ -504,7 +504,7 @@ namespace Teldalia.Mobile
 		public void Add(object[] Data)
 		{
 			// 將主鍵設定成當時數值
-			Data[_Primate] = _NewID;
+			Data[_PrimaryKey] = _NewID;
 			// The key is overwritten with NewID before the add, so any key the caller supplied in
 			// Data is discarded. The caller's array is modified as well.
 			_DT.Rows.Add(Data);
@@ -523,7 +523,7 @@ namespace Teldalia.Mobile
 		public void Add(DataRow Data)
 		{
 			// 將主鍵設定成當時數值
-			Data[_Primate] = _NewID;
+			Data[_PrimaryKey] = _NewID;
 			//新增資料
 			_DT.Rows.Add(Data);
 			// Marks the new row as unchanged, the same state as rows loaded from file.

@@ -23,7 +23,7 @@ namespace Teldalia.Mobile
 				{
 					Path = string.Format("{0}\\{1}.lnk", s, shortcut);
 					// The result is ignored. If neither folder exists, nothing is created.
-					bool b = SHCreateShortcut(Path, target);
+					SHCreateShortcut(Path, target);
 					break;
 				}
 		}

@@ -14,7 +14,7 @@ namespace Teldalia.Mobile
 	///	3: 滑鼠往右下角移動<br/>
 	///	4: 滑鼠往下移動<br/>
 	/// </remarks>
-	public partial class Mouse
+	public class Mouse
 	{
 		private Point _MouseDown;
 		private Point _MouseUp;

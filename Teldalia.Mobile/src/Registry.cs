@@ -120,12 +120,11 @@ namespace Teldalia.Mobile {
             UInt32 lpdwDisposition = 0;
             Byte[] lpData = new Byte[0];
             KeyType lpType = KeyType.None;
-            String SubKeyPath = SubKey;
             // The key is opened first and created only if it does not exist. If both fail, -1
             // comes back instead of a registry error code.
-            if (RegOpenKeyEx(hKey, SubKeyPath, 0, KeyAccess.None, ref hOpenedKey) != 0)
+            if (RegOpenKeyEx(hKey, SubKey, 0, KeyAccess.None, ref hOpenedKey) != 0)
             {
-                if (RegCreateKeyEx(hKey, SubKeyPath, 0, null, 0, KeyAccess.None, IntPtr.Zero, ref hOpenedKey, ref lpdwDisposition) != 0)
+                if (RegCreateKeyEx(hKey, SubKey, 0, null, 0, KeyAccess.None, IntPtr.Zero, ref hOpenedKey, ref lpdwDisposition) != 0)
                     return -1;
             }
             // Dispatch is on the exact runtime type name, so a boxed Int16, Int64, bool or any
@@ -187,8 +186,7 @@ namespace Teldalia.Mobile {
             KeyType lpType = KeyType.None;
             Byte[] lpData;
             UInt32 lpcbData = 0;
-            String SubKeyPath = SubKey;
-            if (RegOpenKeyEx(hKey, SubKeyPath, 0, KeyAccess.None, ref hOpenedKey) != 0)
+            if (RegOpenKeyEx(hKey, SubKey, 0, KeyAccess.None, ref hOpenedKey) != 0)
                 return DefaultValue;
             // 修改获取方式，用首次查询为空来判断是否存在该值，主要原因是vista与7可以返回数据长度0x57
             int iRet = RegQueryValueEx(hOpenedKey, ValueName, IntPtr.Zero, ref lpType, null, ref lpcbData);
@@ -239,9 +237,7 @@ namespace Teldalia.Mobile {
             int classLen = 1;
             char[] name = new char[nameLen];
             char[] myClass = new char[classLen];
-            FILETIME writeTime = new FILETIME();//自定义一个结构体
-            String SubKeyPath = SubKey;
-            if (RegOpenKeyEx(hKey, SubKeyPath, 0, KeyAccess.None, ref hOpenedKey) != 0)
+            if (RegOpenKeyEx(hKey, SubKey, 0, KeyAccess.None, ref hOpenedKey) != 0)
                 return new String[0];
             string s = "";
             // nameLen is in/out. It must be reset to the buffer size before each call because the
