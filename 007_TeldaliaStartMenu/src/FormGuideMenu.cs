@@ -1790,8 +1790,8 @@ namespace Teldalia.StartMenu
 				Sub_DeleteFavorites(frmFavorite._DeleteItems, frmFavorite._DeleteValues);
 				// Picking a group node rather than a bookmark ends the loop. Pending deletions are
 				// applied before each jump and again on exit.
-				if(frmFavorite.SelectNote.Parent == null) break;
-				Sub_Map(frmFavorite.SelectNote.Text, frmFavorite.SelectNote.Parent.Tag.ToString(), System.Convert.ToInt32(frmFavorite.SelectedKey));
+				if(frmFavorite.SelectedNode.Parent == null) break;
+				Sub_Map(frmFavorite.SelectedNode.Text, frmFavorite.SelectedNode.Parent.Tag.ToString(), System.Convert.ToInt32(frmFavorite.SelectedKey));
 			}			
 			Sub_DeleteFavorites(frmFavorite._DeleteItems, frmFavorite._DeleteValues);
 		}
@@ -1950,13 +1950,13 @@ namespace Teldalia.StartMenu
 				result = DialogResult.None;
 				// Only a leaf under a parent opens the article. Its Tag splits into the map file
 				// and the group number used for the Retry jump.
-				if(frmSDM.SelectNote.Nodes.Count == 0 && frmSDM.SelectNote.Parent != null)
+				if(frmSDM.SelectedNode.Nodes.Count == 0 && frmSDM.SelectedNode.Parent != null)
 				{
-					CTGs = frmSDM.SelectNote.Tag.ToString().Split('\t');
+					CTGs = frmSDM.SelectedNode.Tag.ToString().Split('\t');
 					MapFile = CTGs[0];
 					GroupIdx = CTGs[1];
-					MapName = frmSDM.SelectNote.Text;
-					iColor = frmSDM.SelectNote.ImageIndex;
+					MapName = frmSDM.SelectedNode.Text;
+					iColor = frmSDM.SelectedNode.ImageIndex;
 					result = Sub_Read(MapName, MapFile, iColor, -1, null, true);
 
 				}
@@ -1964,9 +1964,9 @@ namespace Teldalia.StartMenu
 				// Retry from the reader opens the map at the group number of the last leaf read.
 				if(result == DialogResult.Retry)
 				{
-					Sub_Map(frmSDM.SelectNote.Text, frmSDM.SelectNote.Parent.Tag.ToString(), System.Convert.ToInt32(GroupIdx));
+					Sub_Map(frmSDM.SelectedNode.Text, frmSDM.SelectedNode.Parent.Tag.ToString(), System.Convert.ToInt32(GroupIdx));
 				}
-				frmSDM.SelectNote.ExpandAll();
+				frmSDM.SelectedNode.ExpandAll();
 			}
 		}
 

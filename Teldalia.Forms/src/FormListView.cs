@@ -33,7 +33,7 @@ namespace Teldalia.Forms
         private int SortKey;
         private bool SortDesc;
         private Teldalia.Mobile.DataArray DA = new Teldalia.Mobile.DataArray();
-        public bool IsPacketPC = true;
+        public bool IsPocketPC = true;
 
 		public FormListView(string Caption, string SubCaption)
 		{
@@ -42,8 +42,8 @@ namespace Teldalia.Forms
 			InitializeComponent();
             // The context menu is attached only when the Platform registry value is not
             // "SmartPhone".
-            IsPacketPC = (string)Teldalia.Mobile.Registry.GetValue("Platform", "", "") != "SmartPhone";
-            if (IsPacketPC) Ini_ForPPC();
+            IsPocketPC = (string)Teldalia.Mobile.Registry.GetValue("Platform", "", "") != "SmartPhone";
+            if (IsPocketPC) Ini_ForPPC();
 			listView.Size = this.ClientSize;
 			listView.Activation = ItemActivation.OneClick;
             listView.BackColor = Color.Beige;
@@ -405,8 +405,7 @@ namespace Teldalia.Forms
 		private void listView_KeyDown(object sender, KeyEventArgs e)
 		{
 			e.Handled = true;
-			Keys keys = e.KeyData;
-			if (keys == Keys.Return)
+			if (e.KeyData == Keys.Return)
 			{
 				Sub_Done();
 				return;

@@ -38,7 +38,7 @@ namespace Teldalia.Forms
         private bool[] _Checked = new bool[0];
         private int _MaxKey = -1;
         private Mobile.DataArray DA = new Teldalia.Mobile.DataArray();
-        private TreeNode _SelectNote;
+        private TreeNode _SelectedNode;
         public ArrayList _DeleteItems;
         public ArrayList _DeleteValues;
         public bool _delete;
@@ -151,16 +151,16 @@ namespace Teldalia.Forms
         /// The selected node; once the dialog has closed (Mono then clears the tree's selection),
         /// the node that was picked.
         /// </summary>
-        public System.Windows.Forms.TreeNode SelectNote
+        public System.Windows.Forms.TreeNode SelectedNode
         {
-            get { return treeView.SelectedNode ?? _SelectNote; }
+            get { return treeView.SelectedNode ?? _SelectedNode; }
         }
 
         public void AddMenuItemDelete()
         {
             MenuItem menuItemDelete = new MenuItem();
             menuItemDelete.Text = "Delete";
-            menuItemDelete.Click += new EventHandler(mItem_Click);
+            menuItemDelete.Click += new EventHandler(menuItemDelete_Click);
             contextMenu.MenuItems.Add(menuItemDelete);
         }
 
@@ -222,10 +222,10 @@ namespace Teldalia.Forms
 		/// </summary>
 		public void Build()
 		{
-            System.Windows.Forms.TreeNode _TreeNote;
+            System.Windows.Forms.TreeNode _TreeNode;
             // One slot per depth level holds the most recent node at that depth, so the depth of
             // the tree is bounded by Tier.
-            System.Windows.Forms.TreeNode[] _TreeNotes = new System.Windows.Forms.TreeNode[_tier];
+            System.Windows.Forms.TreeNode[] _TreeNodes = new System.Windows.Forms.TreeNode[_tier];
 
             //-------------------------------Sort
             DA.Sort(1);
@@ -249,30 +249,30 @@ namespace Teldalia.Forms
 				if (_Path == null || _Path == "") continue;
                 // The tier is the count of separators in the path, so "1.2.3" is tier 2 and "1" is
                 // tier 0. A path needs no more than _tier - 1 separators, or the index runs past
-                // _TreeNotes.
+                // _TreeNodes.
                 _tierCurrent = _Path.Split(_PathSeparator).Length - 1;
 
-                _TreeNote = new System.Windows.Forms.TreeNode(_Text);
-                _TreeNote.Tag = _Key;
-                _TreeNote.ImageIndex = _imgIndex;
+                _TreeNode = new System.Windows.Forms.TreeNode(_Text);
+                _TreeNode.Tag = _Key;
+                _TreeNode.ImageIndex = _imgIndex;
 				// Every key must parse as an integer. The largest key sizes the array that
 				// GetChecked returns.
 				_MaxKey = Math.Max(_MaxKey, Convert.ToInt32(_Key));
                 if (_tierCurrent == 0)
                 {
-                    treeView.Nodes.Add(_TreeNote);
+                    treeView.Nodes.Add(_TreeNode);
                 }
                 else
                 {
                     // A child attaches to the last node seen one tier up, so the sort must put
                     // every parent before its children. A child that comes before any node of the
                     // tier above finds a null slot.
-                    _TreeNotes[_tierCurrent - 1].Nodes.Add(_TreeNote);
+                    _TreeNodes[_tierCurrent - 1].Nodes.Add(_TreeNode);
                 }
 
                 // The slot is overwritten, so later rows at deeper tiers hang under this most
                 // recent node.
-                _TreeNotes[_tierCurrent] = _TreeNote;
+                _TreeNodes[_tierCurrent] = _TreeNode;
 			}
 
             treeView.SelectedImageIndex = -1;
@@ -310,7 +310,7 @@ namespace Teldalia.Forms
             _SelectedPath = treeView.SelectedNode.FullPath;
             _SelectedKey = treeView.SelectedNode.Tag.ToString();
             _SelectedImageIndex = treeView.SelectedNode.ImageIndex;
-            _SelectNote = treeView.SelectedNode;
+            _SelectedNode = treeView.SelectedNode;
             this.DialogResult = DialogResult.Yes;
         }
 
@@ -508,8 +508,7 @@ namespace Teldalia.Forms
 			// Only Return is consumed, as a shortcut for Done. Every other key goes back to the
 			// tree for its normal navigation.
 			e.Handled = true;
-			Keys keys = e.KeyData;
-			if (keys == Keys.Return)
+			if (e.KeyData == Keys.Return)
 			{
 				Sub_Done();
 				return;
@@ -538,7 +537,7 @@ namespace Teldalia.Forms
         /// Removes a non-root node after a confirmation. For each parent Tag it records the removed
         /// child keys, each followed by a tab.
         /// </summary>
-        private void mItem_Click(object sender, EventArgs e)
+        private void menuItemDelete_Click(object sender, EventArgs e)
         {
             _delete = true;
             TreeNode tvNode2Delete;

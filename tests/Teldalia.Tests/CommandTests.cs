@@ -50,9 +50,9 @@ namespace Teldalia.Tests
             Tap("Favorites",
                 Pick<FormTreeView>(tree => Select(tree, "Old Town Map", "塔")),
                 Modal.On<FormMap>(map => { site = SiteOf(map); map.DialogResult = DialogResult.OK; }),
-                Modal.On<FormTreeView>(tree => { Select(tree, "Old Town Map", "塔"); Modal.Tap("mItem_Click")(tree); }),
+                Modal.On<FormTreeView>(tree => { Select(tree, "Old Town Map", "塔"); Modal.Tap("menuItemDelete_Click")(tree); }),
                 Modal.Close(DialogResult.Yes),
-                Modal.On<FormTreeView>(tree => { Select(tree, "Old Town Map", "麵店"); Modal.Tap("mItem_Click")(tree); }),
+                Modal.On<FormTreeView>(tree => { Select(tree, "Old Town Map", "麵店"); Modal.Tap("menuItemDelete_Click")(tree); }),
                 Modal.Close(DialogResult.Yes),
                 Modal.Close(DialogResult.No));
             Assert.Equal("Tower", site);
