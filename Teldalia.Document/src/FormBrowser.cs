@@ -35,7 +35,7 @@ namespace Teldalia.Document {
         private ImageAttributes _ImgAttr = null;
 		private Reader _Reader = null;
 		private FormListView frmDevices = null;
-		public bool IsPacketPC = true;
+		public bool IsPocketPC = true;
 
         #region "English-MenuItem"
         private System.Windows.Forms.MenuItem menuItemExitEng;
@@ -77,9 +77,9 @@ namespace Teldalia.Document {
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-			IsPacketPC = (!((string)Registry.GetValue("Platform","","") == "SmartPhone"));
+			IsPocketPC = (string)Registry.GetValue("Platform","","") != "SmartPhone";
 
-			if (IsPacketPC) Ini_ToolBar();
+			if (IsPocketPC) Ini_ToolBar();
 			_ImgAttr = new ImageAttributes();
 			_Graphics = this.CreateGraphics();
 			_Mouse = new Mouse();
@@ -174,7 +174,7 @@ namespace Teldalia.Document {
 				Sub_PageUp();
 			} else if (_Reader.PageCount > 0) {
 				_Reader.OnClick(e.X , e.Y);
-				if (IsPacketPC) {
+				if (IsPocketPC) {
 					toolBar.Buttons[0].Visible = true;
 					toolBar.Buttons[1].Visible = true;
 				}
@@ -250,7 +250,7 @@ namespace Teldalia.Document {
 			}
 			_StartPage = Paging;
 			_Reader.Page(Paging);
-			if (IsPacketPC) {
+			if (IsPocketPC) {
 				toolBar.Buttons[0].Visible = (Paging < _Reader.PageCount - 1);
 				toolBar.Buttons[1].Visible = (Paging > 0);
 			}
@@ -423,7 +423,7 @@ namespace Teldalia.Document {
 		#region MenuItem Event
 
 		private void menuItemTools_Popup(object sender, System.EventArgs e) {
-			bool en = _Reader.PageCount > 0  ? true : false;
+			bool en = _Reader.PageCount > 0;
 			for (int i = 0; i < ((MenuItem)sender).MenuItems.Count; i++) {
 				((MenuItem)sender).MenuItems[i].Enabled = en;
 			}
@@ -450,7 +450,7 @@ namespace Teldalia.Document {
 
 		private void Sub_PageDown() {
 			if (_Reader.PageCount > 0) {
-				if (IsPacketPC) {
+				if (IsPocketPC) {
 					toolBar.Buttons[1].Visible = true;
 					toolBar.Buttons[0].Visible = _Reader.PageDown();
 				} else {
@@ -461,7 +461,7 @@ namespace Teldalia.Document {
 
 		private void Sub_PageUp() {
 			if (_Reader.PageCount > 0) {
-				if (IsPacketPC) {
+				if (IsPocketPC) {
 					toolBar.Buttons[1].Visible = _Reader.PageUp();
 					toolBar.Buttons[0].Visible = true;
 				} else {
@@ -488,41 +488,41 @@ namespace Teldalia.Document {
 		}
 
 		private void Sub_RefreshPhone(string[] Phone) {
-			MenuItem menuItemPhoneCallEng = Sub_ToolsItem(0);
-			menuItemPhoneCallEng.MenuItems.Clear();
-			menuItemPhoneCallEng.Enabled = (Phone.Length > 0);
+			MenuItem menuItemPhoneCall = Sub_ToolsItem(0);
+			menuItemPhoneCall.MenuItems.Clear();
+			menuItemPhoneCall.Enabled = (Phone.Length > 0);
 			MenuItem mi;
 			for (int i = 0; i < Phone.Length; i++) {
 				mi = new MenuItem();
 				mi.Text = Phone[i];
 				mi.Click += new EventHandler(Phone_Click);
-				menuItemPhoneCallEng.MenuItems.Add(mi);
+				menuItemPhoneCall.MenuItems.Add(mi);
 			}
 		}
 
 		private void Sub_RefreshURL(string[] URL) {
-			MenuItem menuItemBrowseWebSiteEng = Sub_ToolsItem(1);
-			menuItemBrowseWebSiteEng.MenuItems.Clear();
-			menuItemBrowseWebSiteEng.Enabled = (URL.Length > 0);
+			MenuItem menuItemBrowseWebSite = Sub_ToolsItem(1);
+			menuItemBrowseWebSite.MenuItems.Clear();
+			menuItemBrowseWebSite.Enabled = (URL.Length > 0);
 			MenuItem mi;
 			for (int i = 0; i < URL.Length; i++) {
 				mi = new MenuItem();
 				mi.Text = URL[i];
 				mi.Click += new EventHandler(URL_Click);
-				menuItemBrowseWebSiteEng.MenuItems.Add(mi);
+				menuItemBrowseWebSite.MenuItems.Add(mi);
 			}
 		}
 
 		private void Sub_RefreshMail(string[] Mail) {
-			MenuItem menuItemSendEMailEng = Sub_ToolsItem(2);
-			menuItemSendEMailEng.MenuItems.Clear();
-			menuItemSendEMailEng.Enabled = (Mail.Length > 0);
+			MenuItem menuItemSendEMail = Sub_ToolsItem(2);
+			menuItemSendEMail.MenuItems.Clear();
+			menuItemSendEMail.Enabled = (Mail.Length > 0);
 			MenuItem mi;
 			for (int i = 0; i < Mail.Length; i++) {
 				mi = new MenuItem();
 				mi.Text = Mail[i];
 				mi.Click += new EventHandler(Mail_Click);
-				menuItemSendEMailEng.MenuItems.Add(mi);
+				menuItemSendEMail.MenuItems.Add(mi);
 			}
 		}
 		

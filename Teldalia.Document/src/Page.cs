@@ -277,9 +277,9 @@ namespace Teldalia.Document
             /// </summary>
             private bool CheckHead()
             {
-                for (int i = 0; (i < Elements.Count); i++)
+                for (int i = 0; i < Elements.Count; i++)
                 {
-                    if ((Elements[i].Type == ElementType.Head))
+                    if (Elements[i].Type == ElementType.Head)
                     {
                         _Head = i;
                         return true;
@@ -291,9 +291,9 @@ namespace Teldalia.Document
             
             private bool CheckEnd()
             {
-                for (int i = 0; (i < Elements.Count); i++)
+                for (int i = 0; i < Elements.Count; i++)
                 {
-                    if ((Elements[i].Type == ElementType.End))
+                    if (Elements[i].Type == ElementType.End)
                     {
                         _End = i;
                         return true;
@@ -305,9 +305,9 @@ namespace Teldalia.Document
             
             private bool CheckWave()
             {
-                for (int i = 0; (i < Elements.Count); i++)
+                for (int i = 0; i < Elements.Count; i++)
                 {
-                    if ((Elements[i].Type == ElementType.Wave))
+                    if (Elements[i].Type == ElementType.Wave)
                     {
                         _Wave = i;
                         return true;
@@ -390,7 +390,7 @@ namespace Teldalia.Document
             {
                 get
                 {
-                    if ((_PhoneNumber == ""))
+                    if (_PhoneNumber == "")
                     {
                         return new string[0];
                     }
@@ -405,7 +405,7 @@ namespace Teldalia.Document
             {
                 get
                 {
-                    if ((_URL == ""))
+                    if (_URL == "")
                     {
                         return new string[0];
                     }
@@ -420,7 +420,7 @@ namespace Teldalia.Document
             {
                 get
                 {
-                    if ((_Email == ""))
+                    if (_Email == "")
                     {
                         return new string[0];
                     }
@@ -435,7 +435,7 @@ namespace Teldalia.Document
             {
                 get
                 {
-                    if ((_HyperLink == ""))
+                    if (_HyperLink == "")
                     {
                         return new string[0];
                     }
@@ -450,7 +450,7 @@ namespace Teldalia.Document
             {
                 get
                 {
-                    if ((_COWI == ""))
+                    if (_COWI == "")
                     {
                         return new string[0];
                     }
@@ -467,7 +467,7 @@ namespace Teldalia.Document
                 {
                     // The first read renders and caches the page; later reads reuse the bitmap
                     // until Refresh or a redraw replaces it.
-                    return ((_Drawing == null) ? Draw() : _Drawing);
+                    return _Drawing == null ? Draw() : _Drawing;
                 }
             }
             
@@ -487,7 +487,7 @@ namespace Teldalia.Document
                 int i = Elements.IndexOf(element);
                 // An index below 1 means the element is either missing (-1) or already at the back
                 // (0).
-                if ((i < 1))
+                if (i < 1)
                 {
                     return;
                 }
@@ -504,8 +504,7 @@ namespace Teldalia.Document
             public void BringToFront(Element element)
             {
                 int i = Elements.IndexOf(element);
-                if (((i < 0) 
-                            || (i == (Elements.Count - 1))))
+                if (i < 0 || i == Elements.Count - 1)
                 {
                     return;
                 }
@@ -524,7 +523,7 @@ namespace Teldalia.Document
                 {
                     return;
                 }
-                int[] _Selections = new int[(_SelectedIndices.Length + 1)];
+                int[] _Selections = new int[_SelectedIndices.Length + 1];
                 _SelectedIndices.CopyTo(_Selections, 0);
                 _Selections[_SelectedIndices.Length] = Index;
                 _SelectedIndices = _Selections;
@@ -540,10 +539,9 @@ namespace Teldalia.Document
                 _Selections.CopyTo(_SelectedIndices, 0);
                 // If the current element has left the selection, the current element becomes the
                 // first remaining selection, or -1 when none remain.
-                if ((IsSelectedIndice(_CurrentElementIndex) 
-                            == false))
+                if (IsSelectedIndice(_CurrentElementIndex) == false)
                 {
-                    if ((_SelectedIndices.Length > 0))
+                    if (_SelectedIndices.Length > 0)
                     {
                         _CurrentElementIndex = _SelectedIndices[0];
                     }
@@ -558,7 +556,7 @@ namespace Teldalia.Document
             {
                 // The current element index is left as it is.
                 _SelectedIndices = new int[Elements.Count];
-                for (int i = 0; (i < _SelectedIndices.Length); i++)
+                for (int i = 0; i < _SelectedIndices.Length; i++)
                 {
                     _SelectedIndices[i] = i;
                 }
@@ -572,7 +570,7 @@ namespace Teldalia.Document
             public void Select(Rectangle Range)
             {
                 System.Collections.ArrayList _Selections = new System.Collections.ArrayList();
-                for (int i = 0; (i < Elements.Count); i++)
+                for (int i = 0; i < Elements.Count; i++)
                 {
                     Rectangle _Rectangle = Elements[i].Rectangle;
                     // Rectangle.IntersectsWith needs a real overlap; rectangles that only touch at
@@ -599,17 +597,17 @@ namespace Teldalia.Document
                 // The array is stored without copying, so later changes the caller makes to it
                 // change the selection.
                 _SelectedIndices = Selections;
-                if ((IsSelectedIndice(_CurrentElementIndex) == false))
+                if (IsSelectedIndice(_CurrentElementIndex) == false)
                 {
-                    _CurrentElementIndex = ((SelectedIndices.Length > 0) ? SelectedIndices[0] : -1);
+                    _CurrentElementIndex = SelectedIndices.Length > 0 ? SelectedIndices[0] : -1;
                 }
             }
             
             public bool IsSelectedIndice(int Index)
             {
-                for (int i = 0; (i < _SelectedIndices.Length); i++)
+                for (int i = 0; i < _SelectedIndices.Length; i++)
                 {
-                    if ((Index == _SelectedIndices[i]))
+                    if (Index == _SelectedIndices[i])
                     {
                         return true;
                     }
@@ -629,7 +627,7 @@ namespace Teldalia.Document
             public int Click(int X, int Y)
             {
                 // Front to back, so the topmost (last drawn) element under the point wins.
-                for (int i = (_ClickRectangles.Length - 1); (i > -1); i--)
+                for (int i = _ClickRectangles.Length - 1; i > -1; i--)
                 {
                     if (_ClickRectangles[i].Contains(X, Y))
                     {
@@ -648,7 +646,7 @@ namespace Teldalia.Document
             public CursorPosition Touch(int X, int Y, out int Index)
             {
                 // The walk runs from front to back, so the topmost element under the point wins.
-                for (int i = (Elements.Count - 1); (i > -1); i--)
+                for (int i = Elements.Count - 1; i > -1; i--)
                 {
                     Index = i;
                     if (IsSelectedIndice(i))
@@ -660,7 +658,7 @@ namespace Teldalia.Document
                         {
                             if (Corners[j].Contains(X, Y))
                             {
-                                return ((CursorPosition)(j));
+                                return (CursorPosition)j;
                             }
                         }
                         // A selected element is hit through its Frame; an unselected one through
@@ -713,40 +711,40 @@ namespace Teldalia.Document
                 try
                 {
                     _Graphics.Clear(SystemColors.Control);
-                    for (int i = 0; (i < Elements.Count); i++)
+                    for (int i = 0; i < Elements.Count; i++)
                     {
                         switch (Elements[i].Type)
                         {
                             case ElementType.Phone:
                                 // A disabled element gets an empty rectangle, so it can be neither
                                 // clicked nor drawn as text. Its text is still collected.
-                                _ClickRectangles[i] = ((Elements[i].IsEnabled) ? ((Elements[i].IsVertical) ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty);
-                                _PhoneNumber = (_PhoneNumber + (Elements[i].Text + "\t"));
+                                _ClickRectangles[i] = Elements[i].IsEnabled ? (Elements[i].IsVertical ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty;
+                                _PhoneNumber += Elements[i].Text + "\t";
                                 break;
                             case ElementType.URL:
-                                _ClickRectangles[i] = ((Elements[i].IsEnabled) ? ((Elements[i].IsVertical) ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty);
-                                _URL = (_URL + (Elements[i].Text + "\t"));
+                                _ClickRectangles[i] = Elements[i].IsEnabled ? (Elements[i].IsVertical ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty;
+                                _URL += Elements[i].Text + "\t";
                                 break;
                             case ElementType.EMail:
-                                _ClickRectangles[i] = ((Elements[i].IsEnabled) ? ((Elements[i].IsVertical) ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty);
-                                _Email = (_Email + (Elements[i].Text + "\t"));
+                                _ClickRectangles[i] = Elements[i].IsEnabled ? (Elements[i].IsVertical ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty;
+                                _Email += Elements[i].Text + "\t";
                                 break;
                             case ElementType.HyperLink:
-                                _ClickRectangles[i] = ((Elements[i].IsEnabled) ? ((Elements[i].IsVertical) ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty);
-                                _HyperLink = (_HyperLink + (Elements[i].Text + "\t"));
+                                _ClickRectangles[i] = Elements[i].IsEnabled ? (Elements[i].IsVertical ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty;
+                                _HyperLink += Elements[i].Text + "\t";
                                 break;
                             case ElementType.COWI:
-                                _ClickRectangles[i] = ((Elements[i].IsEnabled) ? ((Elements[i].IsVertical) ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty);
-                                _COWI = (_COWI + (Elements[i].Text + "\t"));
+                                _ClickRectangles[i] = Elements[i].IsEnabled ? (Elements[i].IsVertical ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty;
+                                _COWI += Elements[i].Text + "\t";
                                 break;
                             case ElementType.Image:
                                 _ClickRectangles[i] = Rectangle.Empty;
                                 // TempRectangle is set only here and read only in the Image
                                 // drawing branch.
-                                TempRectangle = ((Elements[i].IsVertical) ? Elements[i].Vertical : Elements[i].Horizontal);
+                                TempRectangle = Elements[i].IsVertical ? Elements[i].Vertical : Elements[i].Horizontal;
                                 break;
                             default:
-                                _ClickRectangles[i] = ((Elements[i].IsEnabled) ? ((Elements[i].IsVertical) ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty);
+                                _ClickRectangles[i] = Elements[i].IsEnabled ? (Elements[i].IsVertical ? Elements[i].Vertical : Elements[i].Horizontal) : Rectangle.Empty;
                                 break;
                         }
                         if (Elements[i].IsVisible)
@@ -767,8 +765,7 @@ namespace Teldalia.Document
                                     }
                                     // A blank Format means Normal (0). Any other value must parse
                                     // as an integer.
-                                    switch (((ImageSizeMode)(((Elements[i].Format.Trim() == "") ? 0 : System.Convert.ToInt32(Elements[i].Format))))
-                                                )
+                                    switch ((ImageSizeMode)(Elements[i].Format.Trim() == "" ? 0 : System.Convert.ToInt32(Elements[i].Format)))
                                     {
                                         case ImageSizeMode.StretchImage:
                                             _Graphics.DrawImage(_drawing, TempRectangle, 0, 0, _drawing.Width, _drawing.Height, System.Drawing.GraphicsUnit.Pixel, _ImgAttr);
@@ -777,12 +774,12 @@ namespace Teldalia.Document
                                             // The source is offset by half the size difference.
                                             // For example, a 200-pixel-wide image in a 100-pixel
                                             // rectangle is read from x 50, which shows its middle.
-                                            _Graphics.DrawImage(_drawing, TempRectangle, ((_drawing.Width - TempRectangle.Width) / 2), ((_drawing.Height - TempRectangle.Height) / 2), TempRectangle.Width, TempRectangle.Height, System.Drawing.GraphicsUnit.Pixel, _ImgAttr);
+                                            _Graphics.DrawImage(_drawing, TempRectangle, (_drawing.Width - TempRectangle.Width) / 2, (_drawing.Height - TempRectangle.Height) / 2, TempRectangle.Width, TempRectangle.Height, System.Drawing.GraphicsUnit.Pixel, _ImgAttr);
                                             break;
                                         case ImageSizeMode.AutoSize:
                                             // AutoSize writes the image size back into the
                                             // element's Rectangle, which affects later hit tests.
-                                            TempRectangle = (Elements[i].Rectangle = new Rectangle(TempRectangle.X, TempRectangle.Y, _drawing.Width, _drawing.Height));
+                                            TempRectangle = Elements[i].Rectangle = new Rectangle(TempRectangle.X, TempRectangle.Y, _drawing.Width, _drawing.Height);
                                             _Graphics.DrawImage(_drawing, TempRectangle, 0, 0, _drawing.Width, _drawing.Height, System.Drawing.GraphicsUnit.Pixel, _ImgAttr);
                                             break;
                                         default:
@@ -797,9 +794,9 @@ namespace Teldalia.Document
                                 default:
                                     // Text is drawn only where the click rectangle is non-empty,
                                     // meaning only for enabled elements.
-                                    if ((_ClickRectangles[i].IsEmpty == false))
+                                    if (_ClickRectangles[i].IsEmpty == false)
                                     {
-                                        if ((Elements[i].BackColor != Color.Empty))
+                                        if (Elements[i].BackColor != Color.Empty)
                                         {
                                             _Brush.Color = Elements[i].BackColor;
                                             _Graphics.FillRectangle(_Brush, _ClickRectangles[i]);
@@ -814,7 +811,7 @@ namespace Teldalia.Document
                 }
                 finally
                 {
-                    if ((_Graphics != null))
+                    if (_Graphics != null)
                     {
                         _Graphics.Dispose();
                     }
@@ -842,11 +839,11 @@ namespace Teldalia.Document
             protected virtual void OnUpdate(int[] Index)
             {
                 // The redraw happens before subscribers are called, so they see the new Drawing.
-                if ((Invalidate == false))
+                if (Invalidate == false)
                 {
                     Draw();
                 }
-                if ((Update != null))
+                if (Update != null)
                 {
                     Update(Index);
                 }

@@ -19,7 +19,7 @@ namespace Teldalia.Document
             {
                 get
                 {
-                    return ((Page)(List[index]));
+                    return (Page)List[index];
                 }
                 set
                 {
@@ -33,7 +33,7 @@ namespace Teldalia.Document
                 {
                     // A missing key gives index -1, and the list throws on it rather than
                     // returning null.
-                    return ((Page)(List[IndexOf(Key)]));
+                    return (Page)List[IndexOf(Key)];
                 }
                 set
                 {
@@ -73,11 +73,11 @@ namespace Teldalia.Document
             
             public int IndexOf(string Key, int StartIndex)
             {
-                for (int i = StartIndex; (i < List.Count); i++)
+                for (int i = StartIndex; i < List.Count; i++)
                 {
                     // Keys are compared case-sensitively, and the first match from StartIndex
                     // wins.
-                    if ((Key == ((Page)(List[i])).Key))
+                    if (Key == ((Page)List[i]).Key)
                     {
                         return i;
                     }
@@ -96,8 +96,7 @@ namespace Teldalia.Document
             public void SendToBack(Page page)
             {
                 int i = List.IndexOf(page);
-                if (((i < 0) 
-                            || (i == (List.Count - 1))))
+                if (i < 0 || i == List.Count - 1)
                 {
                     return;
                 }
@@ -108,7 +107,7 @@ namespace Teldalia.Document
             public void BringToFront(Page page)
             {
                 int i = List.IndexOf(page);
-                if ((i < 1))
+                if (i < 1)
                 {
                     return;
                 }
@@ -118,7 +117,7 @@ namespace Teldalia.Document
             
             protected override void OnRemove(int index, object value)
             {
-                if (((Page)(value)).IsReadOnly)
+                if (((Page)value).IsReadOnly)
                 {
                     throw new Exception("IsReadOnly");
                 }
@@ -129,31 +128,29 @@ namespace Teldalia.Document
             {
                 // The key is checked before the page goes in, so a duplicate never enters the
                 // list.
-                if ((IndexOf(((Page)(value)).Key) == -1))
+                if (IndexOf(((Page)value).Key) == -1)
                 {
                     base.OnInsert(index, value);
                 }
                 else
                 {
-                    throw new Exception(("DuplicateNameException: " + ((Page)(value)).Key));
+                    throw new Exception("DuplicateNameException: " + ((Page)value).Key);
                 }
             }
             
             protected override void OnSet(int index, object oldValue, object newValue)
             {
-                string _Key = ((Page)(newValue)).Key;
+                string _Key = ((Page)newValue).Key;
                 // Replacing a page with one that has the same key is allowed; otherwise the new
                 // key must not exist anywhere else.
-                int find = ((((Page)(oldValue)).Key == _Key) 
-                            ? index : IndexOf(_Key));
-                if (((find == -1) 
-                            || (find == index)))
+                int find = ((Page)oldValue).Key == _Key ? index : IndexOf(_Key);
+                if (find == -1 || find == index)
                 {
                     base.OnSet(index, oldValue, newValue);
                 }
                 else
                 {
-                    throw new Exception(("DuplicateNameException: " + _Key));
+                    throw new Exception("DuplicateNameException: " + _Key);
                 }
             }
             
