@@ -86,9 +86,8 @@ namespace Teldalia.DEMO
         #region 讀取、展開設定檔
         private void Sub_LoadStyle(string Style,int FieldCount)
         {
-            string inStr=Style;
             string[] arrStr;
-            string[] rowStrs = inStr.Split('\n');
+            string[] rowStrs = Style.Split('\n');
             fmtStyle = new string[rowStrs.Length, FieldCount];
             for (int c = 0; c < rowStrs.Length; c++)
             {
@@ -221,7 +220,7 @@ namespace Teldalia.DEMO
         public Image bmpUP ;
         public Image bmpDown ;
         private System.Drawing.Imaging.ImageAttributes ImgAttr;
-        private bool[] OK=new bool[5];
+        private bool[] Touch=new bool[5];
 
 
         private string _SWC;
@@ -543,50 +542,49 @@ namespace Teldalia.DEMO
         #endregion
 
         #region 追踨下來的路徑, 判斷是不是 Up Down
-        Point TraceOK;
-        int idxOK=0;
+        Point TraceStart;
+        int TraceStage=0;
         bool Sub_TraceMouse(int X,int Y,int State)
         {
             int i;
             switch (State)
             {
                 case 0:
-                    TraceOK =new Point(X,Y);
-                    idxOK=-1;
+                    TraceStart =new Point(X,Y);
+                    TraceStage=-1;
                     for(i=0;i<5;i++)
                     {
-                        OK[i]=false;
+                        Touch[i]=false;
                     }
                     break;
                 case 1:
-                    switch (idxOK)
+                    switch (TraceStage)
                     {
                         case -1:
-                            if (TraceOK.X >X) idxOK=0;
+                            if (TraceStart.X >X) TraceStage=0;
                             break;
                         case 0:
-                            if (TraceOK.X >X) idxOK=1; 
+                            if (TraceStart.X >X) TraceStage=1; 
                             break;
                         case 1:
-                            if (TraceOK.X >X) idxOK=2;
+                            if (TraceStart.X >X) TraceStage=2;
                             break;
                         case 2:
-                            if (TraceOK.X <X) idxOK=3; 
+                            if (TraceStart.X <X) TraceStage=3; 
                             break;
                         case 3:
-                            if (TraceOK.X <X) idxOK=4;
+                            if (TraceStart.X <X) TraceStage=4;
                             break;
 
                     }
-                    if (idxOK >-1) OK[idxOK]=true ;
+                    if (TraceStage >-1) Touch[TraceStage]=true ;
                     break;
                 case 2:
-                    bool R=OK[0] &&OK[1] &&OK[2] &&OK[3]  && OK[4] ;
-                    if (R)
+                    if (Touch[0] &&Touch[1] &&Touch[2] &&Touch[3]  && Touch[4])
                     {
                         for(i=0;i<5;i++)
                         {
-                            OK[i]=false;
+                            Touch[i]=false;
                         }
                         return true;
                     }
@@ -747,12 +745,12 @@ namespace Teldalia.DEMO
             this.Menu = this.mainMenuList;
             this.MinimizeBox = false;
             this.Text = "Biz Card";
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form1_KeyDown);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseDown);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
-            this.Load += new System.EventHandler(this.Form1_Load);
-            this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseUp);
-            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseMove);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormSWC_KeyDown);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormSWC_MouseDown);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.FormSWC_Closing);
+            this.Load += new System.EventHandler(this.FormSWC_Load);
+            this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.FormSWC_MouseUp);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FormSWC_MouseMove);
 
         }
         #endregion 設計工具自動產生 InitialComponent() and Dispose( bool disposing )...
@@ -779,7 +777,7 @@ namespace Teldalia.DEMO
             }        
         }
 
-        private void Form1_Load(object sender, System.EventArgs e)
+        private void FormSWC_Load(object sender, System.EventArgs e)
         {
             screen=this.ClientRectangle ;
             if (System.IO.File.Exists(_file))
@@ -789,19 +787,19 @@ namespace Teldalia.DEMO
         }
 
         #region ..
-        private void Form1_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void FormSWC_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             Sub_TraceMouse(e.X,e.Y,1) ;
         }
 
-        private void Form1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void FormSWC_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             MouseX=e.X ;MouseY=e.Y ;
             Sub_TraceMouse(e.X,e.Y,0) ;
         }
 
         private bool IsFirst=true;
-        private void Form1_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void FormSWC_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (IsFirst)
             {
@@ -860,25 +858,25 @@ namespace Teldalia.DEMO
             }        
         }
 
-        private void Form1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void FormSWC_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            switch ((int) e.KeyData )
+            switch (e.KeyData)
             {
-                case (int)Keys.Right :
-                case (int) Keys.Down :
+                case Keys.Right :
+                case Keys.Down :
                     Sub_Down();
                     break;
-                case (int)Keys.Left :
-                case (int) Keys.Up :
+                case Keys.Left :
+                case Keys.Up :
                     Sub_Up();
                     break;
-                case (int) Keys.Return :
+                case Keys.Return :
                     break;
             }        
         }
         #endregion
 
-        private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void FormSWC_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             if (listView.Visible)
             {

@@ -112,8 +112,8 @@ namespace Teldalia.Tests
                 foreach (int y in new[] { 140, 140, 215 })
                 {
                     var e = new MouseEventArgs(MouseButtons.Left, 1, 50, y, 0);
-                    FormsTests.Call(swc, "Form1_MouseDown", swc, e);
-                    FormsTests.Call(swc, "Form1_MouseUp", swc, e);
+                    FormsTests.Call(swc, "FormSWC_MouseDown", swc, e);
+                    FormsTests.Call(swc, "FormSWC_MouseUp", swc, e);
                 }
                 // The first lift after opening a card is ignored; closing a card goes back to the list, whose Exit ends the screen.
                 swc.DialogResult = DialogResult.OK;
