@@ -13,7 +13,7 @@ namespace Teldalia.Guide
 	/// </summary>
 	public class FormDetail : Form
 	{
-		public bool IsPacketPC = true;
+		public bool IsPocketPC = true;
 
 		public static string strLanCurrent;
 
@@ -106,8 +106,8 @@ namespace Teldalia.Guide
 			InitializeComponent();
 			// Any platform value other than "SmartPhone", including a missing one, counts as
 			// Pocket PC, and only then is the paging toolbar built.
-			IsPacketPC = (string)Teldalia.Mobile.Registry.GetValue("Platform","","") != "SmartPhone";
-			if( IsPacketPC ) Ini_ToolBar();
+			IsPocketPC = (string)Teldalia.Mobile.Registry.GetValue("Platform","","") != "SmartPhone";
+			if( IsPocketPC ) Ini_ToolBar();
 			_Mouse = new Teldalia.Mobile.Mouse();
 			this.Text = caption = Caption + ": " + SubCaption;
 		}
@@ -211,9 +211,9 @@ namespace Teldalia.Guide
 				this.Sub_SetFormText();
 				try
 				{
-					e.Graphics.DrawImage( this._Publicity.Meat, 
+					e.Graphics.DrawImage( this._Publicity.Drawing, 
 						this.ClientRectangle,
-						new Rectangle(0,0,_Publicity.Meat.Width, _Publicity.Meat.Height), 
+						new Rectangle(0,0,_Publicity.Drawing.Width, _Publicity.Drawing.Height), 
 						GraphicsUnit.Pixel );
 				}
 				catch{ return; }

@@ -305,11 +305,7 @@ namespace Teldalia.Guide
         /// </summary>
         private void FormGPSOrientation_Load(object sender, EventArgs e)
         {
-            string strLan;
-
-            strLan = strLanCurrent;
-
-            switch (strLan)
+            switch (strLanCurrent)
             {
                 case "en-US":
                     this.labLatitude.Text = "Latitude";
@@ -370,9 +366,7 @@ namespace Teldalia.Guide
             //---------While the port is closed, the status text follows the current language.
             if (this.bStart.Enabled == true)
             {
-                strLan = strLanCurrent;
-
-                switch (strLan)
+                switch (strLanCurrent)
                 {
                     case "en-US":
                         this.lComStatus.Text = "Port not opened";
@@ -406,11 +400,7 @@ namespace Teldalia.Guide
 
             string strBaud;
 
-            string strCurLan;
-
-            strCurLan = strLanCurrent;
-
-            switch (strCurLan)
+            switch (strLanCurrent)
             {
                 
                 case "en-US":
@@ -457,9 +447,7 @@ namespace Teldalia.Guide
             }
             catch (Exception ex)
             {
-                strCurLan = strLanCurrent;
-
-                switch (strCurLan)
+                switch (strLanCurrent)
                 {
                     case "en-US":
                         this.lComStatus.Text = "Port not opened";
@@ -502,11 +490,7 @@ namespace Teldalia.Guide
 
                 intGPSTrackEnable = 0;
 
-                string strCurLan;
-
-                strCurLan = strLanCurrent;
-
-                switch (strCurLan)
+                switch (strLanCurrent)
                 {
                     case "en-US":
                         this.lComStatus.Text = "Port not opened";
@@ -554,8 +538,6 @@ namespace Teldalia.Guide
         /// </summary>
         private void objParser_OnComStatus(ComStatus objComStatus)
         {
-            string strLan;
-
             if (objComStatus.ValidNmea)
             {
                 int intBaudRate = objComStatus.BaudRate;
@@ -563,9 +545,7 @@ namespace Teldalia.Guide
 
                 if (intPort == -1)
                 {
-                    strLan = strLanCurrent;
-
-                    switch (strLan)
+                    switch (strLanCurrent)
                     {
                         case "en-US":
                             this.lComStatus.Text = "GpsGate Direct !";
@@ -586,9 +566,7 @@ namespace Teldalia.Guide
                 }
                 else
                 {
-                    strLan = strLanCurrent;
-
-                    switch (strLan)
+                    switch (strLanCurrent)
                     {
                         case "en-US":
                             this.lComStatus.Text = "GPS OK ! COM" + intPort.ToString() + ", Baud : " + intBaudRate.ToString();
@@ -614,9 +592,7 @@ namespace Teldalia.Guide
             else
             {
                 // No valid NMEA yet, so the status keeps showing the search message.
-                strLan = strLanCurrent;
-
-                switch (strLan)
+                switch (strLanCurrent)
                 {
                     case "en-US":
                         this.lComStatus.Text = "Trying to connect ...";

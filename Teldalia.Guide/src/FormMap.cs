@@ -571,8 +571,7 @@ namespace Teldalia.Guide
                 Registry.SetValue(_RegKey, "_LookAt", _LookAt);
                 Registry.SetValue(_RegKey, "_FindWhat", _FindWhat);
                 Registry.SetValue(_RegKey, "Home",
-                                  string.Format("{0},{1}", (object)GuideMap.Center.X.ToString(),
-                                                (object)GuideMap.Center.Y.ToString()));
+                                  string.Format("{0},{1}", GuideMap.Center.X, GuideMap.Center.Y));
             }
 
             // A new map starts with no category filter.
@@ -611,7 +610,7 @@ namespace Teldalia.Guide
             GuideMap.Locate(Start, false);
 
             IsSeek = false;
-            Text = caption = string.Format("{0}: {1}", (object)_Caption, (object)GuideMap.Caption);
+            Text = caption = string.Format("{0}: {1}", _Caption, GuideMap.Caption);
 
             menuItemName1Eng.Checked = true;
             menuItemName1ChtT.Checked = true;
@@ -763,7 +762,7 @@ namespace Teldalia.Guide
             // The look-at field and search text are remembered even when the query is cancelled,
             // and they are saved to the registry on close or on a map change.
             _LookAt = frmQuery.Lookat;
-            _FindWhat = frmQuery.FintWhat;
+            _FindWhat = frmQuery.FindWhat;
         }
         //-----------------------------------------------------------------
         private string[] Sub_OpenMMO(string mmoFile, string Key)
@@ -793,44 +792,44 @@ namespace Teldalia.Guide
         private void Sub_ShowDetailMht()
         {
             int ID = (int)GuideMap.Detail[0];
-            int CATEGORY = (int)GuideMap.Detail[9];
-            string FILE = GuideMap.Detail[6].ToString();
-            string PAT3 = GuideMap.Detail[13].ToString();
+            int Flag = (int)GuideMap.Detail[9];
+            string SiteName = GuideMap.Detail[6].ToString();
+            string Relation = GuideMap.Detail[13].ToString();
             bool isFavo = GuideMap.ExistFavorite(ID);
 
-            // Category 11 opens an .htm page in the in-app browser or an .mht file in the shell.
-            // Category 12 opens an MFF document and needs the normal window and menu first.
-            switch (CATEGORY)
+            // Flag 11 opens an .htm page in the in-app browser or an .mht file in the shell.
+            // Flag 12 opens an MFF document and needs the normal window and menu first.
+            switch (Flag)
             {
                 case 11:
-                    if (PAT3.IndexOf(".htm") > -1)
+                    if (Relation.IndexOf(".htm") > -1)
                     {
                         try
                         {
-                            FormMapWebBroeser.strUrlTemp = currentCityPath + @"DataHTM\" + PAT3;
-                            FormMapWebBroeser.strCaptionTemp = "ZalroLin " + FILE;
+                            FormMapWebBroeser.strUrlTemp = currentCityPath + @"DataHTM\" + Relation;
+                            FormMapWebBroeser.strCaptionTemp = "ZalroLin " + SiteName;
                             FormMapWebBroeser frmMapWebBroeserFile = new FormMapWebBroeser();
                             frmMapWebBroeserFile.ShowDialog();
                         }
                         catch
                         {
-                            MessageBox.Show("Can not Open " + PAT3 + " !");
+                            MessageBox.Show("Can not Open " + Relation + " !");
                         }
                     }
-                    if (PAT3.IndexOf(".mht") > -1)
+                    if (Relation.IndexOf(".mht") > -1)
                     {
                         try
                         {
-                            Shell.Execute(currentCityPath + @"DataHTM\" + PAT3);
+                            Shell.Execute(currentCityPath + @"DataHTM\" + Relation);
                         }
                         catch
                         {
-                            MessageBox.Show("Can not Open " + PAT3 + " !");
+                            MessageBox.Show("Can not Open " + Relation + " !");
                         }
                     }
                     break;
                 case 12:
-                    string FilePath12 = currentCityPath + @"DataMFF\" + PAT3;
+                    string FilePath12 = currentCityPath + @"DataMFF\" + Relation;
                     IsFullScreen = GuideMap.FullScreen = false;
                     WindowState = FormWindowState.Normal;
                     //設定選單語系
@@ -851,9 +850,9 @@ namespace Teldalia.Guide
                     }
                     if (frmBrowser == null)
                     {
-                        frmBrowser = new Document.FormBrowser(FILE, "");
+                        frmBrowser = new Document.FormBrowser(SiteName, "");
                     }
-                    frmBrowser.Caption = FILE;
+                    frmBrowser.Caption = SiteName;
                     frmBrowser.Open(FilePath12, 0);
                     frmBrowser.ShowDialog();
                     break;
@@ -865,20 +864,19 @@ namespace Teldalia.Guide
         private void Sub_ShowDetailWmv()
         {
             int ID = (int)GuideMap.Detail[0];
-            int CATEGORY = (int)GuideMap.Detail[9];
-            string FILE = GuideMap.Detail[6].ToString();
-            string PAT3 = GuideMap.Detail[13].ToString();
+            int Flag = (int)GuideMap.Detail[9];
+            string Relation = GuideMap.Detail[13].ToString();
             bool isFavo = GuideMap.ExistFavorite(ID);
 
-            switch (CATEGORY)
+            switch (Flag)
             {
-                // Category 13 launches a local file; category 14 streams video in the media
+                // Flag 13 launches a local file; flag 14 streams video in the media
                 // player.
                 case 13:
-                    Shell.Execute(currentCityPath + PAT3);
+                    Shell.Execute(currentCityPath + Relation);
                     break;
                 case 14:
-                    Shell.CreateProcess("wmplayer.exe", "mms://media.zalrolin.example/wap/" + PAT3 + "_m.wmv", null);
+                    Shell.CreateProcess("wmplayer.exe", "mms://media.zalrolin.example/wap/" + Relation + "_m.wmv", null);
 
                     break;
             }
@@ -887,9 +885,6 @@ namespace Teldalia.Guide
         private void Sub_ShowDetail()
         {
             int ID = (int)GuideMap.Detail[0];
-            int CATEGORY = (int)GuideMap.Detail[9];
-            string FILE = GuideMap.Detail[6].ToString();
-            string PAT3 = GuideMap.Detail[13].ToString();
             bool isFavo = GuideMap.ExistFavorite(ID);
 
             if (frmDetail == null)
@@ -909,7 +904,7 @@ namespace Teldalia.Guide
 
             frmDetail.IndexKey = string.Format("{0}.{1}", GuideMap.Title, GuideMap.Detail[7].ToString());
 
-            // Rows in category 9 take their text from the memo file, keyed by the row ID; all
+            // Rows with flag 9 take their text from the memo file, keyed by the row ID; all
             // other rows use the row's own columns.
             if ((int)GuideMap.Detail[9] == 9)
             {
@@ -1018,7 +1013,7 @@ namespace Teldalia.Guide
                             // (3,5)". When nothing is checked, the filter is turned off and the
                             // category mask is emptied.
                             GuideMap.Filter =
-                                string.Format("CATEGORY IN ({0})", (object)string.Join(",", frmCategory.CheckItems));
+                                string.Format("CATEGORY IN ({0})", string.Join(",", frmCategory.CheckItems));
                         }
                         else
                         {
@@ -1359,23 +1354,23 @@ namespace Teldalia.Guide
             //GPS Tracking Function is OFF
             if (FormGPSOrientation.intGPSTrackEnable == 0)
             {
-                string strMassage = @"Please Start GPS Orientation Function";
+                string strMessage = @"Please Start GPS Orientation Function";
 
                 //設訂選單語系
                 switch (strLanCurrent)
                 {
                     case "en-US":
-                        strMassage = @"Please Start GPS Orientation Function";
+                        strMessage = @"Please Start GPS Orientation Function";
                         break;
                     case "zh-TW":
-                        strMassage = @"請先開啟 GPS 定位功能";
+                        strMessage = @"請先開啟 GPS 定位功能";
                         break;
                     case "zh-CN":
-                        strMassage = @"请先开启 GPS 定位功能";
+                        strMessage = @"请先开启 GPS 定位功能";
                         break;
                 }
 
-                if (MessageBox.Show(strMassage, _Caption,
+                if (MessageBox.Show(strMessage, _Caption,
                                     MessageBoxButtons.YesNo, MessageBoxIcon.Question,
                                     MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                 {
@@ -1392,22 +1387,22 @@ namespace Teldalia.Guide
             //GPS Tracking Function is ON, but Data is missing
             if (FormGPSOrientation.intGPSTrackEnable == 1)
             {
-                string strMassage = "GPS Data Searching。。。\nDo you want to check it？";
+                string strMessage = "GPS Data Searching。。。\nDo you want to check it？";
                 //設訂選單語系
                 switch (strLanCurrent)
                 {
                     case "en-US":
-                        strMassage = "GPS Data Searching。。。\nDo you want to check it？";
+                        strMessage = "GPS Data Searching。。。\nDo you want to check it？";
                         break;
                     case "zh-TW":
-                        strMassage = "衛星定位資料搜尋中。。。\n要查看嗎？";
+                        strMessage = "衛星定位資料搜尋中。。。\n要查看嗎？";
                         break;
                     case "zh-CN":
-                        strMassage = "卫星定位数据搜寻中。。。\n要查看吗？";
+                        strMessage = "卫星定位数据搜寻中。。。\n要查看吗？";
                         break;
                 }
 
-                if (MessageBox.Show(strMassage, _Caption,
+                if (MessageBox.Show(strMessage, _Caption,
                                     MessageBoxButtons.YesNo, MessageBoxIcon.Question,
                                     MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                 {

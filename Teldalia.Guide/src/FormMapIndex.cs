@@ -15,7 +15,7 @@ namespace Teldalia.Guide
         public static string strLanCurrent;
         public bool OnWorking;
         public string caption;
-        private Point _MpuseDown = Point.Empty;
+        private Point _MouseDown = Point.Empty;
         private Point _MouseUp = Point.Empty;
         private Point _Location = Point.Empty;
         private bool _MouseClick = false;
@@ -61,11 +61,7 @@ namespace Teldalia.Guide
 
         protected override void OnLoad(EventArgs e)
         {
-            string strLan;
-
-            strLan = strLanCurrent;
-
-            switch (strLan)
+            switch (strLanCurrent)
             {
                 case "en-US":
                     this.Menu = this.mainMenuEng;
@@ -100,7 +96,7 @@ namespace Teldalia.Guide
         protected override void OnMouseDown(MouseEventArgs e)
         {
             _MouseClick = true;
-            _MpuseDown = new Point(e.X, e.Y);
+            _MouseDown = new Point(e.X, e.Y);
             base.OnMouseDown(e);
         }
 
@@ -111,16 +107,15 @@ namespace Teldalia.Guide
             _MouseUp = new Point(e.X, e.Y);
             // The tap is ignored only when both X and Y moved more than 6 pixels. Moving 10 right
             // and 2 down still counts as a tap.
-            if (Math.Abs(e.X - _MpuseDown.X) > 6 && Math.Abs(e.Y - _MpuseDown.Y) > 6)
+            if (Math.Abs(e.X - _MouseDown.X) > 6 && Math.Abs(e.Y - _MouseDown.Y) > 6)
                 return;
-            bool b = Sub_Seek(e.X, e.Y);
-            if (b)
+            if (Sub_Seek(e.X, e.Y))
             {
                 DialogResult = DialogResult.Yes;
             }
             else
             {
-                _MpuseDown = Point.Empty;
+                _MouseDown = Point.Empty;
                 Sub_Paint(G);
                 base.OnMouseUp(e);
             }

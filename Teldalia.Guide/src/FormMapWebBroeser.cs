@@ -55,7 +55,7 @@ namespace Teldalia.Guide
 		private System.Windows.Forms.MenuItem menuItemNoteCht;
 		private System.Windows.Forms.MainMenu mainMenuChs;
 		private System.Windows.Forms.MenuItem menuItemBackChs;
-		public System.Windows.Forms.MenuItem menuItemToolsChS;
+		public System.Windows.Forms.MenuItem menuItemToolsChs;
 		private System.Windows.Forms.MenuItem menuItemFavoriteChs;
 		private System.Windows.Forms.MenuItem menuItemSetAsStartChs;
 		private System.Windows.Forms.MenuItem menuItemDeleteChs;
@@ -88,7 +88,7 @@ namespace Teldalia.Guide
 			this.menuItemNoteCht = new System.Windows.Forms.MenuItem();
 			this.mainMenuChs = new System.Windows.Forms.MainMenu();
 			this.menuItemBackChs = new System.Windows.Forms.MenuItem();
-			this.menuItemToolsChS = new System.Windows.Forms.MenuItem();
+			this.menuItemToolsChs = new System.Windows.Forms.MenuItem();
 			this.menuItemFavoriteChs = new System.Windows.Forms.MenuItem();
 			this.menuItemSetAsStartChs = new System.Windows.Forms.MenuItem();
 			this.menuItemDeleteChs = new System.Windows.Forms.MenuItem();
@@ -213,22 +213,22 @@ namespace Teldalia.Guide
 			// mainMenuChs
 			// 
 			this.mainMenuChs.MenuItems.Add(this.menuItemBackChs);
-			this.mainMenuChs.MenuItems.Add(this.menuItemToolsChS);
+			this.mainMenuChs.MenuItems.Add(this.menuItemToolsChs);
 			// 
 			// menuItemBackChs
 			// 
 			this.menuItemBackChs.Text = "取消";
 			this.menuItemBackChs.Click += new System.EventHandler(this.menuItemBack_Click);
 			// 
-			// menuItemToolsChS
+			// menuItemToolsChs
 			// 
-			this.menuItemToolsChS.MenuItems.Add(this.menuItemFavoriteChs);
-			this.menuItemToolsChS.MenuItems.Add(this.menuItemSetAsStartChs);
-			this.menuItemToolsChS.MenuItems.Add(this.menuItemDeleteChs);
-			this.menuItemToolsChS.MenuItems.Add(this.menuItemGotoChs);
-			this.menuItemToolsChS.MenuItems.Add(this.menuItemSub3);
-			this.menuItemToolsChS.MenuItems.Add(this.menuItemNoteChs);
-			this.menuItemToolsChS.Text = "选项";
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemFavoriteChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemSetAsStartChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemDeleteChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemGotoChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemSub3);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemNoteChs);
+			this.menuItemToolsChs.Text = "选项";
 			// 
 			// menuItemFavoriteChs
 			// 

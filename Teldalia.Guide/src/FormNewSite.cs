@@ -10,7 +10,7 @@ namespace Teldalia.Guide
 {
     public class FormNewSite : System.Windows.Forms.Form
     {
-        public bool IsPacketPC = true;
+        public bool IsPocketPC = true;
         private string caption = "Teldalia";
         private string _Caption = "Teldalia";
         private string _SubCaption = "";
@@ -48,8 +48,8 @@ namespace Teldalia.Guide
 
             InitializeComponent();
 
-            // Only a Platform value of exactly "SmartPhone" clears IsPacketPC.
-            IsPacketPC = ((string)Registry.GetValue("Platform", "", "")) != "SmartPhone";
+            // Only a Platform value of exactly "SmartPhone" clears IsPocketPC.
+            IsPocketPC = (string)Registry.GetValue("Platform", "", "") != "SmartPhone";
 
             this.Text = caption = Caption + ": " + SubCaption;
 

@@ -131,7 +131,7 @@ namespace Teldalia.Guide
 			get {return cboLookat.Text;}
 			set {cboLookat.Text=value;}
 		}
-		public string FintWhat
+		public string FindWhat
 		{
 			get {return txtFindWhat.Text;}
 			set {txtFindWhat.Text=value;}

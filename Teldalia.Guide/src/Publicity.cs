@@ -96,7 +96,7 @@ namespace Teldalia.Guide
    set {_ImgEOF  = value;}
   }
 
-  public Image Meat
+  public Image Drawing
   {
    get {return _Image;	}
   }

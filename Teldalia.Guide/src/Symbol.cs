@@ -41,60 +41,57 @@ namespace Teldalia.Guide
 
 		public static Symbol Open(string FileName)
 		{
-			string text = "";
+			string names = "";
 			// Read whole, so a truncated or corrupt file leaves no handle open.
-			MemoryStream fileStream = new MemoryStream(File.ReadAllBytes(FileName));
-			BinaryReader binaryReader = new BinaryReader(fileStream);
+			MemoryStream stream = new MemoryStream(File.ReadAllBytes(FileName));
+			BinaryReader reader = new BinaryReader(stream);
 			// Skips a fixed 38-byte header made of three 10-byte blocks and two Int32 values.
 			byte[] bytes = new byte[10];
-			binaryReader.Read(bytes, 0, 10);
-			binaryReader.Read(bytes, 0, 10);
-			binaryReader.Read(bytes, 0, 10);
-			binaryReader.ReadInt32();
-			binaryReader.ReadInt32();
-			string s = "";
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			ArrayList arrayList = new ArrayList();
+			reader.Read(bytes, 0, 10);
+			reader.Read(bytes, 0, 10);
+			reader.Read(bytes, 0, 10);
+			reader.ReadInt32();
+			reader.ReadInt32();
+			string tag = "";
+			int read = 0;
+			int nameLength = 0;
+			int dataLength = 0;
+			ArrayList icons = new ArrayList();
 			bytes = new byte[3];
 			// Each record is a 3-byte tag, then a name length and a data length. Only IMG records
 			// are read; the name and data of any other record are skipped.
-			while (binaryReader.Read(bytes, 0, 3) > 0)
+			while (reader.Read(bytes, 0, 3) > 0)
 			{
-				s = Encoding.Default.GetString(bytes, 0, 3);
-				num2 = binaryReader.ReadInt32();
-				num3 = binaryReader.ReadInt32();
-				if (s == "IMG")
+				tag = Encoding.Default.GetString(bytes, 0, 3);
+				nameLength = reader.ReadInt32();
+				dataLength = reader.ReadInt32();
+				if (tag == "IMG")
 				{
-					bytes = new byte[num2];
-					num = binaryReader.Read(bytes, 0, num2);
-					text = text + Encoding.Default.GetString(bytes, 0, num).ToUpper() + "\t";
-					bytes = new byte[num3];
-					num = binaryReader.Read(bytes, 0, num3);
+					bytes = new byte[nameLength];
+					read = reader.Read(bytes, 0, nameLength);
+					names = names + Encoding.Default.GetString(bytes, 0, read).ToUpper() + "\t";
+					bytes = new byte[dataLength];
+					read = reader.Read(bytes, 0, dataLength);
 					// The bitmap keeps reading its stream, so the stream stays open with it.
 					MemoryStream memoryStream = new MemoryStream(bytes, true);
-					arrayList.Add(new Bitmap(memoryStream));
+					icons.Add(new Bitmap(memoryStream));
 				}
 				else
 				{
-					binaryReader.ReadBytes(num2);
-					binaryReader.ReadBytes(num3);
+					reader.ReadBytes(nameLength);
+					reader.ReadBytes(dataLength);
 				}
 			}
-			binaryReader.Close();
-			fileStream.Close();
+			reader.Close();
+			stream.Close();
 			Symbol result = default(Symbol);
 			// The tab-joined names split back in the order images were added, so Names[i] matches
 			// Icons[i].
-			result.Names = text.Trim().Split(new char[]
-			{
-				'\t'
-			});
-			result.Icons = new Image[arrayList.Count];
+			result.Names = names.Trim().Split('\t');
+			result.Icons = new Image[icons.Count];
 			for (int i = 0; i < result.Icons.Length; i++)
 			{
-				result.Icons[i] = (Bitmap)arrayList[i];
+				result.Icons[i] = (Bitmap)icons[i];
 			}
 			return result;
 		}

@@ -99,7 +99,7 @@ namespace Teldalia.Tests
                 Modal.On<FormQuery>(query =>
                 {
                     query.Lookat = "Address";
-                    query.FintWhat = "Side";
+                    query.FindWhat = "Side";
                     // Enter in the text box runs the search.
                     var box = FormsTests.Field<TextBox>(query, "txtFindWhat");
                     var enter = Message.Create(box.Handle, 0x100, (IntPtr)Keys.Return, IntPtr.Zero);
