@@ -311,8 +311,6 @@ namespace Teldalia.StartMenu
 			int i=GetSystemMemoryDivision(ref lpdwStorePages,ref lpdwRamPages,ref lpdwPageSize);
 			//執行記憶體狀態
 			GlobalMemoryStatus(out apiMEMORYSTATUS);
-			//宣告字串建立物件			
-			System.Text.StringBuilder sTotalPhys = new System.Text.StringBuilder();
 			//傳回目前可用實體記憶體量
 			return (apiMEMORYSTATUS.dwAvailPhys);
 		}
@@ -513,7 +511,7 @@ namespace Teldalia.StartMenu
 			get
 			{
 				//取得目錄路徑
-				if(_AppPath == "") _AppPath =  @Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\";
+				if(_AppPath == "") _AppPath =  Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\";
 				//回應目錄路徑
 				return _AppPath;
 			}
@@ -552,7 +550,7 @@ namespace Teldalia.StartMenu
 				//取得子目錄名稱
 				strCityName = dirinfoArray[i].Name;
 				//取得子目錄內所有的 mnu 檔
-				System.IO.FileSystemInfo[] fsiFiles = dirinfoMainPath.GetFiles (@strCityName + @"\*.mnu");
+				System.IO.FileSystemInfo[] fsiFiles = dirinfoMainPath.GetFiles (strCityName + @"\*.mnu");
 
 				//如果檔案數量大於 0
 				if(fsiFiles.Length > 0)
@@ -578,7 +576,7 @@ namespace Teldalia.StartMenu
 			{
 				// This path is the storage card prefix joined to AppPath. If the folder is absent,
 				// GetDirectories throws and the catch leaves the flag unchanged.
-				System.IO.DirectoryInfo dirinfoMainStorageCardPath = new System.IO.DirectoryInfo(@GetStorageCard() + AppPath) ;
+				System.IO.DirectoryInfo dirinfoMainStorageCardPath = new System.IO.DirectoryInfo(GetStorageCard() + AppPath) ;
 				//取得子目錄名稱陣列
 				System.IO.DirectoryInfo[] dirinfoArrayMainStorageCardPath = dirinfoMainStorageCardPath.GetDirectories();
 				//尋找 GUIDE 目錄
@@ -587,7 +585,7 @@ namespace Teldalia.StartMenu
 					//取得子目錄名稱
 					strCityName = dirinfoArrayMainStorageCardPath[i].Name;
 					//取得子目錄內所有的 mnu 檔
-					System.IO.FileSystemInfo[] fsiFiles = dirinfoMainStorageCardPath.GetFiles (@strCityName + @"\*.mnu");
+					System.IO.FileSystemInfo[] fsiFiles = dirinfoMainStorageCardPath.GetFiles (strCityName + @"\*.mnu");
 
 					//如果檔案數量大於 0
 					if(fsiFiles.Length > 0)
@@ -612,13 +610,13 @@ namespace Teldalia.StartMenu
 			{
 			}
 			//記憶體不足警語文字變數宣告
-			string shareFolders;
+			string lowMemoryWarning;
 			//在主程式目錄尋找 一般目錄 (只有在有儲存卡時)
 			if (GetStorageCard() != "")
 			try
 			{
 				//指向程式路徑、程式名稱
-				System.IO.DirectoryInfo dirinfoMainStorageCardPath = new System.IO.DirectoryInfo(@AppPath.Remove(0,GetStorageCard().Length) ) ;
+				System.IO.DirectoryInfo dirinfoMainStorageCardPath = new System.IO.DirectoryInfo(AppPath.Remove(0,GetStorageCard().Length) ) ;
 				//取得子目錄名稱陣列
 				System.IO.DirectoryInfo[] dirinfoArrayMainStorageCardPath = dirinfoMainStorageCardPath.GetDirectories();
 				//尋找 GUIDE 目錄
@@ -627,7 +625,7 @@ namespace Teldalia.StartMenu
 					//取得子目錄名稱
 					strCityName = dirinfoArrayMainStorageCardPath[i].Name;
 					//取得子目錄內所有的 mnu 檔
-					System.IO.FileSystemInfo[] fsiFiles = dirinfoMainStorageCardPath.GetFiles (@strCityName + @"\*.mnu");
+					System.IO.FileSystemInfo[] fsiFiles = dirinfoMainStorageCardPath.GetFiles (strCityName + @"\*.mnu");
 
 					//如果檔案數量大於 0
 					if(fsiFiles.Length > 0)
@@ -650,30 +648,30 @@ namespace Teldalia.StartMenu
 			}
 
 			//記憶體不足警語
-			shareFolders = "";
+			lowMemoryWarning = "";
 
 			switch(System.Globalization.CultureInfo.CurrentCulture.TextInfo.CultureName.ToString())
 				{
 				case "en-US":
 					//記憶體不足警語 = 程式使用的記憶體不足,將導致操作不正常！ + 建議您！ + 關掉其他暫時不使用的程式。
-					shareFolders = "The program uses of out of memory, will cause Map4Fun operation the iniquity is inaccuracy.\nSuggest you！\nTurn off other the program temporarily that  you don't used.";
+					lowMemoryWarning = "The program uses of out of memory, will cause Map4Fun operation the iniquity is inaccuracy.\nSuggest you！\nTurn off other the program temporarily that  you don't used.";
 					break;
 				case "zh-TW":
 					//記憶體不足警語 = 程式使用的記憶體不足,將導致操作不正常！ + 建議您！ + 關掉其他暫時不使用的程式。
-					shareFolders = "程式使用的記憶體不足,將導致Map4Fun操作不正常！\n建議您！\n關掉其他暫時不使用的程式。";
+					lowMemoryWarning = "程式使用的記憶體不足,將導致Map4Fun操作不正常！\n建議您！\n關掉其他暫時不使用的程式。";
                     break;
 				case "zh-CN":
 					//記憶體不足警語 = 程式使用的記憶體不足,將導致操作不正常！ + 建議您！ + 關掉其他暫時不使用的程式。
-					shareFolders = "程式使用的記憶體不足,將導致Map4Fun操作不正常！\n建議您！\n關掉其他暫時不使用的程式。";
+					lowMemoryWarning = "程式使用的記憶體不足,將導致Map4Fun操作不正常！\n建議您！\n關掉其他暫時不使用的程式。";
                     break;
 				}
 
             // The rule allows one megabyte of free physical memory per installed city. For
             // example, three cities need 3 * 1024 * 1024 = 3,145,728 bytes, and less than that
             // shows the warning. The warning is only advisory, and loading goes on.
-            if (ShowMemory() < @System.Convert.ToUInt32(cityPageArrayList.Count * 1024 * 1024))
+            if (ShowMemory() < System.Convert.ToUInt32(cityPageArrayList.Count * 1024 * 1024))
 			{
-				System.Windows.Forms.MessageBox.Show(shareFolders);
+				System.Windows.Forms.MessageBox.Show(lowMemoryWarning);
 			}
 			
 		}
@@ -1201,7 +1199,7 @@ namespace Teldalia.StartMenu
 					
 					string DirPath;
 					//將路徑及目前選定的地圖內較替代路徑相連
-					DirPath = System.IO.Path.Combine( (string)(Teldalia.Mobile.Registry.GetValue(@System.IO.Path.GetDirectoryName(FileName),"",""))  , System.IO.Path.GetFileName(FileName));
+					DirPath = System.IO.Path.Combine( (string)(Teldalia.Mobile.Registry.GetValue(System.IO.Path.GetDirectoryName(FileName),"",""))  , System.IO.Path.GetFileName(FileName));
 					//檔案路徑內容
 					DirPath = currentCityFileNameAppPath + DirPath;
 					//找到執行檔
@@ -1212,7 +1210,7 @@ namespace Teldalia.StartMenu
 						{
 							try
 							{
-								Shell.CreateProcess (@DirPath, null, null);
+								Shell.CreateProcess (DirPath, null, null);
 							}
 							catch
 							{
@@ -1243,7 +1241,7 @@ namespace Teldalia.StartMenu
 								{
 									try
 									{
-										FormMapWebBroeser.strUrlTemp		= @DirPath;
+										FormMapWebBroeser.strUrlTemp		= DirPath;
 										FormMapWebBroeser.strCaptionTemp	= @"Map4Fun : " + this.listView1.Items[this.listView1.SelectedIndices[0]].Text;
 										FrmWebBrowser = new FormMapWebBroeser();
 										FrmWebBrowser.ShowDialog();
@@ -2733,7 +2731,7 @@ namespace Teldalia.StartMenu
 
             // Uses the same one-megabyte-per-city threshold as the startup check. The warning does
             // not block the item from opening.
-            if (ShowMemory() < @System.Convert.ToUInt32(cityPageArrayList.Count * 1024 * 1024)) MessageBox.Show(sAskstr);
+            if (ShowMemory() < System.Convert.ToUInt32(cityPageArrayList.Count * 1024 * 1024)) MessageBox.Show(sAskstr);
 
 			//GPS
 			boolRefreshMenuListViewItem = true;

@@ -161,7 +161,7 @@ namespace Teldalia.StartMenu
             string _items = sr.ReadToEnd();
             sr.Close();
 
-            return (_items);
+            return _items;
         }
 
         /// <summary>
@@ -188,19 +188,19 @@ namespace Teldalia.StartMenu
                 Directory.Delete(_SubDataPaths[i]);
             }
 
-            string[] _KmFiles = Directory.GetFiles(SourceDir);
+            string[] _Files = Directory.GetFiles(SourceDir);
             progressBar2.Value = 0;
-            progressBar2.Maximum = _KmFiles.Length;
-            for (int i = 0; i < _KmFiles.Length; i++)
+            progressBar2.Maximum = _Files.Length;
+            for (int i = 0; i < _Files.Length; i++)
             {
                 progressBar2.Value = i;
 
                 // Overwrites files already present in the target.
-                File.Copy(_KmFiles[i],
-                    Path.Combine(TargetDir, Path.GetFileName(_KmFiles[i])),
+                File.Copy(_Files[i],
+                    Path.Combine(TargetDir, Path.GetFileName(_Files[i])),
                     true);
 
-                File.Delete(_KmFiles[i]);
+                File.Delete(_Files[i]);
             }
         }
 	}
