@@ -22,7 +22,7 @@ namespace Teldalia.PocketPC
 
 			// An empty array gives the menu no extra entries; the name serves as both title and
 			// key.
-			Application.Run(new Teldalia.StartMenu.FormGuideMenu(name, name, new String[] {  }, false));
+			Application.Run(new FormGuideMenu(name, name, new String[] {  }, false));
 		}
 	}
 }
