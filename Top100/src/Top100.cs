@@ -199,7 +199,7 @@ namespace Top100
                 case "13":
                     try
                     {
-                        System.Diagnostics.Process.Start(item.SubItems[3].Text, null);
+                        Process.Start(item.SubItems[3].Text, null);
                     }
                     catch
                     {
@@ -208,7 +208,7 @@ namespace Top100
                     break;
                 case "14":
                     // Type 14 holds a bare name that becomes "<name>_m.wmv" on the stream server.
-                    Teldalia.Mobile.Shell.CreateProcess("wmplayer.exe", @"mms://media.zalrolin.example/wap/" + item.SubItems[3].Text + "_m.wmv", null);
+                    Shell.CreateProcess("wmplayer.exe", @"mms://media.zalrolin.example/wap/" + item.SubItems[3].Text + "_m.wmv", null);
                     break;
             }
         }
@@ -225,7 +225,7 @@ namespace Top100
             // Without an argument the form never opens, since Load needs the folder name.
             if (args.Length > 0)
             {
-                Application.Run(new Top100(args[0].ToString()));
+                Application.Run(new Top100(args[0]));
             }
             else
             {
