@@ -839,10 +839,10 @@ namespace Teldalia.Guide
 
    public static Element FromArray(object[] Value)
    {
-    return new Element((string)Value[0], (ElementType)Value[1], 
-     (Rectangle)Value[2], (Rectangle)Value[3], 
-     (Font)Value[4], (Color)Value[5], (Color)Value[6],
-     (string)Value[7], (StatusFlag)Value[8], (string)Value[9]);
+    return new Element((string)Value[iText], (ElementType)Value[iType], 
+     (Rectangle)Value[iVertical], (Rectangle)Value[iHorizontal], 
+     (Font)Value[iFont], (Color)Value[iForeColor], (Color)Value[iBackColor],
+     (string)Value[iFormat], (StatusFlag)Value[iFlag], (string)Value[iKey]);
    }
 
    public override string ToString()

@@ -84,7 +84,7 @@ namespace Teldalia.Guide
 			}
 			reader.Close();
 			stream.Close();
-			Symbol result = default(Symbol);
+			Symbol result = new Symbol();
 			// The tab-joined names split back in the order images were added, so Names[i] matches
 			// Icons[i].
 			result.Names = names.Trim().Split('\t');
