@@ -83,7 +83,7 @@ namespace Teldalia.Guide
 		private MenuItem menuItemNoteCht;
 		private MainMenu mainMenuChs;
 		private MenuItem menuItemBackChs;
-		public MenuItem menuItem2;
+		public MenuItem menuItemToolsChs;
 		private MenuItem menuItemPhoneChs;
 		private MenuItem menuItemURLChs;
 		private MenuItem menuItemEmailChs;
@@ -771,7 +771,7 @@ namespace Teldalia.Guide
 			}
 			finally
 			{
-				if( G != null ) ((IDisposable)G).Dispose();
+				if( G != null ) G.Dispose();
 			}
 		}
 		/// <summary>
@@ -938,7 +938,7 @@ namespace Teldalia.Guide
 			}
 			finally
 			{
-				if( G != null ) ((IDisposable)G).Dispose();
+				if( G != null ) G.Dispose();
 			}
 		}
 		#endregion
@@ -1039,7 +1039,7 @@ namespace Teldalia.Guide
 			return value == null ? "" : value.Replace("\"", "");
 		}
 
-		public void RemoveMemu()
+		public void RemoveMenu()
 		{
 			// Removes only the English start, favourite and separator items.
 			this.menuItemToolsEng.MenuItems.Remove( this.menuItemSetAsStartEng );
@@ -1083,7 +1083,7 @@ namespace Teldalia.Guide
 			this.menuItemNoteCht = new System.Windows.Forms.MenuItem();
 			this.mainMenuChs = new System.Windows.Forms.MainMenu();
 			this.menuItemBackChs = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.menuItemToolsChs = new System.Windows.Forms.MenuItem();
 			this.menuItemPhoneChs = new System.Windows.Forms.MenuItem();
 			this.menuItemURLChs = new System.Windows.Forms.MenuItem();
 			this.menuItemEmailChs = new System.Windows.Forms.MenuItem();
@@ -1251,26 +1251,26 @@ namespace Teldalia.Guide
 			// mainMenuChs
 			// 
 			this.mainMenuChs.MenuItems.Add(this.menuItemBackChs);
-			this.mainMenuChs.MenuItems.Add(this.menuItem2);
+			this.mainMenuChs.MenuItems.Add(this.menuItemToolsChs);
 			// 
 			// menuItemBackChs
 			// 
 			this.menuItemBackChs.Text = "取消";
 			this.menuItemBackChs.Click += new System.EventHandler(this.menuItemBack_Click);
 			// 
-			// menuItem2
+			// menuItemToolsChs
 			// 
-			this.menuItem2.MenuItems.Add(this.menuItemPhoneChs);
-			this.menuItem2.MenuItems.Add(this.menuItemURLChs);
-			this.menuItem2.MenuItems.Add(this.menuItemEmailChs);
-			this.menuItem2.MenuItems.Add(this.menuItem9);
-			this.menuItem2.MenuItems.Add(this.menuItemFavoriteChs);
-			this.menuItem2.MenuItems.Add(this.menuItemSetAsStartChs);
-			this.menuItem2.MenuItems.Add(this.menuItemDeleteChs);
-			this.menuItem2.MenuItems.Add(this.menuItemGotoChs);
-			this.menuItem2.MenuItems.Add(this.menuItem15);
-			this.menuItem2.MenuItems.Add(this.menuItemNoteChs);
-			this.menuItem2.Text = "工具";
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemPhoneChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemURLChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemEmailChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItem9);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemFavoriteChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemSetAsStartChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemDeleteChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemGotoChs);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItem15);
+			this.menuItemToolsChs.MenuItems.Add(this.menuItemNoteChs);
+			this.menuItemToolsChs.Text = "工具";
 			// 
 			// menuItemPhoneChs
 			// 

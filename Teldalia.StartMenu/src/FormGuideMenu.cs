@@ -2078,7 +2078,7 @@ namespace Teldalia.StartMenu
 				frmReader.MapPath = currentCityFileNameAppPath;
 				frmReader.ImageBOF = _Symbol.GetImage("down");
 				frmReader.ImageEOF = _Symbol.GetImage("up");
-				frmReader.RemoveMemu();
+				frmReader.RemoveMenu();
 			}
 			//多媒體檔開啟是否作為點選換頁
 			frmReader.Goto = MemuGoto;
