@@ -616,22 +616,22 @@ namespace Teldalia.Guide
 
         private void objParser_OnGpsFix(GpsFix objFix)
         {
-            Double dblLat;
+            Double dblDegrees;
             Position objPostn;
 
             DateTime dtPositionFix = objFix.UTC;
 
             objPostn = objFix.Position;
             // Radians to degrees. For example, 0.4363 × 180 / π ≈ 25.0.
-            dblLat = (objPostn.LatitudeRads * 180) / Math.PI;    
+            dblDegrees = (objPostn.LatitudeRads * 180) / Math.PI;    
 
-            this.txtLatitude.Text = dblLat.ToString();
+            this.txtLatitude.Text = dblDegrees.ToString();
             // Parsed back from the displayed text, so the static value matches what the user sees
             // to the digit. Both conversions use the current culture.
             floatLatitudeValue = Convert.ToDouble(this.txtLatitude.Text);
 
-            dblLat = (objPostn.LongitudeRads * 180) / Math.PI;
-            this.txtLongitude.Text = dblLat.ToString();
+            dblDegrees = (objPostn.LongitudeRads * 180) / Math.PI;
+            this.txtLongitude.Text = dblDegrees.ToString();
             floatLongitudeValue = Convert.ToDouble(this.txtLongitude.Text);
 
 
