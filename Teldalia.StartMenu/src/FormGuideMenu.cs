@@ -1186,7 +1186,7 @@ namespace Teldalia.StartMenu
 					Sub_SDM(Caption, ImageIndex);
 					break;
 				case 6: //比賽幹線
-					Sub_BizCare();
+					Sub_BizCard();
 					break;
 				case 7: //留言簿
 					Sub_Memo(Caption);
@@ -2014,7 +2014,7 @@ namespace Teldalia.StartMenu
 			}
 		}
 
-		private void Sub_BizCare()
+		private void Sub_BizCard()
 		{
 			if(frmSWC == null)
 			{
